@@ -1,0 +1,7 @@
+namespace Newtonsoft.Json.ObservableSupport
+{
+    /// <summary>
+    /// Handler signature for events raised before a new item is added.
+    /// </summary>
+    public delegate void AddingNewEventHandler(object sender, AddingNewEventArgs e);
+}

@@ -1,0 +1,7 @@
+namespace Newtonsoft.Json.Utilities
+{
+    /// <summary>
+    /// Represents a method that constructs an object.
+    /// </summary>
+    public delegate object D1();
+}

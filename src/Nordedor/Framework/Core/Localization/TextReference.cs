@@ -1,0 +1,37 @@
+using System;
+using UnityEngine;
+
+namespace Nordedor.Framework.Core.Localization
+{
+    public enum TextReferenceType
+    {
+        None,
+        Value,
+        ResourceKey
+    }
+
+    [Serializable]
+    public class TextReference
+    {
+        public TextReferenceType Type;
+
+        [SerializeField] private string _value;
+        [SerializeField] private TextResource _resource;
+
+        /// <summary>
+        /// For ResourceKey, _value is the key looked up in _resource. For None and Value it is
+        /// returned as is.
+        /// </summary>
+        public string Value
+        {
+            get
+            {
+                if(Type != TextReferenceType.ResourceKey)
+                    return _value;
+                
+                return _resource.GetByKey(_value);
+            }
+        }
+    
+    }
+}

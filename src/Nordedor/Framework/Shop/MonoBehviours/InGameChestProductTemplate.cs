@@ -1,0 +1,3 @@
+namespace Nordedor.Framework.Shop.MonoBehviours
+{
+}

@@ -1,0 +1,8 @@
+using Nordedor.Framework.Shop.ScriptableObjects;
+
+namespace Nordedor.Framework.Shop.MonoBehviours
+{
+    public class InGameExchangeProductMonoTemplate : InGameProductMonoTemplate<InGameExchangeProduct>
+    {
+    }
+}

@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using Nordedor.Framework.Core.ObjectPooling;
+
+namespace Nordedor.Framework.Utils.TimeManazment
+{
+	/// <summary>
+	/// Runs delayed callbacks on UnityEngine.Time.time, which is frame time, so they do not advance
+	/// across app restarts.
+	/// </summary>
+	public class TimeoutEngine
+	{      
+        private PoolFast<TimeoutElement> m_PoolTimeElement;
+
+        private List<TimeoutInit> m_WaitForInit; 
+
+        private readonly List<TimeoutElement> m_sortedList;  
+
+        public TimeoutEngine ()
+		{
+            this.m_PoolTimeElement=new PoolFast<TimeoutElement>(80,20);
+            this.m_WaitForInit = new List<TimeoutInit>(); 
+            m_sortedList=new List<TimeoutElement>(); 
+		}
+
+        /// <param name="delay">time for trigger</param>
+        /// <param name="callBack">callback for trigger action</param>
+        /// <returns>time object, if user want to remove trigger, this object is required</returns>
+        public TimeoutElement Add(float delay, Action callBack, int repeatTimes= 0)
+        {
+            TimeoutElement timeoutAction=this.m_PoolTimeElement.GetInstance();
+            timeoutAction._ExecuteTime = delay + UnityEngine.Time.time;
+            timeoutAction._Delay = delay;
+            timeoutAction._RepeatTimes = repeatTimes;
+            timeoutAction._CallBack = callBack;
+            if (callBack != null)
+            { 
+                this.AddSortedLinked(timeoutAction);
+            }
+            return timeoutAction;
+        }
+
+        public void Remove(TimeoutElement timeoutElement)
+        {
+            // The element goes back to the pool, so the caller must not keep using the reference.
+            this.m_sortedList.Remove(timeoutElement);
+            this.m_PoolTimeElement.SetToPool(timeoutElement);
+        }
+
+        /// <summary>
+        /// Keeps the list in ascending execute time. A new element goes before the first one with
+        /// an equal time.
+        /// </summary>
+        private void AddSortedLinked(TimeoutElement timeoutElemenet)
+        {
+            if (m_sortedList.Count == 0)
+            {
+                this.m_sortedList.Add(timeoutElemenet);
+                return;
+            }
+          
+            int total = this.m_sortedList.Count;
+            for (int i = 0; i < total; i++)
+            {
+                if (m_sortedList[i]._ExecuteTime >= timeoutElemenet._ExecuteTime)
+                {
+                    this.m_sortedList.Insert(i,timeoutElemenet);  
+                    return;
+                }    
+                if(i == total - 1)
+                {
+                    this.m_sortedList.Add(timeoutElemenet);  
+                }
+            }
+        }   
+       
+
+
+    /// <summary>
+    /// Check sorted linked list and launch funtionality that require time trigger
+    /// </summary>
+    public void Update()
+        {
+            int lastIndex = -1;
+
+            if (this.m_sortedList == null)
+            {
+                return;
+            }
+            
+            
+             for (int i=0; i<m_sortedList.Count; i++) 
+            {
+                TimeoutElement currentAction = this.m_sortedList[i];
+                
+                // The list is sorted, so the first element not yet due ends the scan. An element
+                // due exactly now waits until the next frame.
+                if (currentAction._ExecuteTime >= UnityEngine.Time.time)
+                {
+                    break;
+                } 
+                
+                if (currentAction._RepeatTimes > 0)
+                {
+                    currentAction._RepeatTimes--;
+                    // Repeats are queued and re-added after the due prefix is removed, so they do
+                    // not change the list while it is being iterated.
+                    TimeoutInit init=new TimeoutInit();
+                    init._RepeatTimes = currentAction._RepeatTimes;
+                    init._Delay = currentAction._Delay;
+                    init._CallBack = currentAction._CallBack;
+                    this.m_WaitForInit.Add(init);
+                }
+                
+                lastIndex = i;
+                
+                if (currentAction._CallBack != null)
+                {
+                    try
+                    {
+                        // Exceptions are logged so that one failing callback does not stop the
+                        // others from running.
+                        currentAction._CallBack.Invoke();
+                    }
+                    catch (Exception e)
+                    {
+                        UnityEngine.Debug.LogError(e);
+                    }
+
+                }
+                // Returned to the pool right after its callback runs; Clean resets its fields.
+                this.m_PoolTimeElement.SetToPool(currentAction);
+            }
+
+            if (lastIndex != -1)
+            {
+                // Removes all processed elements in one call; they form a prefix of the list.
+                this.m_sortedList.RemoveRange(0,lastIndex+1);
+            }
+            
+            if (m_WaitForInit.Count > 0)
+            {
+                for (int i = 0; i < m_WaitForInit.Count; i++)
+                {
+                    // The repeat interval is measured from the frame it ran, so any lateness
+                    // builds up over repeats.
+                    this.Add(this.m_WaitForInit[i]._Delay,this.m_WaitForInit[i]._CallBack,this.m_WaitForInit[i]._RepeatTimes);
+                }
+                this.m_WaitForInit.Clear();
+            }
+        }
+
+        public void ShowSort()
+        {
+             Core.Logging.Log.Debug("=======");
+            for (int i = 0; i < m_sortedList.Count; i++)
+            {
+                 Core.Logging.Log.Debug(m_sortedList[i]._ExecuteTime);
+            }
+        }
+
+
+        public void Clear()
+        {
+            for (int i = 0; i < m_sortedList.Count; i++)
+            {
+                TimeoutElement element = this.m_sortedList[i];
+                this.m_PoolTimeElement.SetToPool(element);
+            }
+            this.m_sortedList.Clear();
+        }
+       
+    }
+
+    internal class TimeoutInit
+    {
+        public Action _CallBack;
+        public float _Delay;
+        public int _RepeatTimes;
+    }
+}
