@@ -8,6 +8,7 @@ namespace Assets.Ads
         Intersticial = 0,
         Rewarded = 1,
         Banner = 2,
-        BannerSmart = 3
+        BannerSmart = 3,
+        Interest = Intersticial
     }
 }

@@ -5,8 +5,8 @@ namespace Assets.Ads {
     using Assets.Main.src.app.components.ads;
     using UnityEngine;
     using UnityEngine.Advertisements;
-    using Nordedor.Framework.Core.Singleton;
-    using Nordedor.Framework.Components;
+    using global::Nordedor.Framework.Core.Singleton;
+    using global::Nordedor.Framework.Components;
     using global::Ads;
     
     /// <summary>

@@ -27,7 +27,7 @@ namespace Tutorial.CombatScreen
         {
             base.StartStep(triggerScreen, onBoardingGuide, tutorial);
 
-            var combatScreen = (global::CombatScreen)triggerScreen;
+            var combatScreen = (global::_Scripts.UI.CombatScreen.CombatScreen)triggerScreen;
             // Board clicks stay off while the guide is up, so the player can only tap the
             // highlighted unit. OnTargetClick turns them back on.
             combatScreen.CombatStateMachine.SetClickable(false);
@@ -36,7 +36,7 @@ namespace Tutorial.CombatScreen
 
 
         // ReSharper disable once Unity.PerformanceAnalysis
-        private void Setup(global::CombatScreen screen, ICombatStateMachine combat)
+        private void Setup(global::_Scripts.UI.CombatScreen.CombatScreen screen, ICombatStateMachine combat)
         {
             // The cast throws if GetTarget returns a unit that is not a HeroesCardUnit, so
             // subclasses must return one.
@@ -86,7 +86,7 @@ namespace Tutorial.CombatScreen
         /// <inheritdoc />
         protected override void OnTargetClick(object sender, RectTransform e)
         {
-            ((global::CombatScreen) triggerScreen).CombatStateMachine.SetClickable(true);
+            ((global::_Scripts.UI.CombatScreen.CombatScreen) triggerScreen).CombatStateMachine.SetClickable(true);
             // Clicking is re-enabled before Complete so the next step starts with a usable board.
             Complete();
         }

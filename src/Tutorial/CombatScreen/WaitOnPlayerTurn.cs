@@ -15,7 +15,7 @@ namespace Tutorial.CombatScreen
             Nordedor.Framework.TutorialManager.OnBoarding.OnBoardingGuidePrefab onBoardingGuide, Nordedor.Framework.TutorialManager.Tutorial tutorial)
         {
             base.StartStep(triggerScreen, onBoardingGuide, tutorial);
-            var combatScreen = (global::CombatScreen)triggerScreen;
+            var combatScreen = (global::_Scripts.UI.CombatScreen.CombatScreen)triggerScreen;
             onBoardingGuide.SetAlpha(0f);
             onBoardingGuide.Refresh();
             onBoardingGuide.gameObject.Deactivate();

@@ -14,7 +14,7 @@ namespace Tutorial.CombatScreen
             Nordedor.Framework.TutorialManager.OnBoarding.OnBoardingGuidePrefab onBoardingGuide, Nordedor.Framework.TutorialManager.Tutorial tutorial)
         {
             base.StartStep(triggerScreen, onBoardingGuide, tutorial);
-            var combatScreen = (global::CombatScreen)triggerScreen;
+            var combatScreen = (global::_Scripts.UI.CombatScreen.CombatScreen)triggerScreen;
             combatScreen.CombatStateMachine.UnitChanged += UnitPlaying;
         }
 

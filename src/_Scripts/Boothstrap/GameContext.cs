@@ -26,6 +26,8 @@ using UnityEngine;
 using Zenject;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
+using _Scripts.UI.CombatScreen;
+using Assets.Main.TicTacToeGlow.src.app.screens.screen.LeaderboardScreen;
 namespace _Scripts.Boothstrap
 {
     /// <summary>

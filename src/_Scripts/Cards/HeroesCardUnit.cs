@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using _Scripts.Fractions;
 using _Scripts.Units;
 using External_Assets.TBS_Framework.Scripts.Core;
+using _Scripts.Units.UnitAttackTypes;
 
 namespace _Scripts.Cards
 {

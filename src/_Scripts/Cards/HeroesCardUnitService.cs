@@ -11,6 +11,7 @@ using Nordedor.Framework.Core.Persistence;
 using Nordedor.Framework.Levels.Data.Values;
 using Nordedor.Framework.MetaCards;
 using UnityEngine;
+using _Scripts.Game.Units;
 
 namespace _Scripts.Cards
 {

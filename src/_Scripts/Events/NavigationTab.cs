@@ -7,6 +7,7 @@ namespace _Scripts.Events
     {
         Army,
         Spells,
-        Heroes
+        Heroes,
+        Units = Army
     }
 }

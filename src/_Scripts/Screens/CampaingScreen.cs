@@ -14,6 +14,7 @@ using UnityEngine;
 using Zenject;
 using DG.Tweening;
 using _Scripts.UI.CampaingScreen;
+using _Scripts.UI.CombatScreen;
 
 namespace _Scripts.Screens
 {

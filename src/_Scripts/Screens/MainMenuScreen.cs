@@ -22,6 +22,9 @@ using Nordedor.Framework.ScreenManager.Base;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
+using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
+using _Scripts.UI.CombatScreen;
+using _Scripts.UI.SetupScreen;
 
 namespace _Scripts.Screens
 {

@@ -28,6 +28,7 @@ using Nordedor.Framework.Utils.TimeManazment.TimedComponents;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
+using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
 
 namespace _Scripts.Screens
 {

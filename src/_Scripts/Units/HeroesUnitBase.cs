@@ -14,6 +14,7 @@ using Nordedor.Framework.Core.Logging;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using _Scripts.Units.UnitAttackTypes;
 
 namespace _Scripts.Units
 {

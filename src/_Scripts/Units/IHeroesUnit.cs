@@ -5,6 +5,7 @@ using _Scripts.Units.UnitDefenseTypes;
 using System.Collections.Generic;
 using UnityEngine;
 using Nordedor.Framework.MetaCards;
+using _Scripts.Units.UnitAttackTypes;
 
 namespace _Scripts.Units
 {

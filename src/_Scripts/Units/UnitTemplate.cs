@@ -1,6 +1,8 @@
 using System;
 using External_Assets.TBS_Framework.Scripts.Core;
 using UnityEngine;
+using _Scripts.Game.Units;
+using _Scripts.Units.UnitAttackTypes;
 
 namespace _Scripts.Units
 {

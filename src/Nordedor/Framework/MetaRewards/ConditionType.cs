@@ -8,6 +8,7 @@ namespace Nordedor.Framework.MetaRewards
     public enum ConditionType
     {
         And,
-        Or
+        Or,
+        Independent = And
     }
 }

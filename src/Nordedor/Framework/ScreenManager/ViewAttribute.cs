@@ -14,7 +14,7 @@ namespace Nordedor.Framework.ScreenManager
 		/// <summary>
 		/// Popups default to hiding the screens under them.
 		/// </summary>
-		public ViewAttribute(string prefab, bool isPopup = false, bool hideScreensUnder = true)
+		public ViewAttribute(string prefab, bool isPopup = false, bool hideScreensUnder = true, bool persistent = false, bool isModal = false, bool closePrevious = false, bool keepInMemory = false, bool animate = false)
 		{
 			this.m_Prefab = prefab;
 			this.IsPopup = isPopup;

@@ -153,7 +153,7 @@ namespace _Scripts.Rewards.RewardServices
 
             // Only random cards need a service to pick the concrete card; fixed cards pass through
             // as configured.
-            if (result.CardType == RewardCardType.Random)
+            if (result.CardType == CardRewardType.Random)
             {
                 try
                 {
@@ -178,7 +178,7 @@ namespace _Scripts.Rewards.RewardServices
                 result.Amount = Random.Range(reward.MinAmount, reward.MaxAmount + 1);
             }
 
-            if (result.CardType == RewardCardType.Random)
+            if (result.CardType == CardRewardType.Random)
             {
                 try
                 {

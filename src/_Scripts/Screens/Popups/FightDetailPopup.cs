@@ -13,6 +13,7 @@ using Nordedor.Framework.ScreenManager.Base;
 using TMPro;
 using UnityEngine;
 using Zenject;
+using _Scripts.UI.CombatScreen;
 
 namespace _Scripts.Screens.Popups
 {

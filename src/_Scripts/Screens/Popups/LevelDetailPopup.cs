@@ -16,6 +16,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
+using _Scripts.UI.Rewards;
 
 namespace _Scripts.Screens.Popups
 {

@@ -14,6 +14,7 @@ using Zenject;
 using System.Linq;
 using _Scripts.Cards;
 using Nordedor.Framework.Core.Extensions;
+using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
 
 
 namespace _Scripts.Screens.Popups

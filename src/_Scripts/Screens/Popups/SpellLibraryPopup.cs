@@ -15,6 +15,7 @@ using Nordedor.Framework.ScreenManager.Base;
 using Nordedor.Framework.UnityComponents.Extensions;
 using _Scripts.Cards.Spells;
 using UnityEngine.Animations;
+using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
 
 namespace _Scripts.Screens.Popups
 {

@@ -19,6 +19,7 @@ using Nordedor.Framework.ScreenManager;
 using Nordedor.Framework.ScreenManager.Base;
 using UnityEngine;
 using Zenject;
+using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
 
 #endregion
 

@@ -1,6 +1,7 @@
 using Nordedor.Framework.Shop.ScriptableObjects.BuyActions;
 using Nordedor.Framework.Currencies;
 using UnityEngine;
+using Nordedor.Framework.Shop.ScriptableObjects;
 
 namespace _Scripts.Shop.BuyActions
 { 

@@ -26,6 +26,7 @@ using Nordedor.Framework.Core.ObjectPooling;
 using _Scripts.Screens;
 using _Scripts.Screens.Popups;
 using Nordedor.Framework.UnityComponents;
+using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
 
 namespace _Scripts.UI.CombatScreen
 {

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using _Scripts.UI.Common;
 using _Scripts.Units;
+using _Scripts.Game.Units;
 
 namespace _Scripts.UI.CombatScreen
 {

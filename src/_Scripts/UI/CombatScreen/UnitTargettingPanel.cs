@@ -98,7 +98,7 @@ namespace _Scripts.UI.CombatScreen
                 : (InfoPool.Count > 0 ? InfoPool.Dequeue() : null);
             if (o != null)
             {
-                o.GetComponent<RectTransform>().anchoredPosition = global::CombatScreen.GetEntityPosition(target, transform);
+                o.GetComponent<RectTransform>().anchoredPosition = global::_Scripts.UI.CombatScreen.CombatScreen.GetEntityPosition(target, transform);
                 o.SetAttackResult(preview);
                 o.Show();
                 if (!ShowedInfoCardIdIndexes.ContainsKey(target.Template.Id))

@@ -1,6 +1,7 @@
 using TMPro;
 using DG.Tweening;
 using UnityEngine;
+using _Scripts.Game.Units;
 
 
 namespace _Scripts.UI.Common

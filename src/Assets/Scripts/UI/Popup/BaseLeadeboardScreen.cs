@@ -7,6 +7,7 @@ using Nordedor.Framework.ScriptableAssets.SerializedModels;
 using Nordedor.Framework.Scrolling.InfinityScrollView.Script;
 using Nordedor.Framework.ScreenManager;
 using UnityEngine;
+using Assets.Main.TicTacToeGlow.src.app.screens.screen.LeaderboardScreen;
 
 namespace Assets.Scripts.UI.Popup
 {

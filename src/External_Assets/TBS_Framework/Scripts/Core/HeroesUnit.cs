@@ -9,6 +9,7 @@ using _Scripts.Units;
 using UnityEngine;
 using UnityEngine.UI;
 using _Scripts.Units.Animation;
+using _Scripts.Units.UnitAttackTypes;
 
 namespace External_Assets.TBS_Framework.Scripts.Core
 {
@@ -41,7 +42,7 @@ namespace External_Assets.TBS_Framework.Scripts.Core
 
         public override UnitMovementType Movement => UnitTemplate.Movement;
 
-        public override UnitDefenseTypes.UnitDefenseType Defense { get => UnitTemplate.Defense; protected set=> UnitTemplate.Defense = value; }
+        public override _Scripts.Units.UnitDefenseTypes.UnitDefenseType Defense { get => UnitTemplate.Defense; protected set=> UnitTemplate.Defense = value; }
 
         public override string Name => UnitTemplate.name;
 

@@ -5,6 +5,7 @@ using _Scripts.Spells;
 using _Scripts.Units;
 using _Scripts.Units.UnitDefenseTypes;
 using UnityEngine;
+using _Scripts.Units.UnitAttackTypes;
 
 namespace External_Assets.TBS_Framework.Scripts.Core
 {

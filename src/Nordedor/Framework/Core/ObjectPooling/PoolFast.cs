@@ -72,13 +72,4 @@ namespace Nordedor.Framework.Core.ObjectPooling
         }
     }
 
-
-    public class PoolObject
-    {
-        public bool InPool { get; set; }
-
-        public virtual void Clean()
-        {
-        }
-    }
 }

@@ -6,6 +6,7 @@ namespace Nordedor.Framework.ScreenManager.Base
     public enum FadeType
     {
         ImageFade,
-        MoveScreen
+        MoveScreen,
+        FadeIn = ImageFade
     }
 }

@@ -11,6 +11,7 @@ namespace Nordedor.Framework.ScreenManager.GenericPopup
         Toast,
         Ok,
         RateUs,
-        TwoActions
+        TwoActions,
+        YesNo = Confirm
     }
 }

@@ -3,7 +3,7 @@ namespace Assets.NordeDor.Unity.Framework.MonoBehaviours {
    using UnityEngine;
    using UnityEngine.UI;
    using UnityEngine.EventSystems;
-   using NordeDor.Framework.Callbacks;
+   using global::NordeDor.Framework.Callbacks;
 
    [Serializable]
     public class MonoCallback  {

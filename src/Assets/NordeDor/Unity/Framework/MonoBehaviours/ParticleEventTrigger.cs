@@ -4,7 +4,7 @@ namespace Assets.NordeDor.Unity.Framework.MonoBehaviours {
    using UnityEngine.UI;
    using UnityEngine.EventSystems;
 
-   using NordeDor.Framework.Callbacks;
+   using global::NordeDor.Framework.Callbacks;
 
     /// <summary>
     /// Fires callbacks when the particle count rises or falls between frames, so several births or

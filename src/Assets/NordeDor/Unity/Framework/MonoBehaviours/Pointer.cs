@@ -3,7 +3,7 @@ namespace Assets.NordeDor.Unity.Framework.MonoBehaviours {
     using UnityEngine;
     using UnityEngine.UI;
     using UnityEngine.Events;
-    using Nordedor.Framework.Scrolling;
+    using global::Nordedor.Framework.Scrolling;
 
     public class Pointer : MonoBehaviour {
         public Group group;

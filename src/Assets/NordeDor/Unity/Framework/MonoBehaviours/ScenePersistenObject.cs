@@ -2,7 +2,7 @@ namespace Assets.NordeDor.Unity.Framework.MonoBehaviours {
     using UnityEngine;
     using UnityEngine.UI;
     using UnityEngine.Events;
-    using Nordedor.Framework.Scrolling;
+    using global::Nordedor.Framework.Scrolling;
 
     /// <summary>
     /// Keeps this object alive across scene loads; the last one to wake becomes the static

@@ -7,8 +7,8 @@ namespace Assets.NordeDor.Unity.Framework.MonoBehaviours {
     using UnityEngine;
     using UnityEngine.UI;
     using DG.Tweening;
-    using Nordedor.Framework.Core.EditorAtributes;
-    using Nordedor.Framework.Core.Helpers;
+    using global::Nordedor.Framework.Core.EditorAtributes;
+    using global::Nordedor.Framework.Core.Helpers;
 
     /// <summary>
     /// Swaps random pairs of objects with curved tween animations, one swap per step.

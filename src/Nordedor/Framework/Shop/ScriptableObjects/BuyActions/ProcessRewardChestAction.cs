@@ -18,6 +18,6 @@ namespace Nordedor.Framework.Shop.ScriptableObjects.BuyActions
             return false;
         }
 
-        public abstract bool ProcessRewards(GameProduct product, RewardChest.RewardChestType chest);
+        public abstract bool ProcessRewards(GameProduct product, MetaRewards.RewardChest.RewardChestType chest);
     }
 }

@@ -19,7 +19,7 @@ namespace Nordedor.Framework.Shop.ScriptableObjects.BuyActions
             return false;
         }
 
-        public abstract bool ProcessRewards(GameProduct product, RewardChest.RewardChestType chest);
+        public abstract bool ProcessRewards(GameProduct product, MetaRewards.RewardChest.RewardChestType chest);
         public abstract bool ProcessRewards(GameProduct product, GameCurrencyRewards rewards);
     }
 }

@@ -1,7 +1,7 @@
 namespace Assets.NordeDor.Unity.Framework.UI.ParticleEffects {
     using UnityEngine;
-    using Nordedor.Framework.Core.Logging;
-    using Nordedor.Framework.Core.Extensions;
+    using global::Nordedor.Framework.Core.Logging;
+    using global::Nordedor.Framework.Core.Extensions;
 
     /// <summary>
     /// Moves a group of child particle effects along a path; the effects are switched on and off by

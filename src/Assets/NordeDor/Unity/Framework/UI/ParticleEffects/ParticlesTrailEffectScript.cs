@@ -1,6 +1,6 @@
 namespace Assets.NordeDor.Unity.Framework.UI.ParticleEffects {
-    using Nordedor.Framework.Core.Particles;
-    using Nordedor.Framework.Core.Logging;
+    using global::Nordedor.Framework.Core.Particles;
+    using global::Nordedor.Framework.Core.Logging;
     using UnityEngine;
 
     /// <summary>
