@@ -7,7 +7,6 @@ using External_Assets.TBS_Framework.Scripts.Core;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Nordedor.Framework.Attribute;
 using Nordedor.Framework.ScreenManager;
 using Nordedor.Framework.ScreenManager.Base;
 using UnityEngine;

@@ -8,6 +8,7 @@ namespace _Scripts.Spells
         Attack,
         Buff,
         Heal,
-        Debuff
+        Debuff,
+        AttackBuff
     }
 }

@@ -27,7 +27,7 @@ namespace _Scripts.UI
         /// Устанавливает значение Toggle базовым способом 
         /// </summary>
         /// <param name="sendCallback">Вызывать ли событие в подписчиках события OnValueChanged</param>
-        public static void Set(this Toggle instance, bool value, bool sendCallback)
+        public static void Set(this Toggle instance, bool value, bool sendCallback = true)
         {
             // Goes through the non-public setter so the value can change without firing
             // OnValueChanged when sendCallback is false.

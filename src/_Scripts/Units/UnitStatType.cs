@@ -11,6 +11,8 @@ namespace _Scripts.Units
         Shield,
         Health,
         Morale,
-        MovementSpeed
+        MovementSpeed,
+        Damage,
+        Movement
     }
 }

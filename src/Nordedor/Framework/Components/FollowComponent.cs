@@ -26,9 +26,9 @@ public class FollowComponent : MonoBehaviour
         }
     }
 
-    public void SetObjectToFollow(Transform objectToFollow, Vector3 offset = new Vector3())
+    public void SetObjectToFollow(Transform obj, Vector3 offset = new Vector3())
     {
-        ObjectToFollow = objectToFollow;
+        ObjectToFollow = obj;
         _offset = offset;
     }
 

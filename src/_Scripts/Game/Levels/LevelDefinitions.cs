@@ -2,6 +2,7 @@ using System;
 using DTValidator.Internal;
 using Nordedor.Framework.ScriptableAssets;
 using UnityEngine;
+using System.Linq;
 
 namespace _Scripts.Game.Levels
 {

@@ -26,6 +26,7 @@ namespace _Scripts.Game.Units
         public float Defense;
         public Vector2 Damage;
         public int AttackRange;
+        public float MaxHealth => Health;
 
         /// <summary>
         /// Copies only the fields declared here; fields from GameCardsStats keep their defaults in

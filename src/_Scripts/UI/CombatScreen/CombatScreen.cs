@@ -27,6 +27,7 @@ using _Scripts.Screens;
 using _Scripts.Screens.Popups;
 using Nordedor.Framework.UnityComponents;
 using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
+using Nordedor.Framework.UnityComponents.Extensions;
 
 namespace _Scripts.UI.CombatScreen
 {

@@ -11,6 +11,7 @@ using Nordedor.Framework.UnityComponents.Extensions;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
+using System.Linq;
 
 namespace _Scripts.UI.CombatScreen
 {

@@ -165,7 +165,7 @@ namespace _Scripts.UI.CombatScreen
 
         public void Show()
         {
-            transform.DOAnimateShow(animationDuration: 0.4f);
+            transform.DOAnimateShow(animationTime: 0.4f);
             visible = true;
         }
 
@@ -177,7 +177,7 @@ namespace _Scripts.UI.CombatScreen
         {
             if (visible)
             {
-                transform.DOAnimateHide(animationDuration: 0.2f);
+                transform.DOAnimateHide(animationTime: 0.2f);
                 visible = false;
             }
         }

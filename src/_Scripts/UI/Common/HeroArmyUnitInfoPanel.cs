@@ -12,6 +12,7 @@ using UnityEngine.UI;
 using _Scripts.Units;
 using TMPro;
 using _Scripts.Cards;
+using System.Linq;
 
 namespace _Scripts.UI.Common
 {
@@ -96,7 +97,7 @@ namespace _Scripts.UI.Common
             // The second stats argument previews the next level only when enough cards are held
             // for it; otherwise null shows no preview.
             UnitStats.SetStats(card.Card.card.GetCardStats(card.Card.CardStats.Level),
-                card.Card.CardStats.Count >= card.Card.UpgradeDetails.CardsNeededForNextLevel ? card.Card.Card.GetCardStats(card.Card.CardStats.Level + 1) : null);
+                card.Card.CardStats.Count >= card.Card.UpgradeDetails.CardsNeededForNextLevel ? card.Card.card.GetCardStats(card.Card.CardStats.Level + 1) : null);
             AbilitiesPanel.Create(card);
             UpgradeDetails.gameObject.Activate();
             if (UpgradeDetails != null)

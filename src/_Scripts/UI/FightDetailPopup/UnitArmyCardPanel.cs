@@ -6,7 +6,6 @@ using _Scripts.DTOs;
 using _Scripts.Factories;
 using _Scripts.Fights;
 using _Scripts.Players;
-using _Scripts.UI.Card;
 using _Scripts.Units;
 using _Scripts.Utils;
 using Nordedor.Framework.Components.Panels;

@@ -44,7 +44,7 @@ namespace _Scripts.UI.Rewards
         /// Single-icon variant that returns the graphic so the caller can keep a handle on it.
         /// </summary>
         public static PoolablePointGraphic SpawnRewardGraphics(Vector3 from, Vector3 to, Sprite icon,
-            Action onFinished,
+            Action onFinished = null,
             float acceleration = .55f, Color color = new Color())
         {
             var graphic = PoolableGameObjectFactory.GetInstance<PoolablePointGraphic>(PoolablePointGraphic);

@@ -64,7 +64,7 @@ namespace _Scripts.UI.Shop
 			var spell = offer.Card as HeroesSpellCard;
 			if (spell != null)
 			{
-				screenManager.ShowScreen<CardInfoPopup>().WithParams(spell.Card, SpellService.GetHeroSpell(offer.Card.Id).Spell);
+				screenManager.ShowScreen<CardInfoPopup>().WithParams(spell.card, SpellService.GetHeroSpell(offer.Card.Id).Spell);
 			}
 		}
 	}

@@ -17,6 +17,10 @@ namespace _Scripts.Units.UnitAttackTypes
 		private string Description;
 
 		public Sprite Icon;
+		/// <summary>
+		/// Weight read when assessing how dangerous this attack makes a unit.
+		/// </summary>
+		public float DangerValue = 1;
 
 		public string GetDescription(IUnit unit)
 		{

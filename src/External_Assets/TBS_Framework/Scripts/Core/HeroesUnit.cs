@@ -32,7 +32,7 @@ namespace External_Assets.TBS_Framework.Scripts.Core
         /// <summary>
         /// Every unit of this kind is fixed at level 1.
         /// </summary>
-        public override int UnitLevel { get=>1; }
+        public override int UnitLevel { get=>1; protected set { } }
 
         /// <summary>
         /// The setter writes into the template, so the change reaches everything sharing that

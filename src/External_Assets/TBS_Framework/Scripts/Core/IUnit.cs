@@ -32,6 +32,8 @@ namespace External_Assets.TBS_Framework.Scripts.Core
         UnitAttackType Attack { get; }
         UnitMovementType Movement { get; }
         UnitDefenseType Defense { get; }
+        IUnitAnimator Animator { get; }
+        Transform UnitGraphicRoot { get; }
         
         
         void Initialise(ICombatStateMachine grid);

@@ -10,6 +10,8 @@ namespace External_Assets.TBS_Framework.Scripts.Core
         /// horizontal sign.
         /// </summary>
         Left = 1,
-        Right = -1
+        Right = -1,
+        FromLeftToRight = Left,
+        FromRightToLeft = Right
     };
 }

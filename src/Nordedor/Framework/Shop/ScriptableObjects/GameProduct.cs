@@ -33,6 +33,14 @@ namespace Nordedor.Framework.Shop.ScriptableObjects
         }
 
         /// <summary>
+        /// Only a store product goes through the purchaser; any other is bought as without one.
+        /// </summary>
+        public virtual bool TryToPurchase(IPurchaser controller)
+        {
+            return TryToPurchase();
+        }
+
+        /// <summary>
         /// With no BuyAction, counts as purchased without raising OnProductBought. With one, the
         /// event fires only when ProcessPurchase succeeds.
         /// </summary>

@@ -46,7 +46,7 @@ namespace Nordedor.Framework.Shop.ScriptableObjects
         /// Returns true once the purchase has been handed to the controller, before the store
         /// reports a result.
         /// </summary>
-        public bool TryToPurchase(IPurchaser controller)
+        public override bool TryToPurchase(IPurchaser controller)
         {
             var product = controller.GetProductInfo(_ProductId);
 

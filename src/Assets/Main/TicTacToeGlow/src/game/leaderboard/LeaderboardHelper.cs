@@ -4,6 +4,7 @@ using UnityEngine;
 using System.Linq;
 using Assets.Main.TicTacToeGlow.src.app.screens;
 using PlayerLeaderboardScore = Assets.Main.TicTacToeGlow.src.app.screens.screen.LeaderboardScreen.PlayerLeaderboardScore;
+using LeaderboardScreen = Assets.Main.TicTacToeGlow.src.app.screens.screen.LeaderboardScreen;
 
 namespace Assets.Main.TicTacToeGlow.src.game.leaderboard
 {
@@ -39,6 +40,19 @@ namespace Assets.Main.TicTacToeGlow.src.game.leaderboard
                 players.Add(playerScore);
             }
 
+            return players;
+        }
+
+        /// <summary>
+        /// As above, with bot names that none of excludeUsernames has.
+        /// </summary>
+        public static List<PlayerLeaderboardScore> CreateRandomPlayers(int numberOfPlayers, int minScore, int maxScore, List<string> excludeUsernames)
+        {
+            var players = new List<PlayerLeaderboardScore>();
+            for (int i = 0; i < numberOfPlayers; i++)
+            {
+                players.Add(CreatePlayer(excludeUsernames, minScore, maxScore));
+            }
             return players;
         }
 

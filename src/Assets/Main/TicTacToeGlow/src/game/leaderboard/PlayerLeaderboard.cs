@@ -5,6 +5,7 @@ using Assets.Main.TicTacToeGlow.src.app.screens.screen;
 using Nordedor.Framework.Core.Extensions;
 using UnityEngine;
 using Random = UnityEngine.Random;
+using LeaderboardScreen = Assets.Main.TicTacToeGlow.src.app.screens.screen.LeaderboardScreen;
 
 namespace Assets.Main.TicTacToeGlow.src.game.leaderboard
 {

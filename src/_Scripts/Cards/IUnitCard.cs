@@ -1,0 +1,11 @@
+using Nordedor.Framework.MetaCards;
+
+namespace _Scripts.Cards
+{
+    /// <summary>
+    /// A game card that stands for a unit.
+    /// </summary>
+    public interface IUnitCard : IGameCard
+    {
+    }
+}

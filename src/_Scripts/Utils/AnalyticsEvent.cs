@@ -1,0 +1,11 @@
+// One analytics event as AnalyticsWrapper hands it to the Infinario client: its name and properties.
+using System.Collections.Generic;
+
+namespace _Scripts.Utils
+{
+    public class AnalyticsEvent
+    {
+        public string EventName;
+        public Dictionary<string, object> Params;
+    }
+}
