@@ -1,0 +1,200 @@
+// The host: builds the scene, runs its frames and carries out the player's commands (see ../shared/DESIGN.md,
+// "The start"). Program runs it in real time; the tests run it without sleeping.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Text;
+using TMPro;
+using UnityEngine;
+using UnityEngine.Host;
+using UnityEngine.UI;
+
+namespace Start
+{
+    public class Host
+    {
+        public const float FrameTime = 1f / 30f;
+
+        public bool Running { get; private set; }
+
+        // The scene's objects by the names the jobs know them by.
+        public Scene Scene { get; private set; }
+
+        /// <summary>
+        /// A fresh scene over the saves in dataPath (the user's own folder when null).
+        /// </summary>
+        public Host(string dataPath = null)
+        {
+            Engine.Reset();
+            Engine.QuitRequested = false;
+            if (dataPath != null)
+                Engine.DataPath = dataPath;
+            Scene = Scene.Build();
+            Running = true;
+            Engine.Frame(FrameTime);
+        }
+
+        /// <summary>
+        /// Lets seconds of game time pass, a frame at a time.
+        /// </summary>
+        public void Wait(float seconds)
+        {
+            var frames = Math.Max(1, (int) Math.Round(seconds / FrameTime));
+            for (var i = 0; i < frames && Running; i++)
+                Frame();
+        }
+
+        public void Frame()
+        {
+            Engine.Frame(FrameTime);
+            if (Engine.QuitRequested)
+                Quit();
+        }
+
+        /// <summary>
+        /// Pauses and quits as the device does, so that the game saves; the scene is gone after.
+        /// </summary>
+        public void Quit()
+        {
+            if (!Running)
+                return;
+            Running = false;
+            Engine.Quit();
+        }
+
+        /// <summary>
+        /// Carries out one command line and returns what it prints.
+        /// </summary>
+        public string Execute(string line)
+        {
+            var words = (line ?? "").Trim().Split(new[] {' '}, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0)
+                return "";
+            var argument = words.Length > 1 ? words[1].Trim() : "";
+            switch (words[0].ToLowerInvariant())
+            {
+                case "screen":
+                    return ScreenText();
+                case "click":
+                    return Act(argument, go => Pointer.Click(go), "click");
+                case "type":
+                    var parts = argument.Split(new[] {' '}, 2);
+                    return Act(parts[0], go => Pointer.Type(go, parts.Length > 1 ? parts[1] : ""), "type into");
+                case "back":
+                    Engine.PressKey(KeyCode.Escape);
+                    Frame();
+                    Frame();
+                    return "";
+                case "wait":
+                    float seconds;
+                    if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+                        return "wait takes a number of seconds\n";
+                    Wait(seconds);
+                    return "";
+                case "quit":
+                    Quit();
+                    return "";
+                default:
+                    return "commands: screen, click NAME, type NAME TEXT, back, wait SECONDS, quit\n";
+            }
+        }
+
+        private string Act(string name, Func<GameObject, bool> action, string verb)
+        {
+            var target = Find(name);
+            if (target == null)
+                return $"nothing named {name} is on the screen\n";
+            if (!action(target))
+                return $"cannot {verb} {name}\n";
+            Frame();
+            Frame();
+            return "";
+        }
+
+        /// <summary>
+        /// The first active object, in the order the screen lists them, whose name (or path ending, A/B) fits.
+        /// </summary>
+        public GameObject Find(string name)
+        {
+            var path = name.Split('/');
+            return Listed().Select(x => x.Key).FirstOrDefault(go => Fits(go.transform, path));
+        }
+
+        private static bool Fits(Transform transform, string[] path)
+        {
+            for (var i = path.Length - 1; i >= 0; i--, transform = transform.parent)
+            {
+                if (transform == null || transform.name != path[i])
+                    return false;
+            }
+            return true;
+        }
+
+        public string ScreenText()
+        {
+            var text = new StringBuilder();
+            foreach (var item in Listed())
+                text.Append(' ', 2 * item.Value).Append(Describe(item.Key)).Append('\n');
+            return text.ToString();
+        }
+
+        // The canvas's active objects that show a text or take a click, then the world's that take a
+        // click, each with its depth among the listed ones.
+        private IEnumerable<KeyValuePair<GameObject, int>> Listed()
+        {
+            var canvas = Scene.Canvas.transform;
+            foreach (var item in Walk(canvas, 0, true))
+                yield return item;
+            foreach (var root in Engine.Roots.ToList())
+            {
+                if (root == null || root.transform == canvas)
+                    continue;
+                foreach (var item in Walk(root.transform, 0, false))
+                    yield return item;
+            }
+        }
+
+        private static IEnumerable<KeyValuePair<GameObject, int>> Walk(Transform transform, int depth, bool ui)
+        {
+            var go = transform.gameObject;
+            if (go == null || !go.activeInHierarchy || transform.localScale.x == 0 || transform.localScale.y == 0)
+                yield break;
+            var listed = Pointer.TakesClick(go) || ui && Shown(go) != null;
+            if (listed)
+                yield return new KeyValuePair<GameObject, int>(go, depth);
+            for (var i = 0; i < transform.childCount; i++)
+            {
+                foreach (var item in Walk(transform.GetChild(i), listed ? depth + 1 : depth, ui))
+                    yield return item;
+            }
+        }
+
+        private static string Shown(GameObject go)
+        {
+            var tmp = go.GetComponent<TMP_Text>();
+            if (tmp != null && tmp.enabled && !string.IsNullOrEmpty(tmp.text))
+                return tmp.text;
+            var text = go.GetComponent<Text>();
+            if (text != null && text.enabled && !string.IsNullOrEmpty(text.text))
+                return text.text;
+            return null;
+        }
+
+        private static string Describe(GameObject go)
+        {
+            var shown = Shown(go);
+            var name = Pointer.TakesClick(go) ? "[" + go.name + "]" : go.name;
+            if (shown != null)
+                return name + ": " + shown.Replace("\n", " | ");
+            var selectable = go.GetComponent<Selectable>();
+            if (selectable != null && !selectable.IsInteractable())
+                return name + " (locked)";
+            var toggle = go.GetComponent<Toggle>();
+            if (toggle != null)
+                return name + (toggle.isOn ? " (on)" : " (off)");
+            return name;
+        }
+    }
+}

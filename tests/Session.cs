@@ -1,0 +1,49 @@
+// A player's session with the game, as the start command runs it but without sleeping: a fresh data
+// folder per test (kept over restarts within the test), the commands of the start, and the screen as text.
+using System;
+using System.IO;
+using Start;
+using UnityEngine.Host;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    public sealed class Session : IDisposable
+    {
+        public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        public Host Host { get; private set; }
+
+        public Session()
+        {
+            Directory.CreateDirectory(DataPath);
+            Host = new Host(DataPath);
+            Host.Wait(1);
+        }
+
+        public string Screen => Host.ScreenText();
+
+        public string Do(string command)
+        {
+            return Host.Execute(command);
+        }
+
+        /// <summary>
+        /// Quits as the device does and starts the game again over the same saves.
+        /// </summary>
+        public void Restart()
+        {
+            Host.Quit();
+            Host = new Host(DataPath);
+            Host.Wait(1);
+        }
+
+        public void Dispose()
+        {
+            Host.Quit();
+            Engine.Reset();
+            try { Directory.Delete(DataPath, true); } catch (IOException) { }
+        }
+    }
+}
