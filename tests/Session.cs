@@ -14,6 +14,12 @@ namespace Tests
     {
         public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         public Host Host { get; private set; }
+        private readonly int exceptionsBefore = Engine.ExceptionCount;
+
+        /// <summary>
+        /// The exceptions the game's code has thrown (and the engine logged) in this session.
+        /// </summary>
+        public int Exceptions => Engine.ExceptionCount - exceptionsBefore;
 
         public Session()
         {

@@ -18,7 +18,7 @@ namespace UnityEngine.Host
             {
                 if (dataPath == null)
                 {
-                    string local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
+                    string local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
                     if (string.IsNullOrEmpty(local))
                     {
                         local = Path.GetTempPath();

@@ -91,7 +91,9 @@ namespace UnityEngine
             {
                 throw new ArgumentException("AddComponent: " + type.FullName + " is not a concrete Component type");
             }
-            return (Component)Activator.CreateInstance(type, true);
+            Component c = (Component)Activator.CreateInstance(type, true);
+            SerializedFields.FillDefaults(c, 0);
+            return c;
         }
 
         // ---- lifecycle ----

@@ -21,7 +21,9 @@ namespace UnityEngine
         // Constructed without messages: the caller fills the fields, then calls SceneRegistry.OnScriptableObjectReady.
         internal static ScriptableObject NewUninitialized(Type type)
         {
-            return (ScriptableObject)Activator.CreateInstance(type, true);
+            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+            SerializedFields.FillDefaults(so, 0);
+            return so;
         }
     }
 }

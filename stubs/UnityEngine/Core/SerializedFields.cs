@@ -2,7 +2,8 @@
 // data files. A field is serialized when it is an instance field, not [NonSerialized], not readonly/const,
 // public or marked [SerializeField], and of a serializable type: a primitive, string, enum, UnityEngine.Object
 // reference, a [Serializable] class or struct, a stand-in value type (Vector3, Color...), or a
-// one-dimensional array / List<T> of those. Fields come base class first.
+// one-dimensional array / List<T> of those. Fields come base class first. As in Unity, a new component or
+// ScriptableObject of a game type gets no null in them (FillDefaults).
 // Extension for the stand-ins themselves (types in this assembly, e.g. Image, Text, AnimationClip): all
 // their fields of a serializable type count, whatever their access, since they hold the inspector state
 // behind properties; a stand-in marks runtime-only fields [NonSerialized].
@@ -156,6 +157,43 @@ namespace UnityEngine
                 return ctor.Invoke(null);
             }
             return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+        }
+
+        // Unity's serializer leaves no serialized field of a game type null: a string is empty, an array or
+        // list is empty and a [Serializable] class is a new instance (to a depth of seven), before the data
+        // (a file, a clone) is read into it.
+        internal static void FillDefaults(object o, int depth)
+        {
+            if (o == null || depth > 7 || IsStandIn(o.GetType()))
+            {
+                return;
+            }
+            foreach (FieldInfo f in Of(o.GetType()))
+            {
+                Type t = f.FieldType;
+                if (t.IsValueType || f.GetValue(o) != null)
+                {
+                    continue;
+                }
+                if (t == typeof(string))
+                {
+                    f.SetValue(o, "");
+                }
+                else if (t.IsArray)
+                {
+                    f.SetValue(o, Array.CreateInstance(t.GetElementType(), 0));
+                }
+                else if (IsList(t))
+                {
+                    f.SetValue(o, Activator.CreateInstance(t));
+                }
+                else if (!typeof(Object).IsAssignableFrom(t))
+                {
+                    object value = NewInstance(t);
+                    f.SetValue(o, value);
+                    FillDefaults(value, depth + 1);
+                }
+            }
         }
 
         internal static void Clear()

@@ -270,10 +270,10 @@ namespace _Scripts.Rewards.RewardServices
             if (progress.Progress.ArenaProgres.ArenaRank > 0)
             {
                 progress.LogChest();
-                // Picks the chest of the current cycle position from the rank's list; First throws
+                // Picks the chest of the current cycle position (the cycle repeats) from the rank's list; First throws
                 // if that rank lacks a chest of the cycle type.
                 return RankRewards(ChestProgressRewards, progress).Chests.First(x =>
-                        x.Chest.Type == ChestCycle[progress.Progress.ChestProgress.ChestProgress])
+                        x.Chest.Type == ChestCycle[progress.Progress.ChestProgress.ChestProgress % ChestCycle.Count])
                     .Chest;
             }
 

@@ -22,7 +22,7 @@ namespace _Scripts.Screens.Popups
         private void TimedRewardsPanelOnPortionClaim(object sender, TimedRewardPortion e)
         {
             var rewards = ChestRewards.GetRewards(e.Reward);
-            _screenManager.ShowScreen<ChestRewardPopup>().WithParams(rewards, e.Reward.Chest.Type.Icon);
+            _screenManager.ShowScreen<ChestRewardPopup>().WithParams(rewards, e.Reward.Chest.Type);
         }
     }
 }
