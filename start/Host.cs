@@ -23,14 +23,17 @@ namespace Start
         public Scene Scene { get; private set; }
 
         /// <summary>
-        /// A fresh scene over the saves in dataPath (the user's own folder when null).
+        /// A fresh scene over the saves in dataPath (the user's own folder when null); beforeScene may change
+        /// the loaded assets first (a test's own data).
         /// </summary>
-        public Host(string dataPath = null)
+        public Host(string dataPath = null, Action beforeScene = null)
         {
             Engine.Reset();
+            DomainReload.Run(typeof(_Scripts.Boothstrap.GameContext).Assembly);
             Engine.QuitRequested = false;
             if (dataPath != null)
                 Engine.DataPath = dataPath;
+            beforeScene?.Invoke();
             Scene = Scene.Build();
             Running = true;
             Engine.Frame(FrameTime);
@@ -114,12 +117,32 @@ namespace Start
         }
 
         /// <summary>
-        /// The first active object, in the order the screen lists them, whose name (or path ending, A/B) fits.
+        /// The active object, in the order the screen lists them, whose name (or path ending, A/B) fits; when
+        /// none does, the one that takes the click for a shown text that fits (a card showing "Archer"). NAME#2
+        /// is the second that fits.
         /// </summary>
         public GameObject Find(string name)
         {
+            var index = 1;
+            var hash = name.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(name.Substring(hash + 1), out index))
+                name = name.Substring(0, hash);
             var path = name.Split('/');
-            return Listed().Select(x => x.Key).FirstOrDefault(go => Fits(go.transform, path));
+            var listed = Listed().Select(x => x.Key).ToList();
+            var found = listed.Where(go => Fits(go.transform, path)).ToList();
+            if (found.Count == 0)
+                found = listed.Where(go => Shown(go) == name).Select(Clicked).Where(go => go != null).Distinct().ToList();
+            return index >= 1 && index <= found.Count ? found[index - 1] : null;
+        }
+
+        private static GameObject Clicked(GameObject go)
+        {
+            for (var t = go.transform; t != null; t = t.parent)
+            {
+                if (Pointer.TakesClick(t.gameObject))
+                    return t.gameObject;
+            }
+            return null;
         }
 
         private static bool Fits(Transform transform, string[] path)

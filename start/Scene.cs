@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using _Scripts.Boothstrap;
 using _Scripts.Events;
 using _Scripts.Game;
+using _Scripts.Game.Levels;
 using _Scripts.Players;
 using _Scripts.Shop;
 using _Scripts.Sound;
@@ -59,7 +60,8 @@ namespace Start
             scene.Instantiate("Scene/Background", scene.Canvas.transform);
             scene.Instantiate("Scene/NavigationPanel", scene.Canvas.transform);
             scene.Instantiate("Scene/FlyCam").GetComponent<FlyCamService>().MainCamera = camera;
-            scene.Add<SoundFader>("SoundFader");
+            scene.Instantiate("Sound/SoundFader");
+            scene.Instantiate("Campaign/State");
 
             var boot = scene.Add<BoothstrapInstaller>("BoothstrapInstaller");
             boot.PlayerDetails = Load<PlayerDetails>("Installers/PlayerDetails");
@@ -130,6 +132,8 @@ namespace Start
         public override void InstallBindings()
         {
             Container.Bind<NavigationPanel>().FromComponentInHierarchy().AsSingle();
+            Container.Bind<CampaingProgress>().FromComponentInHierarchy().AsSingle();
+            Container.Bind(typeof(PlayerAccount), typeof(IPlayerAccount)).To<PlayerAccount>().FromComponentInHierarchy().AsSingle();
         }
     }
 }

@@ -21,10 +21,16 @@ namespace Tests
         /// </summary>
         public int Exceptions => Engine.ExceptionCount - exceptionsBefore;
 
-        public Session()
+        private readonly Action beforeScene;
+
+        /// <summary>
+        /// beforeScene changes the loaded assets before each start (the test's own data, e.g. short timers).
+        /// </summary>
+        public Session(Action beforeScene = null)
         {
+            this.beforeScene = beforeScene;
             Directory.CreateDirectory(DataPath);
-            Host = new Host(DataPath);
+            Host = new Host(DataPath, beforeScene);
             Host.Wait(1);
         }
 
@@ -41,7 +47,7 @@ namespace Tests
         public void Restart()
         {
             Host.Quit();
-            Host = new Host(DataPath);
+            Host = new Host(DataPath, beforeScene);
             Host.Wait(1);
         }
 

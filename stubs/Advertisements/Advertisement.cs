@@ -22,6 +22,15 @@ namespace UnityEngine.Advertisements
         static bool initialized;
         static bool showing;
 
+        static Advertisement()
+        {
+            UnityEngine.Host.Engine.Resetting += () =>
+            {
+                initialized = false;
+                showing = false;
+            };
+        }
+
         public static bool isSupported
         {
             get { return true; }

@@ -41,6 +41,16 @@ namespace UTNotifications
 
         readonly List<ScheduledNotification> scheduled = new List<ScheduledNotification>();
 
+        // The host's reset starts a new device: nothing scheduled.
+        static Manager()
+        {
+            UnityEngine.Host.Engine.Resetting += () =>
+            {
+                instance.scheduled.Clear();
+                instance.Initialized = false;
+            };
+        }
+
         public static Manager Instance
         {
             get { return instance; }

@@ -23,6 +23,17 @@ public class SoundManager : antilunchbox.Singleton<SoundManager>
     static bool sfxMuted;
     static SoundConnection current = new SoundConnection("");
 
+    // A new program starts with nothing muted and nothing playing.
+    static SoundManager()
+    {
+        UnityEngine.Host.Engine.Resetting += () =>
+        {
+            musicMuted = false;
+            sfxMuted = false;
+            current = new SoundConnection("");
+        };
+    }
+
     public static void MuteMusic(bool toggle)
     {
         musicMuted = toggle;

@@ -57,6 +57,7 @@ namespace _Scripts.Game
                 Level = 1;
                 Username = DefaultUsername;
                 PlayerHeroes.AddRange(DefaultHeroes.Select(x =>  new PlayerHero() {Hero = x.Clone(), Level = 1}));
+                PlayerHero = PlayerHeroes.First();
             }
             else
             {

@@ -17,6 +17,7 @@ using _Scripts.UI.CombatScreen;
 
 namespace _Scripts.Screens
 {
+    [View("CampaingScreen")]
     public class CampaingScreen : ScreenView
     {
         public PlayerPanel PlayerPanel;
@@ -27,7 +28,7 @@ namespace _Scripts.Screens
         [Inject]
         private PlayerFactory playerFactory;
 
-        public IPlayerAccount playerAccount;
+        [Inject] public IPlayerAccount playerAccount;
         private LevelComponent SelectedLevel;
         private Level PlayLevel;
         private CombatScreen activeCombat;

@@ -261,6 +261,7 @@ namespace UnityEngine
             if (typeof(ScriptableObject).IsAssignableFrom(type))
             {
                 so = ScriptableObject.NewUninitialized(type);
+                SerializedFields.FillDefaults(so, 0);
                 asset = so;
             }
             else

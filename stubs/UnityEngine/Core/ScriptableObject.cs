@@ -21,9 +21,7 @@ namespace UnityEngine
         // Constructed without messages: the caller fills the fields, then calls SceneRegistry.OnScriptableObjectReady.
         internal static ScriptableObject NewUninitialized(Type type)
         {
-            ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
-            SerializedFields.FillDefaults(so, 0);
-            return so;
+            return (ScriptableObject)Activator.CreateInstance(type, true);
         }
     }
 }

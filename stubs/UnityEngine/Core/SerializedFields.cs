@@ -2,8 +2,8 @@
 // data files. A field is serialized when it is an instance field, not [NonSerialized], not readonly/const,
 // public or marked [SerializeField], and of a serializable type: a primitive, string, enum, UnityEngine.Object
 // reference, a [Serializable] class or struct, a stand-in value type (Vector3, Color...), or a
-// one-dimensional array / List<T> of those. Fields come base class first. As in Unity, a new component or
-// ScriptableObject of a game type gets no null in them (FillDefaults).
+// one-dimensional array / List<T> of those. Fields come base class first. As in Unity, a new component and a
+// ScriptableObject read from data get no null in them (FillDefaults).
 // Extension for the stand-ins themselves (types in this assembly, e.g. Image, Text, AnimationClip): all
 // their fields of a serializable type count, whatever their access, since they hold the inspector state
 // behind properties; a stand-in marks runtime-only fields [NonSerialized].
@@ -161,7 +161,7 @@ namespace UnityEngine
 
         // Unity's serializer leaves no serialized field of a game type null: a string is empty, an array or
         // list is empty and a [Serializable] class is a new instance (to a depth of seven), before the data
-        // (a file, a clone) is read into it.
+        // (a file, a clone) is read into a new component or asset.
         internal static void FillDefaults(object o, int depth)
         {
             if (o == null || depth > 7 || IsStandIn(o.GetType()))

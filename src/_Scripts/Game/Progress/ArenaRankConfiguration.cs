@@ -43,7 +43,7 @@ namespace _Scripts.Game.Progress
                 {
                     battleProgress.Progress.ArenaProgres.ArenaRank = 1;
                     battleProgress.Progress.ArenaProgres.MaxArenaReached = 1;
-                    PlayerMovedRankEvent.Invoke(new ArenaMoveEvent(){Current = current, MovedTo = battleProgress.Progress.ArenaProgres.ArenaRank, IsNewArena = true});
+                    PlayerMovedRankEvent.Invoke(new ArenaMoveEvent(){Current = current, MovedTo = battleProgress.Progress.ArenaProgres.ArenaRank, IsNewArena = true, MaxReached = 1});
                 }
                 return;
             }

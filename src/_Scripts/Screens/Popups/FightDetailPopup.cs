@@ -17,6 +17,7 @@ using _Scripts.UI.CombatScreen;
 
 namespace _Scripts.Screens.Popups
 {
+    [View("FightDetailPopup")]
     public class FightDetailPopup : BasePopupScreen
     {
         public HeroHeader OponentPanel;

@@ -24,6 +24,7 @@ namespace _Scripts.Screens.Popups
     /// Popup for a campaign level: shows the opponent, its army and rewards, and starts a fight or
     /// raid after energy is paid.
     /// </summary>
+    [View("LevelDetailPopup")]
     public class LevelDetailPopup : BasePopupScreen
     {
         private Level Level;

@@ -23,6 +23,7 @@ namespace _Scripts.Screens.Popups
     /// Popup showing the current hero's stats, experience, army and spellbook, with a dropdown to
     /// switch heroes and buttons to spend stat points.
     /// </summary>
+    [View("PlayerDetailPopup")]
     public class PlayerDetailPopup : BasePopupScreen
     {
         public TextMeshProUGUI       Caption;

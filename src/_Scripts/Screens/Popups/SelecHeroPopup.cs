@@ -9,6 +9,7 @@ namespace _Scripts.Screens.Popups
     /// Picking a hero closes this popup and opens difficulty selection; the chosen hero is not used
     /// here.
     /// </summary>
+    [Nordedor.Framework.ScreenManager.View("SelecHeroPopup")]
     public class SelecHeroPopup : BasePopupScreen
     {
 

@@ -8,9 +8,10 @@ namespace _Scripts.Screens.Popups
     /// CampaingSelect passes the difficulty chosen by the button to the player account and moves on
     /// to the campaign screen.
     /// </summary>
+    [Nordedor.Framework.ScreenManager.View("SelectDifficultyPopup")]
     public class SelectDifficultyPopup : BasePopupScreen
     {
-        IPlayerAccount player;
+        [Inject] IPlayerAccount player;
 
 
         public void CampaingSelect(int diff)

@@ -20,6 +20,7 @@ using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
 namespace _Scripts.Screens.Popups
 {
 
+    [View("SpellLibraryPopup")]
     public class SpellLibraryPopup : BasePopupScreen
     {
         public SpellLibraryPanel SpellLibrary;
@@ -46,6 +47,7 @@ namespace _Scripts.Screens.Popups
         {
             base.Init(initParams);
             var spells = HeroesScriptableObjectsLoader.Instance.GetAll<Spells.HeroSpell>().GroupBy(x => x.SpellLevel);
+            SpellLibrary.Create(spells.Select(g => new LibrarySpells {Level = g.Key, Spells = g.Select(s => new DynamicHeroSpell {Spell = s}).ToList()}).ToList());
 
             SetupPlayerSpells();
 

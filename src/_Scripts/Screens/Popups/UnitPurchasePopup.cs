@@ -29,6 +29,7 @@ namespace _Scripts.Screens.Popups
     /// Recruitment popup: the player picks unit counts per fraction, sees the running gold total,
     /// and recruits the chosen units into the hero's army.
     /// </summary>
+    [View("UnitPurchasePopup")]
     public class UnitPurchasePopup : BasePopupScreen
     {
         public RecruitmentPanel Recruitment;

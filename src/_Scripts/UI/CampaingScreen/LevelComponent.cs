@@ -31,7 +31,7 @@ namespace _Scripts.UI.CampaingScreen
         public int Id
         {
             get => LevelId;
-            set {  }
+            set { LevelId = value; }
         }
         public void SetId(int id)
         {

@@ -146,17 +146,15 @@ namespace Nordedor.Framework.Utils.TimeManazment.TimedComponents
                 UpdateTimedComponent(component.Value);
             }
 
-            for (int i = 0; i < ExpiredComponents.Count; i++)
+            foreach (var component in ExpiredComponents.ToList())
             {
-                var component = ExpiredComponents[i];
                 ExpireComponent(component);
                 ExpiredComponents.Remove(component);
             }
 
             // Cancellations are applied after expiries in the same tick.
-            for (int i = 0; i < CancelComponents.Count; i++)
+            foreach (var component in CancelComponents.ToList())
             {
-                var component = CancelComponents[i];
                 RemoveComponent(component);
                 CancelComponents.Remove(component);
             }
