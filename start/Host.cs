@@ -170,6 +170,9 @@ namespace Start
             var canvas = Scene.Canvas.transform;
             foreach (var item in Walk(canvas, 0, true))
                 yield return item;
+            // The screens cover the world but for the combat screen, through which the grid is played.
+            if (!(Scene.GameContext._screenManager?.CurrentScreen is _Scripts.UI.CombatScreen.CombatScreen))
+                yield break;
             foreach (var root in Engine.Roots.ToList())
             {
                 if (root == null || root.transform == canvas)

@@ -8,6 +8,7 @@ using _Scripts.Events;
 using _Scripts.Game;
 using _Scripts.Game.Levels;
 using _Scripts.Players;
+using _Scripts.Rewards.TimedRewards;
 using _Scripts.Shop;
 using _Scripts.Sound;
 using _Scripts.UI;
@@ -62,6 +63,7 @@ namespace Start
             scene.Instantiate("Scene/FlyCam").GetComponent<FlyCamService>().MainCamera = camera;
             scene.Instantiate("Sound/SoundFader");
             scene.Instantiate("Campaign/State");
+            scene.Instantiate("Scene/VideoRewardPortions");
 
             var boot = scene.Add<BoothstrapInstaller>("BoothstrapInstaller");
             boot.PlayerDetails = Load<PlayerDetails>("Installers/PlayerDetails");
@@ -133,6 +135,7 @@ namespace Start
         {
             Container.Bind<NavigationPanel>().FromComponentInHierarchy().AsSingle();
             Container.Bind<CampaingProgress>().FromComponentInHierarchy().AsSingle();
+            Container.Bind<VideoRewardPortionManager>().FromComponentInHierarchy().AsSingle();
             Container.Bind(typeof(PlayerAccount), typeof(IPlayerAccount)).To<PlayerAccount>().FromComponentInHierarchy().AsSingle();
         }
     }

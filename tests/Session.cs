@@ -14,12 +14,13 @@ namespace Tests
     {
         public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
         public Host Host { get; private set; }
-        private readonly int exceptionsBefore = Engine.ExceptionCount;
+        private int exceptionsBeforeRestarts;
 
         /// <summary>
-        /// The exceptions the game's code has thrown (and the engine logged) in this session.
+        /// The exceptions the game's code has thrown (and the engine logged) in this session; the engine counts
+        /// from each start.
         /// </summary>
-        public int Exceptions => Engine.ExceptionCount - exceptionsBefore;
+        public int Exceptions => exceptionsBeforeRestarts + Engine.ExceptionCount;
 
         private readonly Action beforeScene;
 
@@ -47,6 +48,7 @@ namespace Tests
         public void Restart()
         {
             Host.Quit();
+            exceptionsBeforeRestarts += Engine.ExceptionCount;
             Host = new Host(DataPath, beforeScene);
             Host.Wait(1);
         }

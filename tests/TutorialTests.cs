@@ -1,0 +1,128 @@
+// The tutorial (job J32): a new player's tutorials start on their screens, highlight their target and go on
+// when it is tapped; back completes the running one; completed ones are saved and don't come back.
+using System.Linq;
+using System.Reflection;
+using _Scripts.Boothstrap;
+using _Scripts.Screens;
+using Nordedor.Framework.Core.Singleton;
+using Nordedor.Framework.TutorialManager;
+using Nordedor.Framework.TutorialManager.OnBoarding;
+using UnityEngine;
+using Xunit;
+
+namespace Tests
+{
+    public class TutorialTests
+    {
+        private static TutorialManager Manager(Session game)
+        {
+            return game.Host.Scene.GameContext.Container.Resolve<TutorialManager>();
+        }
+
+        private static Nordedor.Framework.TutorialManager.Tutorial Named(Session game, string name)
+        {
+            return Manager(game).Tutorials.First(x => x.Name == name);
+        }
+
+        // The finger's tap inside the guide's hole, as the guide's cut-out view reports it (OnClickEvent). The
+        // stand-in's Input has no mouse, so the host's "click" of the target doesn't reach the guide yet.
+        private static void Tap(Session game)
+        {
+            Object.FindObjectOfType<OnBoardingGuidePrefab>().Click();
+            game.Host.Wait(1);
+        }
+
+        [Fact]
+        public void ANewPlayerIsLedToTheBattleAndThroughTheFirstBattleOnce()
+        {
+            using (var game = new Session())
+            {
+                Assert.Contains("Tap Battle to fight your first battle", game.Screen);
+                var guide = Object.FindObjectOfType<OnBoardingGuidePrefab>();
+                Assert.Same(game.Host.Find("BattleButton").transform, guide._Target.transform);
+
+                Tap(game);
+                Assert.DoesNotContain("Tap Battle to fight your first battle", game.Screen);
+                Assert.True(Named(game, "BattleButton").Completed);
+
+                // The battle against the scripted AI: the tutorial waits for the start, the player's turn and
+                // the archers' turn.
+                game.Host.Wait(5);
+                var firstBattle = Named(game, "FirstBattle");
+                Assert.True(firstBattle.Started);
+                for (var turn = 0; turn < 12 && !firstBattle.Completed; turn++)
+                {
+                    game.Do("click DefendButton");
+                    game.Host.Wait(3);
+                }
+                Assert.True(firstBattle.Completed);
+                Assert.Equal(0, game.Exceptions);
+
+                game.Restart();
+                Assert.DoesNotContain("Tap Battle", game.Screen);
+                Assert.Null(Object.FindObjectOfType<OnBoardingGuidePrefab>());
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void BackCompletesTheRunningTutorialForGoodAndTheNextStartsOnItsCondition()
+        {
+            using (var game = new Session())
+            {
+                game.Do("back");
+                game.Host.Wait(1);
+                Assert.DoesNotContain("Tap Battle to fight your first battle", game.Screen);
+                game.Do("click No");
+                game.Restart();
+                Assert.DoesNotContain("Tap Battle", game.Screen);
+                Assert.True(Named(game, "BattleButton").Completed);
+
+                // After the first battle, with its chest in the first slot, the menu points at the chest.
+                game.Host.Scene.GameContext.BattleProgress.Progress.BattlesFought = 1;
+                var menu = Object.FindObjectOfType<MainMenuScreen>();
+                menu.ChestSlots.AddChest(menu.ChestRewards.TutorialChests[0].Chest);
+                game.Restart();
+                Assert.Contains("You won a chest: tap it to unlock it", game.Screen);
+
+                Tap(game);
+                Assert.DoesNotContain("You won a chest", game.Screen);
+                Assert.True(Named(game, "Chest").Completed);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+            [Fact]
+        public void TheCardScreenLeadsToTheRangedUnitThenToTheUpgradeAndItsInfo()
+        {
+            using (var game = new Session())
+            {
+                game.Do("back");
+                game.Host.Wait(1);
+                game.Do("click No");
+                game.Do("click Cards");
+                game.Host.Wait(1);
+                Assert.Contains("This is your ranged unit: tap its card", game.Screen);
+                Tap(game);
+                Assert.Contains("Tap Use to take it into battle", game.Screen);
+                Tap(game);
+                Assert.True(Named(game, "RangedCard").Completed);
+
+                game.Do("click Battle");
+                game.Host.Wait(1);
+                game.Do("click Cards");
+                game.Host.Wait(1);
+                Assert.Contains("This card can be upgraded: tap it", game.Screen);
+                Tap(game);
+                Assert.Contains("Tap Info to see the unit", game.Screen);
+                Tap(game);
+                Assert.True(Named(game, "UnitUpgrade").Completed);
+                Assert.Contains("Tap Upgrade to make the unit stronger", game.Screen);
+                Tap(game);
+                Assert.Contains("Tap Close to go back to your cards", game.Screen);
+                Tap(game);
+                Assert.True(Named(game, "UnitInfo").Completed);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+    }
+}
