@@ -10,6 +10,8 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Host;
 using UnityEngine.UI;
+using Nordedor.Framework.Components;
+using Object = UnityEngine.Object;
 
 namespace Start
 {
@@ -81,7 +83,7 @@ namespace Start
                 case "screen":
                     return ScreenText();
                 case "click":
-                    return Act(argument, go => Pointer.Click(go), "click");
+                    return Act(argument, Tap, "click");
                 case "type":
                     var parts = argument.Split(new[] {' '}, 2);
                     return Act(parts[0], go => Pointer.Type(go, parts.Length > 1 ? parts[1] : ""), "type into");
@@ -102,6 +104,30 @@ namespace Start
                 default:
                     return "commands: screen, click NAME, type NAME TEXT, back, wait SECONDS, quit\n";
             }
+        }
+
+        /// <summary>
+        /// A finger's tap on the object: Input reports it at the object's screen point, and the pointer events
+        /// reach the object unless an overlay that takes the taps (the tutorial's focused view) covers it: its
+        /// panels block around the highlighted area, and the area itself passes a tap on only when it propagates.
+        /// </summary>
+        public bool Tap(GameObject target)
+        {
+            if (!target.activeInHierarchy)
+                return false;
+            var point = Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : target.transform.position;
+            var blocked = false;
+            var overlay = Object.FindObjectsOfType<FocusedRectView>().FirstOrDefault(x => x.isActiveAndEnabled && x._MouseBlock);
+            if (overlay != null && !target.transform.IsChildOf(overlay.transform))
+            {
+                var area = overlay._ClickAbleArea;
+                var inside = area != null && RectTransformUtility.RectangleContainsScreenPoint(area.GetComponent<RectTransform>(), point, Camera.main);
+                blocked = !inside || !overlay._PropagateClickOnArea;
+            }
+            // The frame in which the finger is down, then what the pointer events make of the tap.
+            Engine.Tap(point);
+            Frame();
+            return blocked || Pointer.Click(target);
         }
 
         private string Act(string name, Func<GameObject, bool> action, string verb)

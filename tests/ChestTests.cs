@@ -81,11 +81,13 @@ namespace Tests
 
                 game.Do("click Chest");
                 game.Host.Wait(1);
-                Assert.Contains("CostText: 1", game.Screen);
+                // The price follows the time left, which the device clock takes away as the test runs.
+                var cost = int.Parse(game.Screen.Split('\n').Single(x => x.StartsWith("CostText: ")).Substring(10));
+                Assert.InRange(cost, 1, 2);
                 var gold = Gold.Value;
                 game.Do("click Unlock");
                 game.Host.Wait(1);
-                Assert.Equal(19, Gems.Value);
+                Assert.Equal(20 - cost, Gems.Value);
                 Assert.True(Gold.Value >= gold + 20);
                 RevealRewards(game);
                 Assert.Equal(1, Count(game.Screen, "[Chest]"));

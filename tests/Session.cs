@@ -2,7 +2,9 @@
 // folder per test (kept over restarts within the test), the commands of the start, and the screen as text.
 using System;
 using System.IO;
+using Nordedor.Framework.TutorialManager;
 using Start;
+using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
 
@@ -26,12 +28,19 @@ namespace Tests
 
         /// <summary>
         /// beforeScene changes the loaded assets before each start (the test's own data, e.g. short timers).
+        /// A new player is led by the tutorials, whose overlay takes the taps; a test of another job starts
+        /// without them unless it asks for them.
         /// </summary>
-        public Session(Action beforeScene = null)
+        public Session(Action beforeScene = null, bool tutorials = false)
         {
-            this.beforeScene = beforeScene;
+            this.beforeScene = () =>
+            {
+                if (!tutorials)
+                    Resources.Load<GameObject>("Installers/TutorialManager").GetComponent<TutorialManager>().Tutorials.Clear();
+                beforeScene?.Invoke();
+            };
             Directory.CreateDirectory(DataPath);
-            Host = new Host(DataPath, beforeScene);
+            Host = new Host(DataPath, this.beforeScene);
             Host.Wait(1);
         }
 
@@ -49,7 +58,7 @@ namespace Tests
         {
             Host.Quit();
             exceptionsBeforeRestarts += Engine.ExceptionCount;
-            Host = new Host(DataPath, beforeScene);
+            Host = new Host(DataPath, this.beforeScene);
             Host.Wait(1);
         }
 

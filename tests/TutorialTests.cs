@@ -24,24 +24,25 @@ namespace Tests
             return Manager(game).Tutorials.First(x => x.Name == name);
         }
 
-        // The finger's tap inside the guide's hole, as the guide's cut-out view reports it (OnClickEvent). The
-        // stand-in's Input has no mouse, so the host's "click" of the target doesn't reach the guide yet.
+        // The player's tap on the target the guide highlights, as the start's "click" gives it: the guide's
+        // overlay takes it.
         private static void Tap(Session game)
         {
-            Object.FindObjectOfType<OnBoardingGuidePrefab>().Click();
+            Assert.True(game.Host.Tap(Object.FindObjectOfType<OnBoardingGuidePrefab>()._Target.gameObject));
             game.Host.Wait(1);
         }
 
         [Fact]
         public void ANewPlayerIsLedToTheBattleAndThroughTheFirstBattleOnce()
         {
-            using (var game = new Session())
+            using (var game = new Session(tutorials: true))
             {
                 Assert.Contains("Tap Battle to fight your first battle", game.Screen);
                 var guide = Object.FindObjectOfType<OnBoardingGuidePrefab>();
                 Assert.Same(game.Host.Find("BattleButton").transform, guide._Target.transform);
 
-                Tap(game);
+                game.Do("click BattleButton");
+                game.Host.Wait(1);
                 Assert.DoesNotContain("Tap Battle to fight your first battle", game.Screen);
                 Assert.True(Named(game, "BattleButton").Completed);
 
@@ -68,7 +69,7 @@ namespace Tests
         [Fact]
         public void BackCompletesTheRunningTutorialForGoodAndTheNextStartsOnItsCondition()
         {
-            using (var game = new Session())
+            using (var game = new Session(tutorials: true))
             {
                 game.Do("back");
                 game.Host.Wait(1);
@@ -94,11 +95,14 @@ namespace Tests
             [Fact]
         public void TheCardScreenLeadsToTheRangedUnitThenToTheUpgradeAndItsInfo()
         {
-            using (var game = new Session())
+            using (var game = new Session(tutorials: true))
             {
                 game.Do("back");
                 game.Host.Wait(1);
                 game.Do("click No");
+                // The archer waits outside the hero's army, to be taken in.
+                var player = game.Host.Scene.GameContext.player;
+                player.RemoveUnitFromHero(player.GetHeroCardArmy().First(x => x.Card.Card.Name == "Archer"));
                 game.Do("click Cards");
                 game.Host.Wait(1);
                 Assert.Contains("This is your ranged unit: tap its card", game.Screen);

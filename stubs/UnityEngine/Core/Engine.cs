@@ -94,6 +94,13 @@ namespace UnityEngine.Host
             Input.Press(key);
         }
 
+        // A tap at a screen point, as Input reports it: the left mouse button down during the next frame.
+        public static void Tap(Vector3 screenPoint)
+        {
+            Input.mousePosition = screenPoint;
+            Input.Press(KeyCode.Mouse0);
+        }
+
         // As the device quits: OnApplicationPause(true), then OnApplicationQuit, to every live enabled
         // behaviour; PlayerPrefs saved; then every object destroyed (OnDisable, OnDestroy).
         public static void Quit()

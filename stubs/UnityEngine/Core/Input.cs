@@ -1,6 +1,7 @@
 // Stand-in for Unity's Input, KeyCode, Touch and TouchPhase. No device: nothing is pressed or touched,
-// except the keys the host presses (Engine.PressKey), which are "down" (and held) for exactly one frame
-// and "up" the frame after.
+// except the keys the host presses (Engine.PressKey) and its taps (Engine.Tap, the left mouse button at a
+// screen point, as Unity reports a touch), which are "down" (and held) for exactly one frame and "up" the
+// frame after.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -33,23 +34,21 @@ namespace UnityEngine
 
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return down.Contains(KeyCode.Mouse0 + button);
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return false;
+            return up.Contains(KeyCode.Mouse0 + button);
         }
 
         public static bool GetMouseButton(int button)
         {
-            return false;
+            return down.Contains(KeyCode.Mouse0 + button);
         }
 
-        public static Vector3 mousePosition
-        {
-            get { return Vector3.zero; }
-        }
+        // Where the host's last tap was, in screen points.
+        public static Vector3 mousePosition { get; internal set; }
 
         public static int touchCount
         {
@@ -83,6 +82,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
+            mousePosition = Vector3.zero;
             queued.Clear();
             down.Clear();
             up.Clear();
