@@ -1,6 +1,6 @@
 // Stand-in for Sound Manager Pro's SoundManager and SoundConnection (global namespace, as in the plug-in):
 // no sound is played. It keeps the music and sound-effect mute state and the current sound connection
-// (the music set for a level or screen); sound effects are accepted and dropped. The plug-in's enums
+// (the music set for a level or screen), and logs their changes; sound effects are accepted and dropped. The plug-in's enums
 // (SoundDuckingSetting, SoundPocketType) are in src.
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,11 +37,13 @@ public class SoundManager : antilunchbox.Singleton<SoundManager>
     public static void MuteMusic(bool toggle)
     {
         musicMuted = toggle;
+        Debug.Log("music " + (toggle ? "muted" : "on"));
     }
 
     public static void MuteSFX(bool toggle)
     {
         sfxMuted = toggle;
+        Debug.Log("sound effects " + (toggle ? "muted" : "on"));
     }
 
     public static bool IsMusicMuted()
@@ -72,9 +74,10 @@ public class SoundManager : antilunchbox.Singleton<SoundManager>
 
     public static void PlayConnection(SoundConnection connection)
     {
-        if (connection != null)
+        if (connection != null && connection != current)
         {
             current = connection;
+            Debug.Log("music: " + (connection.level == "" ? "(scene default)" : connection.level) + (musicMuted ? " (muted)" : ""));
         }
     }
 
