@@ -64,6 +64,7 @@ namespace Start
             scene.Instantiate("Sound/SoundFader");
             scene.Instantiate("Campaign/State");
             scene.Instantiate("Scene/VideoRewardPortions");
+            scene.Instantiate("Scene/PlayerRewards");
 
             var boot = scene.Add<BoothstrapInstaller>("BoothstrapInstaller");
             boot.PlayerDetails = Load<PlayerDetails>("Installers/PlayerDetails");

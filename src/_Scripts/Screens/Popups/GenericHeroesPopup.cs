@@ -82,9 +82,8 @@ namespace _Scripts.Screens.Popups
         public void Confirm1ActionClick()
         {
             Confirm?.Invoke();
-            // The action runs before the popup closes, and the close uses CloseLastPopup, so any
-            // popup opened by the action is the one that closes.
-            _screenManager.CloseLastPopup();
+            // Closes this popup, not one that the action opened (the battle's result after leaving).
+            _screenManager.ClosePopup(GetType());
         }
 
         public void DeclineActionClick()

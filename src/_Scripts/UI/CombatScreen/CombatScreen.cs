@@ -175,9 +175,9 @@ namespace _Scripts.UI.CombatScreen
             gameBacgroundService.SetBackground(arenaObject.MapBackground, Color.white);
             CheckAutoFight(players);
             CombatStateMachine.SetupPlayers(players, arenaObject);
-            // The cast assumes player 0's hero is a CardsPlayerHero and throws otherwise. It must
-            // come after SetupPlayers.
-            BattleStats.Player = (CardsPlayerHero)CombatStateMachine.GetPlayer(0).PlayerHero;
+            // Only a card hero (an arena battle's) has battle stats; a versus battle's leaves them
+            // empty. It must come after SetupPlayers.
+            BattleStats.Player = CombatStateMachine.GetPlayer(0).PlayerHero as CardsPlayerHero;
             CombatStateMachine.StartGame();
             InfoPanell.text = string.Empty;
             Pass.interactable = true;

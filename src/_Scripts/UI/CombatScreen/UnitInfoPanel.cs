@@ -83,9 +83,8 @@ namespace _Scripts.UI.CombatScreen
             // Both sides are cast to float so that integer division does not floor the fill to 0
             // below full health; e.g. 30/40 gives 0.75.
             HealthFill.fillAmount = (float) unit.CurrentHealth / (float) unit.MaxHealth;
-            // The cast throws if the unit is not a HeroesCardUnit, so only such units can be shown
-            // here.
-            LevelText.text = ((HeroesCardUnit) unit).LevelText.text;
+            // Only a card unit shows its level.
+            LevelText.text = unit is HeroesCardUnit card ? card.LevelText.text : "";
             BaseHealthColor = PlayerColors.GetColor(unit.PlayerNumber);
             ColorPlayerComponents();
             ShowBuffs();

@@ -30,8 +30,8 @@ namespace _Scripts.UI.CombatScreen
         {
             Icon.sprite = Unit.Icon;
             Label.text = Unit.UnitStackCount.ToString();
-            // Throws unless Unit is a HeroesCardUnit.
-            Level.text = ((HeroesCardUnit) Unit).LevelText.text;
+            // Only a card unit shows its level.
+            Level.text = Unit is HeroesCardUnit card ? card.LevelText.text : "";
             Background.color = PlayerColors.GetColor(Unit.PlayerNumber);
             HealthBar.color = PlayerColors.GetColor(Unit.PlayerNumber);
             // Player 0 faces right; every other player's icon is mirrored horizontally.

@@ -39,11 +39,11 @@ namespace _Scripts.UI.SetupScreen
         {
             base.Init(initParams);
             _unitOrder.Create(UnitsToChoseFrom.ToList());
+            PlayerOneSetup.Init();
+            PlayerTwoSetup.Init();
             // By default side two is AI and side one is human.
             PlayerTwoSetup.HeroesPlayer.Player.Player = new HeroesSimpleAiPlayer();
             PlayerOneSetup.HeroesPlayer.Player.Player = new HeroesHumanPlayer();
-            PlayerOneSetup.Init();
-            PlayerTwoSetup.Init();
         }
 
         public void OnPlayer2AI(bool isAi)

@@ -221,6 +221,8 @@ namespace External_Assets.TBS_Framework.Scripts.Core
 
         private void GenerateUnits(List<IPlayerSetup> players)
         {
+            // A versus battle's setups are of unit templates: the legacy generator beside the card one places them.
+            unitGenerator = GetComponents<IUnitGenerator>().FirstOrDefault(x => x is HeroesUnitGenerator == players.All(p => p is HeroesPlayerSetup)) ?? unitGenerator;
             if (unitGenerator != null)
             {
                 _units = unitGenerator.SpawnPlayerUnits(Cells, players);

@@ -36,10 +36,10 @@ namespace External_Assets.TBS_Framework.Scripts.Core
             // clone takes them.
             unit.SetUnit(heroesPlayerSetup.PersistLoses ? unitSO : unitSO.Clone());
             unit.PlayerNumber = heroesPlayer.Player.PlayerNumber;
+            // Initialize runs after stack and owner are set; it finds the animator the orientation needs.
+            unit.Initialize();
             // Player 0 faces left to right and every other player faces right to left.
             unit.SetUnitOrientation(heroesPlayer.Player.PlayerNumber == 0 ? UnitOrientation.FromLeftToRight : UnitOrientation.FromRightToLeft);
-            // Initialize runs last, after stack, owner and orientation are set.
-            unit.Initialize();
         }
 
         public override void DestroyUnit(IUnit unit)

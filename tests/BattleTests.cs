@@ -1,0 +1,352 @@
+// The arena battle (jobs J3, J4, J5, J14, J39): the Battle button, through the pre-fight popup when the army is
+// wounded, flies the camera into the battle against a generated opponent; the battle is played by clicks, by the
+// AI or by auto-fight to its result popup, whose rewards and losses stay with the player; the versus battle
+// between two armies of unit templates; then the battle's rules through the game's code.
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using _Scripts.Boothstrap;
+using _Scripts.Cards;
+using _Scripts.Game;
+using _Scripts.Players;
+using _Scripts.Spells;
+using _Scripts.UI.Rewards;
+using _Scripts.UI.SetupScreen;
+using _Scripts.Units;
+using _Scripts.Units.UnitDefenseTypes;
+using External_Assets.TBS_Framework.Scripts.Core;
+using Nordedor.Framework.Core.Singleton;
+using UnityEngine;
+using Pointer = UnityEngine.Host.Pointer;
+using Xunit;
+
+namespace Tests
+{
+    public class BattleTests
+    {
+        // The game's singleton forgets an earlier session's shutdown (see TutorialTests); a fixed seed.
+        private static void Fresh()
+        {
+            typeof(SingletonMono<GameContext>).GetField("m_ShuttingDown", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, false);
+            Random.InitState(7);
+        }
+
+        private static PlayerDetails Player(Session game)
+        {
+            return game.Host.Scene.GameContext.player;
+        }
+
+        private static void Click(Session game, string name, float wait = 1)
+        {
+            var answer = game.Do("click " + name);
+            Assert.True(answer == "", answer + game.Screen);
+            game.Host.Wait(wait);
+        }
+
+        // Past the first tutorial: back completes the guide, No keeps the game running.
+        private static void PastTutorial(Session game)
+        {
+            game.Do("back");
+            game.Host.Wait(1);
+            game.Do("click No");
+            game.Host.Wait(1);
+        }
+
+        private static GridCombatStateMachine Grid()
+        {
+            return Object.FindObjectOfType<GridCombatStateMachine>();
+        }
+
+        private static IUnit Unit(string name)
+        {
+            return Grid().Units.FirstOrDefault(x => ((Component) x).name == name);
+        }
+
+        // A stack's health as one number: units, then the top unit's health.
+        private static int Health(IUnit unit)
+        {
+            return unit.UnitStackCount * 1000 + unit.CurrentHealth;
+        }
+
+        // Runs the battle until the named unit of the human side waits for its orders.
+        private static void UntilTurnOf(Session game, string unit)
+        {
+            for (var i = 0; i < 200 && !(Grid().CurrentPlayingUnit?.Name == unit && Grid().CurrentPlayingUnit.PlayerNumber == 0
+                && Grid().State is CellGridStateUnitSelected); i++)
+                game.Host.Wait(0.5f);
+            Assert.Equal(unit, Grid().CurrentPlayingUnit?.Name);
+        }
+
+        // A player past the first battles (no tutorial, the simple AI) in the first arena, where auto-fight shows.
+        private static void Veteran(Session game)
+        {
+            PastTutorial(game);
+            var progress = game.Host.Scene.GameContext.BattleProgress.Progress;
+            progress.BattlesFought = 3;
+            progress.BattlesWon = 1;
+            progress.ArenaProgres.ArenaRank = 1;
+        }
+
+        [Fact]
+        public void BattleWithAWoundedArmyGoesThroughThePreFightPopupIntoTheBattle()
+        {
+            using (var game = new Session(Fresh))
+            {
+                PastTutorial(game);
+                var stack = Player(game).PlayerArmy.Army.First(x => x.UnitTemplate.name == "Swordsman");
+                stack.Count = stack.MaxCount - 3;
+                Player(game).ResumeHealing();
+                Click(game, "BattleButton");
+                var screen = game.Screen;
+                Assert.Contains("Fight anyway", screen);
+                Assert.Contains("free", screen);
+                Click(game, "HealButton");
+                Assert.Equal(stack.MaxCount, stack.Count);
+                Assert.Contains("[FightButton]", game.Screen);
+                Click(game, "FightButton", 5);
+                screen = game.Screen;
+                Assert.Contains("[DefendButton]", screen);
+                Assert.Contains("[Swordsman player  0]", screen);
+                Assert.Contains("player  1]", screen);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+    
+        [Fact]
+        public void TheHumanMovesAttacksWaitsDefendsCastsChangesSpeedTurnsOnAutoAndLeaves()
+        {
+            using (var game = new Session(Fresh))
+            {
+                Veteran(game);
+                var spells = Player(game).SpellCardService;
+                spells.AddHeroesCard(spells.GetHeroesCard(Resources.Load<HeroSpell>("Data/Spells/Fireball").Card), 1);
+                Click(game, "Cards");
+                Click(game, "Spells");
+                Click(game, "Fireball");
+                Click(game, "Use");
+                Click(game, "Battle");
+                Click(game, "BattleButton", 4);
+                Assert.Contains("[AutoFightToggle] (off)", game.Screen);
+
+                Click(game, "SpeedButton");
+                Assert.Contains("2x", game.Screen);
+                Assert.Equal(2, Time.timeScale);
+
+                // The griffin opens with a fireball on the enemy swordsmen (one spell a turn) and waits.
+                UntilTurnOf(game, "Griffin");
+                var swordsmen = Unit("Swordsman player  1");
+                var health = Health(swordsmen);
+                Click(game, "SpellBookButton");
+                Click(game, "Fireball");
+                Click(game, "Swordsman player  1", 3);
+                Assert.Contains("Mana: 6/12", game.Screen);
+                Assert.True(Health(swordsmen) < health);
+                Assert.Contains("[SpellBookButton] (locked)", game.Screen);
+                Click(game, "WaitButton");
+                Assert.Equal("Archer", Grid().CurrentPlayingUnit.Name);
+
+                // The archers shoot the skeletons (a first click aims, a second shoots); the swordsmen defend.
+                var skeletons = Unit("Skeleton player  1");
+                health = Health(skeletons);
+                Click(game, "Skeleton player  1");
+                Click(game, "Skeleton player  1", 3);
+                Assert.True(Health(skeletons) < health);
+                UntilTurnOf(game, "Swordsman");
+                Click(game, "DefendButton", 3);
+
+                // The griffin's turn comes back after the others: it moves, then defends.
+                UntilTurnOf(game, "Griffin");
+                Click(game, "Cell 3,2", 3);
+                Assert.Equal("Cell 3,2", Unit("Griffin player  0").FrontCell.name);
+                Click(game, "DefendButton", 3);
+
+                // Next turn the griffin flies to an enemy and attacks it in melee.
+                UntilTurnOf(game, "Griffin");
+                Assert.Equal(2, Grid().CurrentTurn);
+                var target = Grid().Units.First(x => x.PlayerNumber == 1);
+                health = Health(target);
+                Click(game, ((Component) target).name);
+                Click(game, ((Component) target).name, 4);
+                Assert.True(!target.Alive || Health(target) < health);
+                Assert.True(Unit("Griffin player  0").FrontCell.GetDistance(target.FrontCell) <= 1 || !target.Alive);
+
+                // Auto-fight gives the human side to the AI; leaving asks first, then shows the partial result.
+                Click(game, "AutoFightToggle");
+                Assert.Contains("[AutoFightToggle] (on)", game.Screen);
+                Assert.IsNotType<HeroesHumanPlayer>(Grid().GetPlayer(0).Player);
+                Click(game, "LeaveButton");
+                Assert.Contains("When you leave your dead units will be lost.", game.Screen);
+                Click(game, "Yes", 2);
+                Assert.Contains("[CloseButton]", game.Screen);
+                Assert.Empty(Grid().Units);
+                Assert.Equal(1, Time.timeScale);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void TheResultShowsTheWinLossesAndRewardsAndContinueGrantsThem()
+        {
+            using (var game = new Session(Fresh))
+            {
+                Veteran(game);
+                var player = Player(game);
+                var hero = (CardsPlayerHero) player.PlayerHero;
+                var army = player.GetHeroCardArmy().Select(x => x.Stack).ToList();
+                var before = army.Sum(x => x.Count);
+                Click(game, "BattleButton", 4);
+                // A stronger opponent than the generated one, so that the hero's army loses units.
+                Grid().Units.Where(x => x.PlayerNumber == 1).ToList().ForEach(x => ((HeroesCardUnit) x).UnitStack.Count = 20);
+                GameResult result = null;
+                Grid().GameEnded += (sender, ended) => result = ended;
+                Click(game, "AutoFightToggle");
+                for (var i = 0; i < 120 && !game.Screen.Contains("[CloseButton]"); i++)
+                    game.Host.Wait(1);
+
+                var win = result.Result.First(x => x.Player.PlayerNumber == 0).Win;
+                var screen = game.Screen;
+                Assert.Contains(win ? "HeaderWin: Victory!" : "HeaderLose: Defeat", screen);
+                var lost = before - army.Sum(x => x.Count);
+                Assert.True(lost > 0);
+                Assert.Contains("Title: Losses", screen);
+                // The rewards by the battle's reward rules (score and hero experience; none of a kind that is 0 or
+                // lost), each shown.
+                var rewards = Object.FindObjectsOfType<RewardScript>().ToDictionary(x => x.Reward.Type.name, x => x.Reward.Value);
+                Assert.All(rewards.Keys, x => Assert.Contains("Description: " + x, screen));
+                Assert.True(!win || rewards.ContainsKey("Score"));
+                var experience = hero.Experience;
+
+                Click(game, "CloseButton", 3);
+                Assert.Contains("[BattleButton]", game.Screen);
+                Assert.Equal(System.Math.Max(0, rewards.GetValueOrDefault("Score")), player.Score);
+                Assert.Equal(experience + rewards.GetValueOrDefault("HeroExperience"), hero.Experience);
+                Assert.Equal(before - lost, army.Sum(x => x.Count));
+                Assert.Equal(4, game.Host.Scene.GameContext.BattleProgress.Progress.BattlesFought);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void TurnOrderFollowsInitiativeAndDamageFollowsAttackAndDefence()
+        {
+            using (var game = new Session(Fresh))
+            {
+                Veteran(game);
+                Click(game, "BattleButton", 4);
+                var grid = Grid();
+
+                // Higher initiative first; on a tie the sides alternate from the turn's starting player.
+                foreach (var starting in new[] { 0, 1 })
+                {
+                    var order = grid.GetTurnOrder(starting);
+                    Assert.Equal(grid.Units.Count, order.Count);
+                    for (var i = 1; i < order.Count; i++)
+                        Assert.True(order[i - 1].Initiative >= order[i].Initiative);
+                    var tie = order.Where(x => x.Name == "Swordsman").ToList();
+                    Assert.NotEqual(tie[0].PlayerNumber, tie[1].PlayerNumber);
+                }
+                // The alternation goes on from group to group: after the griffin and the archers (player 0), the
+                // enemy's swordsmen come first.
+                Assert.Equal(new[] { "Griffin0", "Archer0", "Swordsman1", "Swordsman0", "Skeleton1" },
+                    grid.GetTurnOrder(0).Select(x => x.Name + x.PlayerNumber).ToArray());
+
+                // A hit of the whole stack lies between the lowest and the highest roll; more attack against the
+                // same defence hits harder, and the killed units follow from the damage and the target's health.
+                var swordsmen = Unit("Swordsman player  0");
+                var skeletons = Unit("Skeleton player  1");
+                ((HeroesCardUnit) skeletons).UnitStack.Count = 100;
+                var player = grid.GetPlayer(0);
+                var preview = BattleCalculations.CalculateAttackPreview(swordsmen, skeletons, player, 1);
+                for (var i = 0; i < 20; i++)
+                {
+                    var hit = BattleCalculations.CalculateAttack(swordsmen, skeletons, player, 1, true);
+                    Assert.InRange(hit.FullDamage, preview.Minimum.FullDamage, preview.Maximum.FullDamage);
+                }
+                swordsmen.UnitStats.Attack += 10;
+                Assert.True(BattleCalculations.CalculateAttackPreview(swordsmen, skeletons, player, 1).Minimum.FullDamage > preview.Minimum.FullDamage);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void MeleeHitsAreRetaliatedAndTheBattleEndsWhenOneSideHasNoUnits()
+        {
+            // The test's own data: swordsmen that strike back (the catalogue's units only defend).
+            using (var game = new Session(() =>
+            {
+                Fresh();
+                var retaliation = ScriptableObject.CreateInstance<_Scripts.Units.UnitAttackTypes.RetaliationDefense>();
+                retaliation.HitEffect = Resources.Load<BasicDefense>("Data/UnitTypes/BasicDefense").HitEffect;
+                Resources.Load<UnitTemplateCard>("Data/Units/Swordsman").Defenses[0].DefenseType = retaliation;
+            }))
+            {
+                Veteran(game);
+                Click(game, "BattleButton", 4);
+                var grid = Grid();
+                grid.Units.Where(x => x.PlayerNumber == 1).ToList().ForEach(x => ((HeroesCardUnit) x).UnitStack.Count = 12);
+                var hits = new List<AttackEventArgs>();
+                var died = new List<IUnit>();
+                GameResult ended = null;
+                grid.UnitAttcaked += (sender, e) => hits.Add(e);
+                grid.UnitDied += (sender, unit) => died.Add(unit);
+                grid.GameEnded += (sender, result) => ended = result;
+                var units = grid.Units.ToList();
+                Click(game, "AutoFightToggle");
+                for (var i = 0; i < 120 && ended == null; i++)
+                    game.Host.Wait(1);
+
+                Assert.NotNull(ended);
+                // Each counter answers the hit just before it: the hit's defender strikes its attacker back.
+                var counters = hits.Where(x => x.Damage.IsCounter).ToList();
+                Assert.NotEmpty(counters);
+                foreach (var counter in counters)
+                {
+                    var hit = hits[hits.IndexOf(counter) - 1];
+                    Assert.False(hit.Damage.IsCounter);
+                    Assert.Same(hit.Defender, counter.Attacker);
+                    Assert.Same(hit.Attacker, counter.Defender);
+                }
+                // The losing side has no unit left, and each dead stack was reported once.
+                var winner = ended.Result.Single(x => x.Win).Player.PlayerNumber;
+                Assert.All(units.Where(x => x.PlayerNumber != winner), x => Assert.Contains(x, died));
+                Assert.Equal(died.Count, died.Distinct().Count());
+                Assert.All(died, x => Assert.False(x.Alive));
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void VersusBuildsTwoArmiesFromTemplatesAndTwoAIsPlayItToTheResult()
+        {
+            using (var game = new Session(Fresh))
+            {
+                PastTutorial(game);
+                Click(game, "Versus");
+                var sides = Object.FindObjectsOfType<PlayerUnitsSetupPanel>().OrderBy(x => x.name).ToArray();
+                Assert.True(Pointer.Drag(game.Host.Find("Swordsman"), sides[0].gameObject));
+                Assert.True(Pointer.Drag(game.Host.Find("Archer"), sides[0].gameObject));
+                Assert.True(Pointer.Drag(game.Host.Find("Skeleton"), sides[1].gameObject));
+                game.Host.Wait(1);
+                Assert.Equal("", game.Do("type PlayerOne/Stacks/UnitStackSlot(Clone)/Count 10"));
+                Assert.Equal("", game.Do("type PlayerTwo/Stacks/UnitStackSlot(Clone)/Count 60"));
+                Assert.Equal(new[] { 10, 1 }, sides[0].HeroesPlayer.Units.Select(x => x.Count).ToArray());
+                Assert.Equal("Skeleton", sides[1].HeroesPlayer.Units.Single().UnitTemplate.name);
+                Click(game, "Player1AI");
+                Assert.Contains("[Player1AI] (on)", game.Screen);
+
+                // Two AIs play it out with the template units; the result comes without rewards.
+                Click(game, "StartButton", 3);
+                Assert.All(Grid().Units, x => Assert.IsType<HeroesUnit>(x));
+                Assert.Contains("[Skeleton player  1]", game.Screen);
+                for (var i = 0; i < 120 && !game.Screen.Contains("[CloseButton]"); i++)
+                    game.Host.Wait(1);
+                Assert.Contains("HeaderLose: Defeat", game.Screen);
+                Assert.DoesNotContain("Description: Score", game.Screen);
+                Click(game, "CloseButton");
+                Assert.Contains("[StartButton]", game.Screen);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+    }
+}
