@@ -84,6 +84,14 @@ namespace Start
                     return ScreenText();
                 case "click":
                     return Act(argument, Tap, "click");
+                case "drag":
+                    var ends = argument.Split(new[] {" to "}, 2, StringSplitOptions.None);
+                    if (ends.Length < 2)
+                        return "drag SOURCE to DESTINATION\n";
+                    var destination = Find(ends[1].Trim());
+                    if (destination == null)
+                        return $"nothing named {ends[1].Trim()} is on the screen\n";
+                    return Act(ends[0].Trim(), go => Pointer.Drag(go, destination), "drag");
                 case "type":
                     var parts = argument.Split(new[] {' '}, 2);
                     return Act(parts[0], go => Pointer.Type(go, parts.Length > 1 ? parts[1] : ""), "type into");
@@ -102,7 +110,7 @@ namespace Start
                     Quit();
                     return "";
                 default:
-                    return "commands: screen, click NAME, type NAME TEXT, back, wait SECONDS, quit\n";
+                    return "commands: screen, click NAME, drag NAME to NAME, type NAME TEXT, back, wait SECONDS, quit\n";
             }
         }
 

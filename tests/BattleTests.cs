@@ -24,11 +24,9 @@ namespace Tests
 {
     public class BattleTests
     {
-        // The game's singleton forgets an earlier session's shutdown (see TutorialTests); a fixed seed.
+        // A fixed seed.
         private static void Fresh()
         {
-            typeof(SingletonMono<GameContext>).GetField("m_ShuttingDown", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, false);
             Random.InitState(7);
         }
 
@@ -223,6 +221,38 @@ namespace Tests
                 Assert.Equal(experience + rewards.GetValueOrDefault("HeroExperience"), hero.Experience);
                 Assert.Equal(before - lost, army.Sum(x => x.Count));
                 Assert.Equal(4, game.Host.Scene.GameContext.BattleProgress.Progress.BattlesFought);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
+        public void HexDistancesNeighboursAndReachableCellsFollowTheGrid()
+        {
+            using (var game = new Session(Fresh))
+            {
+                Veteran(game);
+                Click(game, "BattleButton", 4);
+                for (var i = 0; i < 200 && !(Grid().State is CellGridStateUnitSelected && Grid().CurrentPlayingUnit.PlayerNumber == 0); i++)
+                    game.Host.Wait(0.5f);
+                var cells = Grid().Cells;
+                Cell At(int x, int y) => cells.Single(c => c.OffsetCoord == new Vector2(x, y));
+                Assert.Equal(0, At(4, 2).GetDistance(At(4, 2)));
+                Assert.Equal(8, At(0, 0).GetDistance(At(8, 0)));
+                Assert.Equal(At(0, 0).GetDistance(At(8, 4)), At(8, 4).GetDistance(At(0, 0)));
+                var around = At(4, 2).GetNeighbours(cells);
+                Assert.Equal(6, around.Count);
+                Assert.All(around, c => Assert.Equal(1, c.GetDistance(At(4, 2))));
+                Assert.Equal(2, At(0, 0).GetNeighbours(cells).Count);
+
+                var unit = Grid().CurrentPlayingUnit;
+                var reachable = unit.GetAvailableDestinations(cells);
+                Assert.NotEmpty(reachable);
+                Assert.All(reachable, c =>
+                {
+                    Assert.False(c.IsTaken);
+                    Assert.InRange(c.GetDistance(unit.FrontCell), 1, unit.MovementPoints);
+                });
+                Assert.Contains(reachable, c => c.GetDistance(unit.FrontCell) == unit.MovementPoints);
                 Assert.Equal(0, game.Exceptions);
             }
         }
