@@ -128,5 +128,46 @@ namespace Tests
                 Assert.Equal(0, game.Exceptions);
             }
         }
+
+        [Fact]
+        public void ASpellAndAHeroLevelLeadToTheSpellbookAndTheHeroStats()
+        {
+            // The test's own data: only the spell and hero tutorials on the card screen.
+            using (var game = new Session(() => Resources.Load<GameObject>("Installers/TutorialManager").GetComponent<TutorialManager>()
+                .Tutorials.RemoveAll(x => x.Name is "RangedCard" or "UnitUpgrade" or "UnitInfo"), tutorials: true))
+            {
+                game.Do("back");
+                game.Host.Wait(1);
+                game.Do("click No");
+                game.Host.Wait(1);
+                var player = game.Host.Scene.GameContext.player;
+                var spells = player.SpellCardService;
+                spells.AddHeroesCard(spells.GetHeroesCard(Resources.Load<_Scripts.Spells.HeroSpell>("Data/Spells/Fireball").Card), 1);
+                game.Do("click Cards");
+                game.Host.Wait(1);
+                Assert.Contains("Tap Spells to see your spells", game.Screen);
+                Tap(game);
+                Assert.Contains("Tap the spell's card", game.Screen);
+                Tap(game);
+                Assert.Contains("Tap Use to give the spell to your hero", game.Screen);
+                Tap(game);
+                Assert.True(Named(game, "SpellCard").Completed);
+
+                player.AddHeroExperience(100);
+                game.Do("click Battle");
+                game.Host.Wait(1);
+                game.Do("click Cards");
+                game.Host.Wait(1);
+                Assert.Contains("Your hero has a new level: tap the hero's card", game.Screen);
+                Tap(game);
+                Tap(game);
+                Assert.True(Named(game, "HeroLevelUp").Completed);
+                Assert.Contains("Spend your hero's points on stats", game.Screen);
+                for (var step = 0; step < 6; step++)
+                    Tap(game);
+                Assert.True(Named(game, "HeroStats").Completed);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
     }
 }
