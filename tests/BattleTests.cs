@@ -112,6 +112,47 @@ namespace Tests
         }
     
         [Fact]
+        public void ThePreFightPopupHealsForGoldOrByAnAdOrLetsTheWoundedArmyFight()
+        {
+            using (var game = new Session(Fresh))
+            {
+                PastTutorial(game);
+                game.Host.Scene.GameContext.GameStateHandler.GameState.FreeRefils = 0;
+                var stack = Player(game).PlayerArmy.Army.First(x => x.UnitTemplate.name == "Swordsman");
+                var gold = Resources.Load<Nordedor.Framework.Currencies.ScriptableObjects.GameCurrency>("Currencies/Gold");
+
+                stack.Count = stack.MaxCount - 3;
+                Player(game).ResumeHealing();
+                Click(game, "BattleButton");
+                Assert.DoesNotContain("free", game.Screen);
+                var before = gold.Value;
+                Click(game, "HealButton");
+                Assert.Equal(stack.MaxCount, stack.Count);
+                Assert.True(gold.Value < before);
+                game.Do("back");
+                game.Host.Wait(1);
+
+                stack.Count = stack.MaxCount - 3;
+                Player(game).ResumeHealing();
+                Click(game, "BattleButton");
+                before = gold.Value;
+                Click(game, "VideoHealButton", 2);
+                Assert.Equal(stack.MaxCount, stack.Count);
+                Assert.Equal(before, gold.Value);
+                game.Do("back");
+                game.Host.Wait(1);
+
+                stack.Count = stack.MaxCount - 3;
+                Player(game).ResumeHealing();
+                Click(game, "BattleButton");
+                Click(game, "FightAnywayButton", 5);
+                Assert.Contains("[DefendButton]", game.Screen);
+                Assert.Equal(stack.MaxCount - 3, stack.Count);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
         public void TheHumanMovesAttacksWaitsDefendsCastsChangesSpeedTurnsOnAutoAndLeaves()
         {
             using (var game = new Session(Fresh))
