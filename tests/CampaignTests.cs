@@ -1,12 +1,12 @@
-// The legacy campaign: the map, a level's details, energy spent on a fight or a raid and refused without it,
-// energy refilling, the difficulty choice and the saved progress (jobs J40, J46).
+// The legacy campaign: the map, a level's details, units recruited with gold, a won level unlocking the next with
+// its rewards, energy spent on a fight or a raid and refused without it, energy refilling, the difficulty choice and
+// the saved progress (jobs J40, J41, J46).
 using System.Linq;
 using _Scripts.Game;
 using _Scripts.Game.Levels;
 using _Scripts.Screens.Popups;
 using Nordedor.Framework.EnergySystem;
 using UnityEngine;
-using UnityEngine.Host;
 using Xunit;
 
 namespace Tests
@@ -18,8 +18,48 @@ namespace Tests
         private static void OpenLevel(Session game, int id)
         {
             var level = Object.FindObjectsOfType<_Scripts.UI.CampaingScreen.LevelComponent>().First(x => x.Id == id);
-            Pointer.Click(level.gameObject);
+            game.Host.Tap(level.gameObject);
             game.Host.Wait(2);
+        }
+
+        [Fact]
+        public void RecruitedUnitsWinTheFirstLevelWhichUnlocksTheNextAndPaysItsRewards()
+        {
+            using (var game = new Session(() => Random.InitState(3)))
+            {
+                // Auto-fight shows from the first arena on.
+                game.Host.Scene.GameContext.BattleProgress.Progress.ArenaProgres.ArenaRank = 1;
+                var gold = Resources.Load<Nordedor.Framework.Currencies.ScriptableObjects.InGameCurrency>("Campaign/Gold");
+                game.Do("click Campaign");
+                game.Host.Wait(1);
+                game.Do("click Recruit");
+                game.Host.Wait(2);
+                for (var i = 0; i < 10; i++)
+                    game.Do("click Plus");
+                for (var i = 0; i < 5; i++)
+                    game.Do("click Plus#2");
+                Assert.Contains("TotalCost: 350", game.Screen);
+                game.Do("click RecruitUnits");
+                game.Host.Wait(2);
+                Assert.Equal(150, gold.Value);
+                game.Do("back");
+                game.Host.Wait(1);
+
+                OpenLevel(game, 1);
+                game.Do("click Fight");
+                game.Host.Wait(6);
+                game.Do("click AutoFightToggle");
+                for (var i = 0; i < 90 && !game.Screen.Contains("[CloseButton]"); i++)
+                    game.Host.Wait(2);
+                Assert.Contains("HeaderWin: Victory!", game.Screen);
+                game.Do("click CloseButton");
+                game.Host.Wait(3);
+                var progress = game.Host.Scene.GameContext.Container.Resolve<ICampaingProgress>();
+                Assert.True(progress.IsLevelUnlocked(2));
+                Assert.Equal(1, progress.LevelCompletedTimes(1));
+                Assert.Equal(250, gold.Value);
+                Assert.Equal(0, game.Exceptions);
+            }
         }
 
         [Fact]

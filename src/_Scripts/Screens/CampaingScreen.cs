@@ -14,6 +14,7 @@ using Zenject;
 using DG.Tweening;
 using _Scripts.UI.CampaingScreen;
 using _Scripts.UI.CombatScreen;
+using _Scripts.Units;
 
 namespace _Scripts.Screens
 {
@@ -198,7 +199,14 @@ namespace _Scripts.Screens
                 new HeroesPlayerSetup
                 {
                     Player = this.playerFactory.ConstructDefaultPlayer(0, this.playerAccount),
-                    PersistLoses = true
+                    PersistLoses = true,
+                    Units = this.playerAccount.PlayerHero.GetArmy<UnitStack, UnitTemplate>().Army
+                },
+                // The level's opponent, played by the AI.
+                new HeroesPlayerSetup
+                {
+                    Player = new HeroesPlayer {Player = new HeroesSimpleAiPlayer(), HeroEffects = this.playerFactory.BasicHeroEffects, PlayerNumber = 1, playerHero = level.Definition.Oponent},
+                    Units = level.Definition.Oponent.Units.Army
                 }
             };
         }

@@ -15,6 +15,7 @@ using System.Linq;
 using _Scripts.Cards;
 using Nordedor.Framework.Core.Extensions;
 using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
+using _Scripts.Game;
 
 
 namespace _Scripts.Screens.Popups
@@ -48,7 +49,7 @@ namespace _Scripts.Screens.Popups
         private Action OnBackClick;
 
         [Inject]
-        private PlayerDetails player;
+        private IPlayerAccount player;
 
         public override void Back()
         {
@@ -167,7 +168,7 @@ namespace _Scripts.Screens.Popups
         public void HeroChange(int index)
         {
             var hero = player.PlayerHeroes[index];
-            player.ChangeHero(hero);
+            player.ChnageHero(hero);
             SetDetails(hero);
         }
 

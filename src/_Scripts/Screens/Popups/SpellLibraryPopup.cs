@@ -16,6 +16,7 @@ using Nordedor.Framework.UnityComponents.Extensions;
 using _Scripts.Cards.Spells;
 using UnityEngine.Animations;
 using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
+using _Scripts.Game;
 
 namespace _Scripts.Screens.Popups
 {
@@ -30,7 +31,7 @@ namespace _Scripts.Screens.Popups
         public InGameCurrency Gold;
         public ChangeGameCurrencyEvent ChangeCurrencyEvent;
 
-        [Inject] private PlayerDetails playerAcctoun;
+        [Inject] private IPlayerAccount playerAcctoun;
         void Start()
         {
             SpellLibrary.OnSpellClick += SpellClicked;

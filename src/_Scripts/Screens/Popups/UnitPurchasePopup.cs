@@ -20,6 +20,7 @@ using Nordedor.Framework.ScreenManager.Base;
 using UnityEngine;
 using Zenject;
 using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
+using _Scripts.Game;
 
 #endregion
 
@@ -39,7 +40,7 @@ namespace _Scripts.Screens.Popups
         public TMP_Dropdown FractionDropdown;
         public InGameCurrency Gold;
         public ChangeGameCurrencyEvent ChangeCurrencyEvent;
-        [Inject] private PlayerDetails player;
+        [Inject] private IPlayerAccount player;
         [Inject] private IUnitDatabse unitDatabase;
 
         /// <summary>
