@@ -63,6 +63,28 @@ namespace Tests
         }
 
         [Fact]
+        public void TheHeroDetailsSpendALevelsStatPointsAndSwitchTheHero()
+        {
+            using (var game = new Session())
+            {
+                game.Do("click Campaign");
+                game.Host.Wait(1);
+                game.Host.Scene.GameContext.Container.Resolve<IPlayerAccount>().AddHeroExperience(150);
+                game.Do("click Player");
+                game.Host.Wait(2);
+                Assert.Contains("LevelText: lvl 2", game.Screen);
+                game.Do("click AddAttack");
+                game.Host.Wait(1);
+                Assert.Contains("AttackText: 2 / 10", game.Screen);
+                game.Do("type HeroDropdown Necromancer");
+                game.Host.Wait(1);
+                Assert.Contains("NameText: Necromancer", game.Screen);
+                Assert.Equal("Necromancer", game.Host.Scene.GameContext.Container.Resolve<IPlayerAccount>().PlayerHero.Hero.name);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
         public void TheMapShowsALevelAndAFightSpendsOneEnergy()
         {
             using (var game = new Session())
