@@ -85,6 +85,36 @@ namespace Tests
         }
 
         [Fact]
+        public void TheSpellLibraryTeachesASpellForGoldAndRemovesIt()
+        {
+            using (var game = new Session())
+            {
+                var gold = Resources.Load<Nordedor.Framework.Currencies.ScriptableObjects.InGameCurrency>("Campaign/Gold");
+                var account = game.Host.Scene.GameContext.Container.Resolve<IPlayerAccount>();
+                game.Do("click Campaign");
+                game.Host.Wait(1);
+                game.Do("click SpellLibrary");
+                game.Host.Wait(2);
+                game.Do("click Fireball");
+                game.Host.Wait(1);
+                Assert.Contains("SpellCost: 100", game.Screen);
+                game.Do("click Learn");
+                game.Host.Wait(2);
+                Assert.Equal(400, gold.Value);
+                Assert.Contains("[RemoveSpell]", game.Screen);
+                Assert.Equal("Fireball", account.PlayerHero.Spells.Collection.Single().Spell.name);
+
+                game.Do("click RemoveSpell");
+                game.Host.Wait(1);
+                game.Do("click Yes");
+                game.Host.Wait(1);
+                Assert.Empty(account.PlayerHero.Spells.Collection);
+                Assert.DoesNotContain("[RemoveSpell]", game.Screen);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
         public void TheMapShowsALevelAndAFightSpendsOneEnergy()
         {
             using (var game = new Session())

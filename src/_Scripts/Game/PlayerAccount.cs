@@ -16,6 +16,7 @@ using Nordedor.Framework.Core.ServiceLocator;
 using Nordedor.Framework.UnityComponents.Components.ScriptableObjects;
 using UnityEngine;
 using Zenject;
+using Nordedor.Framework.MetaCards;
 
 namespace _Scripts.Game
 {
@@ -161,7 +162,7 @@ namespace _Scripts.Game
                 Experience = hero.Experience,
                 StatsToDistribute = hero.StatsToDistribute,
                 Units = army,
-                Spells = new SpellBook(hero.Spells.Select(x => new DynamicHeroSpell(){Spell = Singleton<HeroesScriptableObjectsLoader>.Instance.Get<HeroSpell>(x)}))
+                Spells = new SpellBook(hero.Spells.Select(x => new DynamicHeroSpell(){Spell = Singleton<HeroesScriptableObjectsLoader>.Instance.Get<HeroSpell>(x), Stats = new GameCardDynamicStats {Level = 1}}))
             });
         }
 

@@ -17,6 +17,7 @@ using _Scripts.Cards.Spells;
 using UnityEngine.Animations;
 using GenericPopup = Nordedor.Framework.ScreenManager.GenericPopup;
 using _Scripts.Game;
+using Nordedor.Framework.MetaCards;
 
 namespace _Scripts.Screens.Popups
 {
@@ -48,7 +49,7 @@ namespace _Scripts.Screens.Popups
         {
             base.Init(initParams);
             var spells = HeroesScriptableObjectsLoader.Instance.GetAll<Spells.HeroSpell>().GroupBy(x => x.SpellLevel);
-            SpellLibrary.Create(spells.Select(g => new LibrarySpells {Level = g.Key, Spells = g.Select(s => new DynamicHeroSpell {Spell = s}).ToList()}).ToList());
+            SpellLibrary.Create(spells.Select(g => new LibrarySpells {Level = g.Key, Spells = g.Select(s => new DynamicHeroSpell {Spell = s, Stats = new GameCardDynamicStats {Id = s.Card.Id, Level = 1}}).ToList()}).ToList());
 
             SetupPlayerSpells();
 
