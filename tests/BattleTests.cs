@@ -42,15 +42,6 @@ namespace Tests
             game.Host.Wait(wait);
         }
 
-        // Past the first tutorial: back completes the guide, No keeps the game running.
-        private static void PastTutorial(Session game)
-        {
-            game.Do("back");
-            game.Host.Wait(1);
-            game.Do("click No");
-            game.Host.Wait(1);
-        }
-
         private static GridCombatStateMachine Grid()
         {
             return Object.FindObjectOfType<GridCombatStateMachine>();
@@ -76,10 +67,9 @@ namespace Tests
             Assert.Equal(unit, Grid().CurrentPlayingUnit?.Name);
         }
 
-        // A player past the first battles (no tutorial, the simple AI) in the first arena, where auto-fight shows.
+        // A player past the first battles (the simple AI) in the first arena, where auto-fight shows.
         private static void Veteran(Session game)
         {
-            PastTutorial(game);
             var progress = game.Host.Scene.GameContext.BattleProgress.Progress;
             progress.BattlesFought = 3;
             progress.BattlesWon = 1;
@@ -91,8 +81,7 @@ namespace Tests
         {
             using (var game = new Session(Fresh))
             {
-                PastTutorial(game);
-                var stack = Player(game).PlayerArmy.Army.First(x => x.UnitTemplate.name == "Swordsman");
+                    var stack = Player(game).PlayerArmy.Army.First(x => x.UnitTemplate.name == "Swordsman");
                 stack.Count = stack.MaxCount - 3;
                 Player(game).ResumeHealing();
                 Click(game, "BattleButton");
@@ -116,8 +105,7 @@ namespace Tests
         {
             using (var game = new Session(Fresh))
             {
-                PastTutorial(game);
-                game.Host.Scene.GameContext.GameStateHandler.GameState.FreeRefils = 0;
+                    game.Host.Scene.GameContext.GameStateHandler.GameState.FreeRefils = 0;
                 var stack = Player(game).PlayerArmy.Army.First(x => x.UnitTemplate.name == "Swordsman");
                 var gold = Resources.Load<Nordedor.Framework.Currencies.ScriptableObjects.GameCurrency>("Currencies/Gold");
 
@@ -392,8 +380,7 @@ namespace Tests
         {
             using (var game = new Session(Fresh))
             {
-                PastTutorial(game);
-                Click(game, "Versus");
+                    Click(game, "Versus");
                 var sides = Object.FindObjectsOfType<PlayerUnitsSetupPanel>().OrderBy(x => x.name).ToArray();
                 Assert.True(Pointer.Drag(game.Host.Find("Swordsman"), sides[0].gameObject));
                 Assert.True(Pointer.Drag(game.Host.Find("Archer"), sides[0].gameObject));
