@@ -1,6 +1,3 @@
-// The statistics of play (GameEventsTracker): gathered from the game's own events into Stats (all time,
-// saved through PersistentMonoBehaviour) and CurrentSessionStats (this run only). Read by the goal
-// conditions, the trophy screen's MostUsedPanel and AnalyticsWrapper.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -19,6 +16,9 @@ using Zenject;
 namespace _Scripts.Utils
 {
     /// <summary>
+    /// The statistics of play: gathered from the game's own events into Stats (all time, saved through
+    /// PersistentMonoBehaviour) and CurrentSessionStats (this run only). Read by the goal conditions, the
+    /// trophy screen's MostUsedPanel and AnalyticsWrapper.
     /// The event assets are set on the StatisticsTrackerPrefab (as on PlayerDetails and NotificationsHandler);
     /// the rest is injected. Upgrades come from the card services' OnCardChange (a LevelChange above 0; new
     /// cards and more copies only change the count), spell casts from the combat's SpellCast (player 0 only),

@@ -1,9 +1,9 @@
-// The statistics of play kept by GameEventsTracker (its Stats and CurrentSessionStats), saved as JSON.
 using System.Collections.Generic;
 
 namespace _Scripts.Utils
 {
     /// <summary>
+    /// The statistics of play kept by GameEventsTracker (its Stats and CurrentSessionStats), saved as JSON.
     /// One entry per card id, hero name or currency name, whose counts grow.
     /// </summary>
     [System.Serializable]

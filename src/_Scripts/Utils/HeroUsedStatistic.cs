@@ -1,7 +1,7 @@
-// How many fights the player fought with one hero (an entry of GameStatistics.HerosUsed).
 namespace _Scripts.Utils
 {
     /// <summary>
+    /// How many fights the player fought with one hero (an entry of GameStatistics.HerosUsed).
     /// Hero is the hero asset's name (Hero.name).
     /// </summary>
     [System.Serializable]

@@ -1,6 +1,3 @@
-// The game's asset database (HeroesScriptableObjectsLoader): every unit (UnitTemplate), unit card
-// (UnitTemplateCard), hero (Hero), spell (HeroSpell) and fraction (Fraction) asset, looked up by type and by
-// asset name.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -8,6 +5,8 @@ using UnityEngine;
 namespace _Scripts.Utils
 {
     /// <summary>
+    /// The game's asset database: every unit (UnitTemplate), unit card (UnitTemplateCard), hero (Hero), spell
+    /// (HeroSpell) and fraction (Fraction) asset, looked up by type and by asset name.
     /// Finds its assets with Resources.LoadAll of the folder named by Folder ("Data" unless the prefab sets
     /// another), subfolders included, on the first lookup. So every unit, unit card, hero, spell and fraction
     /// asset lives under Resources/Data/ (e.g. Data/Units/Archer), and other assets refer to them by those
