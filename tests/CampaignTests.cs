@@ -131,7 +131,7 @@ namespace Tests
                 game.Host.Wait(1);
                 Assert.Equal(4, Energy._Value);
                 Assert.DoesNotContain("[Fight]", game.Screen);
-                // The battle itself (CombatScreen with the player's side only) is the combat job's.
+                // The fight itself is played out in RecruitedUnitsWinTheFirstLevelWhichUnlocksTheNextAndPaysItsRewards.
             }
         }
 

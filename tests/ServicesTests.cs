@@ -76,7 +76,6 @@ namespace Tests
                 Assert.Empty(Manager.Instance.Scheduled);
                 game.Host.Wait(0.5f);
 
-                // (One timer at a time: TimedComponentsManager fires a timer twice when two expire in one tick.)
                 var league = game.Host.Scene.GameContext.PlayerLeaderboard;
                 league.RegenerateLeaderboard();
                 league.LeaderboarTimer.Cancel();

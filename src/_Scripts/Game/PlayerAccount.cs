@@ -48,8 +48,7 @@ namespace _Scripts.Game
         public IPlayerHero PlayerHero { get; set; }
 
         /// <summary>
-        /// A first run creates level 1 heroes from cloned defaults; PlayerHero is not set on that
-        /// path, so SelectedHero and Save need it assigned elsewhere.
+        /// A first run creates level 1 heroes from cloned defaults and selects the first as PlayerHero.
         /// </summary>
         private void Start()
         {
