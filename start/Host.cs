@@ -1,5 +1,5 @@
-// The host: builds the scene, runs its frames and carries out the player's commands (see ../shared/DESIGN.md,
-// "The start"). Program runs it in real time; the tests run it without sleeping.
+// The host: builds the scene, runs its frames and carries out the player's commands (see README.md,
+// "Commands"). Program runs it in real time; the tests run it without sleeping.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,4 +1,4 @@
-// The program's start: it does Unity's part for the game's one scene (see ../shared/DESIGN.md, "The start").
+// The program's start: it does Unity's part for the game's one scene (see README.md, "Commands").
 // Frames run in real time; commands come from standard input, the game's log goes to standard error.
 using System;
 using System.Collections.Concurrent;
