@@ -81,7 +81,7 @@ namespace Tests
         {
             using (var game = new Session(Fresh))
             {
-                    var stack = Player(game).PlayerArmy.Army.First(x => x.UnitTemplate.name == "Swordsman");
+                var stack = Player(game).PlayerArmy.Army.First(x => x.UnitTemplate.name == "Swordsman");
                 stack.Count = stack.MaxCount - 3;
                 Player(game).ResumeHealing();
                 Click(game, "BattleButton");
@@ -105,7 +105,7 @@ namespace Tests
         {
             using (var game = new Session(Fresh))
             {
-                    game.Host.Scene.GameContext.GameStateHandler.GameState.FreeRefils = 0;
+                game.Host.Scene.GameContext.GameStateHandler.GameState.FreeRefils = 0;
                 var stack = Player(game).PlayerArmy.Army.First(x => x.UnitTemplate.name == "Swordsman");
                 var gold = Resources.Load<Nordedor.Framework.Currencies.ScriptableObjects.GameCurrency>("Currencies/Gold");
 
@@ -380,7 +380,7 @@ namespace Tests
         {
             using (var game = new Session(Fresh))
             {
-                    Click(game, "Versus");
+                Click(game, "Versus");
                 var sides = Object.FindObjectsOfType<PlayerUnitsSetupPanel>().OrderBy(x => x.name).ToArray();
                 Assert.True(Pointer.Drag(game.Host.Find("Swordsman"), sides[0].gameObject));
                 Assert.True(Pointer.Drag(game.Host.Find("Archer"), sides[0].gameObject));

@@ -92,7 +92,7 @@ namespace Tests
                 Assert.Equal(0, game.Exceptions);
             }
         }
-            [Fact]
+        [Fact]
         public void TheCardScreenLeadsToTheRangedUnitThenToTheUpgradeAndItsInfo()
         {
             using (var game = new Session(tutorials: true))
