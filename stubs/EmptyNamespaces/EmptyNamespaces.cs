@@ -52,7 +52,8 @@ namespace Brarorix_Storage
     }
 }
 
-// Unity's namespaces that src imports and uses nothing from (ChestSlotPanel, one animation script).
+// Unity's namespaces that src imports and uses nothing from (ChestSlotPanel, one animation script, and the
+// rewards, timers and unit panel that import UnityEngine.Serialization).
 namespace UnityEngine.PlayerLoop
 {
     internal static class NamespaceMarker
@@ -61,6 +62,13 @@ namespace UnityEngine.PlayerLoop
 }
 
 namespace UnityEngine.Animations
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace UnityEngine.Serialization
 {
     internal static class NamespaceMarker
     {

@@ -137,11 +137,6 @@ namespace UnityEngine.Purchasing
                 Purchase(product);
             }
 
-            public void InitiatePurchase(string productId)
-            {
-                Purchase(collection.WithID(productId));
-            }
-
             public T GetExtension<T>() where T : IStoreExtension
             {
                 if (this is T extension)

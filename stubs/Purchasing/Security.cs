@@ -8,9 +8,6 @@ namespace UnityEngine.Purchasing.Security
 {
     public interface IPurchaseReceipt
     {
-        string transactionID { get; }
-        string productID { get; }
-        DateTime purchaseDate { get; }
     }
 
     public class GooglePlayReceipt : IPurchaseReceipt
@@ -31,17 +28,10 @@ namespace UnityEngine.Purchasing.Security
 
     public class AppleInAppPurchaseReceipt : IPurchaseReceipt
     {
-        public string productID { get; internal set; }
-        public string transactionID { get; internal set; }
-        public DateTime purchaseDate { get; internal set; }
     }
 
     public class IAPSecurityException : Exception
     {
-        public IAPSecurityException()
-        {
-        }
-
         public IAPSecurityException(string message) : base(message)
         {
         }

@@ -1,5 +1,5 @@
 // Stand-in for TextMesh Pro's TMP_Dropdown: the options and the chosen index (setting a new index raises
-// onValueChanged; it is kept within the options), shown in captionText / captionImage. The list is never drawn:
+// onValueChanged; it is kept within the options), shown in the caption text / image. The list is never drawn:
 // the host chooses an option with UnityEngine.Host.Pointer.Type.
 using System;
 using System.Collections.Generic;
@@ -24,11 +24,6 @@ namespace TMPro
             public OptionData(string text)
             {
                 m_Text = text;
-            }
-
-            public OptionData(Sprite image)
-            {
-                m_Image = image;
             }
 
             public OptionData(string text, Sprite image)
@@ -60,8 +55,6 @@ namespace TMPro
         [SerializeField] private OptionDataList m_Options = new OptionDataList();
         [SerializeField] private DropdownEvent m_OnValueChanged = new DropdownEvent();
 
-        public TMP_Text captionText { get { return m_CaptionText; } set { m_CaptionText = value; RefreshShownValue(); } }
-        public Image captionImage { get { return m_CaptionImage; } set { m_CaptionImage = value; RefreshShownValue(); } }
         public DropdownEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
 
         public List<OptionData> options
@@ -74,11 +67,6 @@ namespace TMPro
         {
             get { return m_Value; }
             set { Set(value, true); }
-        }
-
-        public void SetValueWithoutNotify(int input)
-        {
-            Set(input, false);
         }
 
         private void Set(int input, bool sendCallback)

@@ -1,5 +1,5 @@
-// Stand-in for TextMesh Pro's TMP_InputField: the text (clipped to characterLimit; a change raises onValueChanged and
-// is shown in textComponent) and the end-of-edit events that UnityEngine.Host.Pointer.Type raises.
+// Stand-in for TextMesh Pro's TMP_InputField: the text (clipped to the character limit; a change raises onValueChanged and
+// is shown in the text component) and the end-of-edit events that UnityEngine.Host.Pointer.Type raises.
 using System;
 using UnityEngine;
 using UnityEngine.Events;
@@ -26,26 +26,12 @@ namespace TMPro
         [SerializeField] private SubmitEvent m_OnEndEdit = new SubmitEvent();
         [SerializeField] private SubmitEvent m_OnSubmit = new SubmitEvent();
 
-        public TMP_Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-        public SubmitEvent onSubmit { get { return m_OnSubmit; } set { m_OnSubmit = value; } }
-
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set { m_CharacterLimit = Math.Max(0, value); }
-        }
 
         public string text
         {
             get { return m_Text; }
             set { SetText(value, true); }
-        }
-
-        public void SetTextWithoutNotify(string input)
-        {
-            SetText(input, false);
         }
 
         private void SetText(string value, bool sendCallback)

@@ -1,6 +1,6 @@
 // Stand-in for StrangeIoC's signals (strange.extensions.signal.impl.Signal and Signal<T>): real
 // synchronous multicast. Listeners run in the order they were added; adding the same listener twice
-// keeps one and a null one is ignored; AddOnce listeners are removed when they run; Dispatch works on a copy, so listeners
+// keeps one and a null one is ignored; Dispatch works on a copy, so listeners
 // added or removed during a dispatch take effect from the next one.
 using System;
 using System.Collections.Generic;
@@ -10,7 +10,6 @@ namespace strange.extensions.signal.impl
     public abstract class BaseSignal<TDelegate> where TDelegate : Delegate
     {
         readonly List<TDelegate> listeners = new List<TDelegate>();
-        readonly List<TDelegate> onceListeners = new List<TDelegate>();
 
         public void AddListener(TDelegate callback)
         {
@@ -20,36 +19,15 @@ namespace strange.extensions.signal.impl
             }
         }
 
-        public void AddOnce(TDelegate callback)
-        {
-            if (callback != null && !onceListeners.Contains(callback))
-            {
-                onceListeners.Add(callback);
-            }
-        }
-
-        public void RemoveListener(TDelegate callback)
-        {
-            listeners.Remove(callback);
-            onceListeners.Remove(callback);
-        }
-
         public void RemoveAllListeners()
         {
             listeners.Clear();
-            onceListeners.Clear();
         }
 
         protected void Invoke(Action<TDelegate> call)
         {
             TDelegate[] now = listeners.ToArray();
-            TDelegate[] once = onceListeners.ToArray();
-            onceListeners.Clear();
             foreach (TDelegate listener in now)
-            {
-                call(listener);
-            }
-            foreach (TDelegate listener in once)
             {
                 call(listener);
             }

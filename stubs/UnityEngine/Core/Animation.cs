@@ -14,8 +14,6 @@ namespace UnityEngine
     public enum WrapMode
     {
         Default = 0,
-        Once = 1,
-        Clamp = 1,
         Loop = 2,
         PingPong = 4,
         ClampForever = 8
@@ -46,10 +44,6 @@ namespace UnityEngine
         }
 
         public WrapMode wrapMode { get; set; }
-
-        public bool legacy { get; set; } = true;
-
-        public float frameRate { get; set; } = 60f;
 
         // A copy, sorted by time, as Unity gives it.
         public AnimationEvent[] events
@@ -90,14 +84,6 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
 
         public WrapMode wrapMode { get; set; }
-
-        public bool enabled
-        {
-            get { return playing; }
-            set { playing = value; }
-        }
-
-        public float weight { get; set; } = 1f;
 
         public float length
         {
@@ -184,21 +170,6 @@ namespace UnityEngine
 
         public WrapMode wrapMode { get; set; }
 
-        public bool isPlaying
-        {
-            get
-            {
-                foreach (AnimationState s in states)
-                {
-                    if (s.playing)
-                    {
-                        return true;
-                    }
-                }
-                return false;
-            }
-        }
-
         public AnimationState this[string name]
         {
             get { return Find(name); }
@@ -235,12 +206,6 @@ namespace UnityEngine
             states.Add(state);
         }
 
-        public AnimationClip GetClip(string name)
-        {
-            AnimationState s = Find(name);
-            return s != null ? s.clip : null;
-        }
-
         public bool Play()
         {
             return defaultClip != null && Play(defaultClip.name);
@@ -275,31 +240,6 @@ namespace UnityEngine
             }
             autoPlayChecked = true;
             return true;
-        }
-
-        public void Stop()
-        {
-            foreach (AnimationState s in states)
-            {
-                s.playing = false;
-                s.time = 0f;
-            }
-        }
-
-        public void Stop(string name)
-        {
-            AnimationState s = Find(name);
-            if (s != null)
-            {
-                s.playing = false;
-                s.time = 0f;
-            }
-        }
-
-        public bool IsPlaying(string name)
-        {
-            AnimationState s = Find(name);
-            return s != null && s.playing;
         }
 
         public IEnumerator GetEnumerator()

@@ -1,9 +1,9 @@
 // Stand-in for Unity's Animator, RuntimeAnimatorController and AnimatorOverrideController, kept plain: a
 // controller is a list of clips (data file {"type":"UnityEngine.RuntimeAnimatorController",
-// "fields":{"clips":["Anim/Box/Land","Anim/Box/Open"]}}); Play(state) or SetTrigger(name) plays the clip
-// whose name equals the state / trigger name (else the first whose name contains it, ignoring case) over
+// "fields":{"clips":["Anim/Box/Land","Anim/Box/Open"]}}); SetTrigger(name) plays the clip
+// whose name equals the trigger name (else the first whose name contains it, ignoring case) over
 // scaled time, calling its events by name on the Animator's object; a clip plays once unless its wrapMode
-// loops. Parameters (bool, int, float, trigger) are stored and read back.
+// loops. Parameters (bool, float, trigger) are stored; bools are read back.
 using System;
 using System.Collections.Generic;
 
@@ -34,12 +34,6 @@ namespace UnityEngine
             this.controller = controller;
         }
 
-        public RuntimeAnimatorController runtimeAnimatorController
-        {
-            get { return controller; }
-            set { controller = value; }
-        }
-
         // The clip that replaces the controller's clip of that name (null: none).
         public AnimationClip this[string name]
         {
@@ -49,12 +43,6 @@ namespace UnityEngine
                 return overrides.TryGetValue(name, out clip) ? clip : null;
             }
             set { overrides[name] = value; }
-        }
-
-        public AnimationClip this[AnimationClip clip]
-        {
-            get { return this[clip.name]; }
-            set { this[clip.name] = value; }
         }
 
         public override AnimationClip[] animationClips
@@ -102,26 +90,9 @@ namespace UnityEngine
             return parameters.TryGetValue(name, out v) && v is bool && (bool)v;
         }
 
-        public void SetInteger(string name, int value)
-        {
-            parameters[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            object v;
-            return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0;
-        }
-
         public void SetFloat(string name, float value)
         {
             parameters[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            object v;
-            return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f;
         }
 
         public void SetTrigger(string name)
@@ -130,16 +101,6 @@ namespace UnityEngine
             {
                 parameters[name] = true;
             }
-        }
-
-        public void ResetTrigger(string name)
-        {
-            parameters.Remove(name);
-        }
-
-        public void Play(string stateName)
-        {
-            Play(stateName, true);
         }
 
         bool Play(string name, bool warn)

@@ -11,11 +11,6 @@ namespace UnityEngine
             get { return Host.Engine.DataPath; }
         }
 
-        public static string dataPath
-        {
-            get { return AppContext.BaseDirectory; }
-        }
-
         public static RuntimePlatform platform
         {
             get { return RuntimePlatform.Android; }
@@ -24,16 +19,6 @@ namespace UnityEngine
         public static bool isEditor
         {
             get { return false; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return true; }
-        }
-
-        public static bool isPlaying
-        {
-            get { return true; }
         }
 
         public static string version { get; set; } = "1.0";

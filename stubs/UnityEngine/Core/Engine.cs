@@ -71,24 +71,7 @@ namespace UnityEngine.Host
             SceneRegistry.Frame(deltaTime);
         }
 
-        // Frames of `step` seconds until `seconds` have passed (at least one frame).
-        public static void Run(float seconds, float step = 1f / 30f)
-        {
-            float elapsed = 0f;
-            do
-            {
-                float dt = Math.Min(step, Math.Max(seconds - elapsed, 0f));
-                if (dt <= 0f)
-                {
-                    dt = step;
-                }
-                Frame(dt);
-                elapsed += dt;
-            }
-            while (elapsed < seconds - 1e-6f);
-        }
-
-        // The key is down (GetKeyDown, GetKey) during the next frame only.
+        // The key is down (GetKeyDown) during the next frame only.
         public static void PressKey(KeyCode key)
         {
             Input.Press(key);

@@ -165,19 +165,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            CollectOwn(typeof(T), results);
-        }
-
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> result = new List<Component>();
-            CollectOwn(type, result);
-            return result.ToArray();
-        }
-
         void CollectOwn<T>(Type type, List<T> into)
         {
             foreach (Component c in components)
@@ -199,11 +186,6 @@ namespace UnityEngine
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
         }
 
-        public Component GetComponentInChildren(Type type)
-        {
-            return GetComponentInChildren(type, false);
-        }
-
         public Component GetComponentInChildren(Type type, bool includeInactive)
         {
             List<Component> found = new List<Component>();
@@ -211,21 +193,11 @@ namespace UnityEngine
             return found.Count > 0 ? found[0] : null;
         }
 
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> result = new List<T>();
             GetComponentsInChildren(includeInactive, result);
             return result.ToArray();
-        }
-
-        public void GetComponentsInChildren<T>(List<T> results)
-        {
-            GetComponentsInChildren(false, results);
         }
 
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
@@ -237,13 +209,6 @@ namespace UnityEngine
             {
                 results.Add((T)(object)c);
             }
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> found = new List<Component>();
-            CollectInChildren(type, includeInactive, found, false);
-            return found.ToArray();
         }
 
         // Depth first, this object first, children in sibling order; inactive objects skipped unless asked.
@@ -293,11 +258,6 @@ namespace UnityEngine
             return (T)(object)GetComponentInParent(typeof(T), includeInactive);
         }
 
-        public Component GetComponentInParent(Type type)
-        {
-            return GetComponentInParent(type, false);
-        }
-
         public Component GetComponentInParent(Type type, bool includeInactive)
         {
             for (Transform t = rectTransform; t != null; t = t.parentTransform)
@@ -313,25 +273,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            return GetComponentsInParent<T>(false);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> result = new List<T>();
-            for (Transform t = rectTransform; t != null; t = t.parentTransform)
-            {
-                if (!includeInactive && !t.go.activeInHierarchy)
-                {
-                    continue;
-                }
-                t.go.CollectOwn(typeof(T), result);
-            }
-            return result.ToArray();
         }
 
         // ---- finding live objects ----

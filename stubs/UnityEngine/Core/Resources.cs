@@ -50,11 +50,6 @@ namespace UnityEngine
             return AssetLoader.Load(path, typeof(T)) as T;
         }
 
-        public static Object Load(string path, Type systemTypeInstance)
-        {
-            return AssetLoader.Load(path, systemTypeInstance);
-        }
-
         public static T[] LoadAll<T>(string path) where T : Object
         {
             List<T> result = new List<T>();

@@ -17,11 +17,6 @@ namespace UnityEngine
 
         public static float realtimeSinceStartup { get; internal set; }
 
-        public static float timeSinceLevelLoad
-        {
-            get { return time; }
-        }
-
         public static int frameCount { get; internal set; }
 
         public static float fixedDeltaTime { get; set; } = 0.02f;

@@ -104,19 +104,6 @@ namespace UnityEngine
             return children[index];
         }
 
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (t.parentTransform != null)
-                {
-                    t = t.parentTransform;
-                }
-                return t;
-            }
-        }
-
         public bool IsChildOf(Transform other)
         {
             for (Transform t = this; t != null; t = t.parentTransform)
@@ -190,14 +177,6 @@ namespace UnityEngine
         public void SetAsLastSibling()
         {
             SetSiblingIndex(int.MaxValue);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in children.ToArray())
-            {
-                child.SetParent(null, true);
-            }
         }
 
         // ---- positions ----
@@ -275,16 +254,6 @@ namespace UnityEngine
         public Vector3 forward
         {
             get { return rotation * new Vector3(0f, 0f, 1f); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * new Vector3(1f, 0f, 0f); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * new Vector3(0f, 1f, 0f); }
         }
 
         public Vector3 TransformPoint(Vector3 local)
@@ -409,16 +378,6 @@ namespace UnityEngine
                 }
                 return new Rect(-pivotValue.x * w, -pivotValue.y * h, w, h);
             }
-        }
-
-        // Corners in world space: bottom-left, top-left, top-right, bottom-right.
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            Rect r = rect;
-            fourCornersArray[0] = TransformPoint(new Vector3(r.x, r.y, 0f));
-            fourCornersArray[1] = TransformPoint(new Vector3(r.x, r.y + r.height, 0f));
-            fourCornersArray[2] = TransformPoint(new Vector3(r.x + r.width, r.y + r.height, 0f));
-            fourCornersArray[3] = TransformPoint(new Vector3(r.x + r.width, r.y, 0f));
         }
 
         internal override void CopyValuesTo(Transform other)

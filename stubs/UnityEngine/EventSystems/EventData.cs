@@ -10,18 +10,6 @@ namespace UnityEngine.EventSystems
             m_EventSystem = eventSystem;
         }
 
-        public bool used { get; private set; }
-
-        public void Use()
-        {
-            used = true;
-        }
-
-        public void Reset()
-        {
-            used = false;
-        }
-
         public GameObject selectedObject
         {
             get { return m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null; }
@@ -39,9 +27,7 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton
         {
-            Left = 0,
-            Right = 1,
-            Middle = 2
+            Left = 0
         }
 
         private GameObject m_PointerPress;
@@ -89,8 +75,6 @@ namespace UnityEngine.EventSystems
     {
         private GameObject m_GameObject;
 
-        public float distance;
-        public int index;
         public Vector3 worldPosition;
         public Vector2 screenPosition;
 
@@ -98,20 +82,6 @@ namespace UnityEngine.EventSystems
         {
             get { return m_GameObject; }
             set { m_GameObject = value; }
-        }
-
-        public bool isValid
-        {
-            get { return m_GameObject != null; }
-        }
-
-        public void Clear()
-        {
-            m_GameObject = null;
-            distance = 0;
-            index = 0;
-            worldPosition = Vector3.zero;
-            screenPosition = Vector2.zero;
         }
     }
 }

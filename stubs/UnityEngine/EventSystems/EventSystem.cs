@@ -42,11 +42,6 @@ namespace UnityEngine.EventSystems
             get { return m_CurrentSelected; }
         }
 
-        public bool alreadySelecting
-        {
-            get { return m_SelectionGuard; }
-        }
-
         protected override void OnEnable()
         {
             base.OnEnable();
@@ -80,11 +75,6 @@ namespace UnityEngine.EventSystems
 
         // Nothing is drawn, so the pointer is never over a UI object.
         public bool IsPointerOverGameObject()
-        {
-            return false;
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
         {
             return false;
         }

@@ -41,11 +41,6 @@ namespace UnityEngine
 
         public TextureFormat format { get; private set; }
 
-        public Color GetPixel(int x, int y)
-        {
-            return pixels[Index(x, y)];
-        }
-
         public void SetPixel(int x, int y, Color color)
         {
             pixels[Index(x, y)] = color;
@@ -74,10 +69,6 @@ namespace UnityEngine
         }
 
         public void Apply()
-        {
-        }
-
-        public void Apply(bool updateMipmaps)
         {
         }
 
@@ -175,18 +166,9 @@ namespace UnityEngine
             this.format = format;
         }
 
-        public RenderTexture(int width, int height, int depth)
-            : this(width, height, depth, RenderTextureFormat.Default)
-        {
-        }
-
         public static RenderTexture active { get; set; }
         public int depth { get; set; }
         public RenderTextureFormat format { get; set; }
-
-        public void Release()
-        {
-        }
     }
 
     public class Sprite : Object
@@ -234,7 +216,6 @@ namespace UnityEngine
     public sealed class Shader : Object
     {
         private static readonly Dictionary<string, Shader> shaders = new Dictionary<string, Shader>();
-        private static readonly Dictionary<string, int> ids = new Dictionary<string, int>();
 
         internal Shader()
         {
@@ -251,29 +232,6 @@ namespace UnityEngine
                 shaders[name] = s;
             }
             return s;
-        }
-
-        public static int PropertyToID(string name)
-        {
-            int id;
-            if (!ids.TryGetValue(name, out id))
-            {
-                id = ids.Count + 1;
-                ids[name] = id;
-            }
-            return id;
-        }
-
-        internal static string IdToName(int id)
-        {
-            foreach (KeyValuePair<string, int> pair in ids)
-            {
-                if (pair.Value == id)
-                {
-                    return pair.Key;
-                }
-            }
-            return "#" + id;
         }
     }
 
@@ -308,30 +266,14 @@ namespace UnityEngine
             set { SetColor("_Color", value); }
         }
 
-        public Texture mainTexture
-        {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
-        public bool HasProperty(string name) { return values.ContainsKey(name); }
         public void SetFloat(string name, float value) { values[name] = value; }
-        public void SetFloat(int nameID, float value) { SetFloat(Shader.IdToName(nameID), value); }
-        public float GetFloat(string name) { return Get(name, 0f); }
         public void SetInt(string name, int value) { values[name] = (float)value; }
-        public int GetInt(string name) { return (int)Get(name, 0f); }
         public void SetColor(string name, Color value) { values[name] = value; }
-        public void SetColor(int nameID, Color value) { SetColor(Shader.IdToName(nameID), value); }
         public Color GetColor(string name) { return Get(name, Color.white); }
         public void SetVector(string name, Vector4 value) { values[name] = value; }
-        public Vector4 GetVector(string name) { return Get(name, Vector4.zero); }
         public void SetTexture(string name, Texture value) { values[name] = value; }
-        public Texture GetTexture(string name) { return Get<Texture>(name, null); }
         public void SetTextureOffset(string name, Vector2 value) { values[name + "_ST.offset"] = value; }
-        public Vector2 GetTextureOffset(string name) { return Get(name + "_ST.offset", Vector2.zero); }
         public void EnableKeyword(string keyword) { keywords.Add(keyword); }
-        public void DisableKeyword(string keyword) { keywords.Remove(keyword); }
-        public bool IsKeywordEnabled(string keyword) { return keywords.Contains(keyword); }
 
         private T Get<T>(string name, T fallback)
         {
@@ -342,14 +284,6 @@ namespace UnityEngine
 
     public class Font : Object
     {
-        public Font()
-        {
-        }
-
-        public Font(string name)
-        {
-            this.name = name;
-        }
     }
 
     public sealed class AudioClip : Object
@@ -357,7 +291,5 @@ namespace UnityEngine
         internal AudioClip()
         {
         }
-
-        public float length { get; internal set; }
     }
 }

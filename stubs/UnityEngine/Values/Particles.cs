@@ -13,16 +13,11 @@ namespace UnityEngine
         private MinMaxCurve startLifetime = new MinMaxCurve(5f);
         private MinMaxCurve startSize = new MinMaxCurve(1f);
         private MinMaxCurve startRotation = new MinMaxCurve(0f);
-        private MinMaxCurve startSpeed = new MinMaxCurve(5f);
         private MinMaxGradient startColor = new MinMaxGradient(Color.white);
         private bool emissionEnabled = true;
-        private MinMaxCurve rateOverTime = new MinMaxCurve(10f);
         private MinMaxCurve rateOverDistance = new MinMaxCurve(0f);
-        private bool velocityEnabled;
         private MinMaxCurve velocityX = new MinMaxCurve(0f);
         private MinMaxCurve velocityY = new MinMaxCurve(0f);
-        private MinMaxCurve velocityZ = new MinMaxCurve(0f);
-        private bool colorEnabled;
         private MinMaxGradient colorOverLifetimeColor = new MinMaxGradient(Color.white);
 
         private bool started;
@@ -36,11 +31,7 @@ namespace UnityEngine
         public VelocityOverLifetimeModule velocityOverLifetime { get { return new VelocityOverLifetimeModule(this); } }
         public ColorOverLifetimeModule colorOverLifetime { get { return new ColorOverLifetimeModule(this); } }
 
-        public bool isPlaying { get { Begin(); return playing && !paused; } }
-        public bool isPaused { get { return paused; } }
-        public bool isStopped { get { Begin(); return !playing && !paused && particleCount == 0; } }
         public bool isEmitting { get { Begin(); return playing && !paused && (loop || Time.time - playStart < duration); } }
-        public float time { get { Begin(); return playing ? Time.time - playStart : 0f; } }
 
         public int particleCount
         {
@@ -87,11 +78,6 @@ namespace UnityEngine
             ForChildren(withChildren, ps => ps.Play(false));
         }
 
-        public void Pause()
-        {
-            paused = true;
-        }
-
         public void Stop()
         {
             Stop(true, ParticleSystemStopBehavior.StopEmitting);
@@ -112,17 +98,6 @@ namespace UnityEngine
                 particles.Clear();
             }
             ForChildren(withChildren, ps => ps.Stop(false, stopBehavior));
-        }
-
-        public void Clear()
-        {
-            Clear(true);
-        }
-
-        public void Clear(bool withChildren)
-        {
-            particles.Clear();
-            ForChildren(withChildren, ps => ps.Clear(false));
         }
 
         public bool IsAlive()
@@ -212,7 +187,6 @@ namespace UnityEngine
             internal float birth;
 
             public Vector3 position { get; set; }
-            public Vector3 velocity { get; set; }
             public float rotation { get; set; }
             public float startSize { get; set; }
             public Color32 startColor { get; set; }
@@ -231,20 +205,7 @@ namespace UnityEngine
                 max = constant;
             }
 
-            public MinMaxCurve(float min, float max)
-            {
-                this.min = min;
-                this.max = max;
-            }
-
             public float constant { get { return max; } set { min = value; max = value; } }
-            public float constantMin { get { return min; } set { min = value; } }
-            public float constantMax { get { return max; } set { max = value; } }
-
-            public float Evaluate(float time)
-            {
-                return Mathf.Lerp(min, max, time);
-            }
 
             public static implicit operator MinMaxCurve(float constant)
             {
@@ -270,17 +231,6 @@ namespace UnityEngine
             }
 
             public Color color { get { return c; } set { c = value; } }
-            public Gradient gradient { get { return g; } set { g = value; } }
-
-            public Color Evaluate(float time)
-            {
-                return g != null ? g.Evaluate(time) : c;
-            }
-
-            public static implicit operator MinMaxGradient(Color color)
-            {
-                return new MinMaxGradient(color);
-            }
 
             public static implicit operator MinMaxGradient(Gradient gradient)
             {
@@ -297,13 +247,9 @@ namespace UnityEngine
                 this.ps = ps;
             }
 
-            public float duration { get { return ps.duration; } set { ps.duration = value; } }
-            public bool loop { get { return ps.loop; } set { ps.loop = value; } }
-            public bool playOnAwake { get { return ps.playOnAwake; } set { ps.playOnAwake = value; } }
             public MinMaxCurve startLifetime { get { return ps.startLifetime; } set { ps.startLifetime = value; } }
             public MinMaxCurve startSize { get { return ps.startSize; } set { ps.startSize = value; } }
             public MinMaxCurve startRotation { get { return ps.startRotation; } set { ps.startRotation = value; } }
-            public MinMaxCurve startSpeed { get { return ps.startSpeed; } set { ps.startSpeed = value; } }
             public MinMaxGradient startColor { get { return ps.startColor; } set { ps.startColor = value; } }
         }
 
@@ -317,7 +263,6 @@ namespace UnityEngine
             }
 
             public bool enabled { get { return ps.emissionEnabled; } set { ps.emissionEnabled = value; } }
-            public MinMaxCurve rateOverTime { get { return ps.rateOverTime; } set { ps.rateOverTime = value; } }
             public MinMaxCurve rateOverDistance { get { return ps.rateOverDistance; } set { ps.rateOverDistance = value; } }
         }
 
@@ -330,10 +275,8 @@ namespace UnityEngine
                 this.ps = ps;
             }
 
-            public bool enabled { get { return ps.velocityEnabled; } set { ps.velocityEnabled = value; } }
             public MinMaxCurve x { get { return ps.velocityX; } set { ps.velocityX = value; } }
             public MinMaxCurve y { get { return ps.velocityY; } set { ps.velocityY = value; } }
-            public MinMaxCurve z { get { return ps.velocityZ; } set { ps.velocityZ = value; } }
         }
 
         public struct ColorOverLifetimeModule
@@ -345,7 +288,6 @@ namespace UnityEngine
                 this.ps = ps;
             }
 
-            public bool enabled { get { return ps.colorEnabled; } set { ps.colorEnabled = value; } }
             public MinMaxGradient color { get { return ps.colorOverLifetimeColor; } set { ps.colorOverLifetimeColor = value; } }
         }
     }
