@@ -63,6 +63,51 @@ namespace Tests
         }
 
         [Fact]
+        public void AutoFightCastsTheLearnedSpellAtTheLevelsStacksAndPlaysTheFightToItsEnd()
+        {
+            using (var game = new Session(() => Random.InitState(3)))
+            {
+                var account = game.Host.Scene.GameContext.Container.Resolve<IPlayerAccount>();
+                game.Do("click Campaign");
+                game.Host.Wait(1);
+                game.Do("click Recruit");
+                game.Host.Wait(2);
+                for (var i = 0; i < 10; i++)
+                    game.Do("click Plus");
+                for (var i = 0; i < 5; i++)
+                    game.Do("click Plus#2");
+                game.Do("click RecruitUnits");
+                game.Host.Wait(2);
+                game.Do("back");
+                game.Host.Wait(1);
+                game.Do("click SpellLibrary");
+                game.Host.Wait(2);
+                game.Do("click Fireball");
+                game.Host.Wait(1);
+                game.Do("click Learn");
+                game.Host.Wait(2);
+                game.Do("back");
+                game.Host.Wait(1);
+
+                // The second level (opened by a won first one) has two enemy stacks to choose from.
+                game.Host.Scene.GameContext.Container.Resolve<ICampaingProgress>().UnlockLevel(2);
+                OpenLevel(game, 2);
+                game.Do("click Fight");
+                game.Host.Wait(6);
+                var grid = Object.FindObjectOfType<External_Assets.TBS_Framework.Scripts.Core.GridCombatStateMachine>();
+                var targets = new System.Collections.Generic.List<int>();
+                grid.GetPlayer(0).OnSpellCast += (sender, spell) => targets.Add(grid.Units.Count(x => x.PlayerNumber == 1));
+                game.Do("click AutoFightToggle");
+                for (var i = 0; i < 90 && !game.Screen.Contains("[CloseButton]"); i++)
+                    game.Host.Wait(2);
+                Assert.Contains("[CloseButton]", game.Screen);
+                Assert.True(targets.Count > 0 && targets[0] > 1, string.Join(",", targets));
+                Assert.True(account.PlayerHero.CurrentMana < account.PlayerHero.MaxMana);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
         public void TheHeroDetailsSpendALevelsStatPointsAndSwitchTheHero()
         {
             using (var game = new Session())
@@ -98,6 +143,7 @@ namespace Tests
                 game.Do("click Fireball");
                 game.Host.Wait(1);
                 Assert.Contains("SpellCost: 100", game.Screen);
+                Assert.Contains("SpellDescription: Deals 10 damage per point of Magic to one enemy stack.", game.Screen);
                 game.Do("click Learn");
                 game.Host.Wait(2);
                 Assert.Equal(400, gold.Value);
@@ -179,6 +225,14 @@ namespace Tests
                 Assert.Contains("RaidCaption: Raid", game.Screen);
                 game.Do("click Raid");
                 Assert.Equal(3, Energy._Value);
+                // The raid is a win over the level's opponent, and it pays the level's win rewards.
+                game.Host.Wait(2);
+                Assert.Contains("HeaderWin: Victory!", game.Screen);
+                Assert.DoesNotContain("HeaderLose", game.Screen);
+                game.Do("click CloseButton");
+                game.Host.Wait(2);
+                Assert.Equal(530, Resources.Load<Nordedor.Framework.Currencies.ScriptableObjects.InGameCurrency>("Campaign/Gold").Value);
+                Assert.Equal(0, game.Exceptions);
             }
         }
 

@@ -446,8 +446,10 @@ namespace DefaultNamespace
         public static float ComputeUnitScore(IUnitTemplate unittmpl, int level)
         {
             
-            // Callers must pass a UnitTemplateCard, or the cast throws.
-            var unit = (UnitTemplateCard)unittmpl;
+            // A legacy UnitTemplate (the campaign's, the versus setup's) has no card to score by: it scores 0.
+            var unit = unittmpl as UnitTemplateCard;
+            if (unit == null)
+                return 0;
             float score = unit.DangerValue;
             float modifier = GetCardLevelModificator(unit.Card);
             // The level multiplier compounds once per level, e.g. a rarity 7 unit at level 13 gets

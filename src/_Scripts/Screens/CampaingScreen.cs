@@ -135,10 +135,10 @@ namespace _Scripts.Screens
 
         private void LevelRaidClick(Level level)
         {
-            this._screenManager.ShowScreen<CombatFinishedPopup>().WithParams(this.ResultConstructRaidResult(), this.GetType()).WithRewards(level.Definition.WinRewards);
+            this._screenManager.ShowScreen<CombatFinishedPopup>().WithParams(this.ResultConstructRaidResult(level), this.GetType()).WithRewards(level.Definition.WinRewards);
         }
 
-        private GameResult ResultConstructRaidResult()
+        private GameResult ResultConstructRaidResult(Level level)
         {
             return new GameResult
             {
@@ -148,6 +148,10 @@ namespace _Scripts.Screens
                     {
                         Player = this.playerFactory.ConstructDefaultPlayer(0, this.playerAccount),
                         Win = true
+                    },
+                    new PlayerResult
+                    {
+                        Player = new HeroesPlayer {Player = new HeroesSimpleAiPlayer(), PlayerNumber = 1, playerHero = level.Definition.Oponent}
                     }
                 }
             };

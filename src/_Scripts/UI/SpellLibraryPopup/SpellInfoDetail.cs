@@ -23,7 +23,7 @@ namespace _Scripts.UI.SpellLibraryPopup
         {
             Spell = spell;
             SpellName.text = Spell.Spell.name;
-            SpellDescription.text = Spell.Spell.Card.Description;
+            SpellDescription.text = Spell.Spell.GetDescription(Spell.Stats.Level);
             SpellIcon.sprite = Spell.Spell.Icon;
             AdddButton.interactable = isUnlocked;
             SpellCost.gameObject.SetActive(isUnlocked);
