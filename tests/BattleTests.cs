@@ -376,6 +376,21 @@ namespace Tests
         }
 
         [Fact]
+        public void VersusWithNoUnitsEndsAtOnceWithoutAWinner()
+        {
+            using (var game = new Session(Fresh))
+            {
+                Click(game, "Versus");
+                Click(game, "StartButton", 3);
+                Assert.Contains("HeaderLose: Defeat", game.Screen);
+                Assert.DoesNotContain("HeaderWin", game.Screen);
+                Click(game, "CloseButton");
+                Assert.Contains("[StartButton]", game.Screen);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
         public void VersusBuildsTwoArmiesFromTemplatesAndTwoAIsPlayItToTheResult()
         {
             using (var game = new Session(Fresh))
@@ -390,6 +405,9 @@ namespace Tests
                 Assert.Equal("", game.Do("type PlayerTwo/Stacks/UnitStackSlot(Clone)/Count 60"));
                 Assert.Equal(new[] { 10, 1 }, sides[0].HeroesPlayer.Units.Select(x => x.Count).ToArray());
                 Assert.Equal("Skeleton", sides[1].HeroesPlayer.Units.Single().UnitTemplate.name);
+                // Each stack's field shows its count.
+                Assert.Contains("[Count]\n  Text: 10\n", game.Screen);
+                Assert.Contains("[Count]\n  Text: 1\n", game.Screen);
                 Click(game, "Player1AI");
                 Assert.Contains("[Player1AI] (on)", game.Screen);
 

@@ -596,8 +596,8 @@ namespace External_Assets.TBS_Framework.Scripts.Core
             CellParent.gameObject.Activate(); //in case it wasnt activated
             SetClickable(true);
             
-            //WINNER
-            var winner = _units.Select(u => u.PlayerNumber).Distinct().First();
+            //WINNER (none when no units are left)
+            var winner = _units.Select(u => u.PlayerNumber).Distinct().DefaultIfEmpty(-1).First();
             Result.Result.Where(x => x.Player.PlayerNumber == winner).ToList().ForEach(r => r.Win = true);
 
             TransitionState(new CellGridStateGameOver(this));       
@@ -613,9 +613,9 @@ namespace External_Assets.TBS_Framework.Scripts.Core
         }
 
         /// <summary>
-        /// False when no units are left, since there are zero numbers then.
+        /// True when the units left are of one side, or none are left.
         /// </summary>
-        bool BattleFinished =>  _units.Select(u => u.PlayerNumber).Distinct().Count() == 1;
+        bool BattleFinished =>  _units.Select(u => u.PlayerNumber).Distinct().Count() <= 1;
 
         bool alreadyFinished;
 
