@@ -128,8 +128,16 @@ namespace Start
             var overlay = Object.FindObjectsOfType<FocusedRectView>().FirstOrDefault(x => x.isActiveAndEnabled && x._MouseBlock);
             if (overlay != null && !target.transform.IsChildOf(overlay.transform))
             {
+                // The data give the UI no positions: the highlighted area covers the guide's target and what
+                // lies in it, and a tap on anything else lands just beside the area.
                 var area = overlay._ClickAbleArea;
-                var inside = area != null && RectTransformUtility.RectangleContainsScreenPoint(area.GetComponent<RectTransform>(), point, Camera.main);
+                var inside = area != null && target.transform.IsChildOf(overlay.GetComponentInParent<Nordedor.Framework.TutorialManager.OnBoarding.OnboardingGuide>()._Target);
+                if (!inside && area != null)
+                {
+                    var corners = new Vector3[4];
+                    area.GetComponent<RectTransform>().GetWorldCorners(corners);
+                    point = (Camera.main != null ? Camera.main.WorldToScreenPoint(corners[2]) : corners[2]) + Vector3.one;
+                }
                 blocked = !inside || !overlay._PropagateClickOnArea;
             }
             // The frame in which the finger is down, then what the pointer events make of the tap.

@@ -41,6 +41,13 @@ namespace Tests
                 var guide = Object.FindObjectOfType<OnBoardingGuidePrefab>();
                 Assert.Same(game.Host.Find("BattleButton").transform, guide._Target.transform);
 
+                // Taps beside the highlight reach nothing.
+                game.Do("click Cards");
+                game.Do("click DailyRewardButton");
+                game.Host.Wait(1);
+                Assert.Contains("Tap Battle to fight your first battle", game.Screen);
+                Assert.IsType<MainMenuScreen>(game.Host.Scene.GameContext._screenManager.CurrentScreen);
+
                 game.Do("click BattleButton");
                 game.Host.Wait(1);
                 Assert.DoesNotContain("Tap Battle to fight your first battle", game.Screen);
