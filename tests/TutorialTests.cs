@@ -128,6 +128,13 @@ namespace Tests
                 Tap(game);
                 Assert.True(Named(game, "UnitUpgrade").Completed);
                 Assert.Contains("Tap Upgrade to make the unit stronger", game.Screen);
+                // Back closes the popup and ends the running step; the info shown again leads on from there.
+                game.Do("back");
+                game.Host.Wait(1);
+                game.Do("click Archer");
+                game.Do("click Info");
+                game.Host.Wait(1);
+                Assert.Contains("Tap Upgrade to make the unit stronger", game.Screen);
                 Tap(game);
                 Assert.Contains("Tap Close to go back to your cards", game.Screen);
                 Tap(game);

@@ -134,14 +134,15 @@ namespace Nordedor.Framework.TutorialManager
         }
 
         /// <summary>
-        /// Unhooks the current step first so finishing it does not advance to the next step.
+        /// Unhooks every step first so finishing the current one does not advance to the next step,
+        /// and a later start hooks each step once.
         /// </summary>
         public void ForceComplete()
         {
+            Steps.ForEach(x => x.OnCompleted -= CompleteStep);
             if (LastStep >= 0 && LastStep < Steps.Count)
             {
                 var step = Steps[LastStep];
-                step.OnCompleted -= CompleteStep;
                 step.Complete();
             }
             Complete();
