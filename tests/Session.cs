@@ -52,14 +52,15 @@ namespace Tests
         }
 
         /// <summary>
-        /// Quits as the device does and starts the game again over the same saves.
+        /// Quits as the device does and starts the game again over the same saves; wait is the time let pass
+        /// after the start (0: a frame).
         /// </summary>
-        public void Restart()
+        public void Restart(float wait = 1)
         {
             Host.Quit();
             exceptionsBeforeRestarts += Engine.ExceptionCount;
             Host = new Host(DataPath, this.beforeScene);
-            Host.Wait(1);
+            Host.Wait(wait);
         }
 
         public void Dispose()

@@ -90,7 +90,12 @@ namespace Tests
                 game.Host.Scene.GameContext.BattleProgress.Progress.BattlesFought = 1;
                 var menu = Object.FindObjectOfType<MainMenuScreen>();
                 menu.ChestSlots.AddChest(menu.ChestRewards.TutorialChests[0].Chest);
-                game.Restart();
+                // A tap a moment after the start, before the hint is placed on the chest, reaches the chest: no
+                // highlight is up yet.
+                game.Restart(0);
+                game.Do("click Chest");
+                game.Host.Wait(1);
+                Assert.Contains("ButtonText: Open for", game.Screen);
                 Assert.Contains("You won a chest: tap it to unlock it", game.Screen);
 
                 Tap(game);
