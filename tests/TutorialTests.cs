@@ -41,6 +41,13 @@ namespace Tests
                 var guide = Object.FindObjectOfType<OnBoardingGuidePrefab>();
                 Assert.Same(game.Host.Find("BattleButton").transform, guide._Target.transform);
 
+                // Taps beside the highlight reach nothing.
+                game.Do("click Cards");
+                game.Do("click DailyRewardButton");
+                game.Host.Wait(1);
+                Assert.Contains("Tap Battle to fight your first battle", game.Screen);
+                Assert.IsType<MainMenuScreen>(game.Host.Scene.GameContext._screenManager.CurrentScreen);
+
                 game.Do("click BattleButton");
                 game.Host.Wait(1);
                 Assert.DoesNotContain("Tap Battle to fight your first battle", game.Screen);
@@ -83,7 +90,12 @@ namespace Tests
                 game.Host.Scene.GameContext.BattleProgress.Progress.BattlesFought = 1;
                 var menu = Object.FindObjectOfType<MainMenuScreen>();
                 menu.ChestSlots.AddChest(menu.ChestRewards.TutorialChests[0].Chest);
-                game.Restart();
+                // A tap a moment after the start, before the hint is placed on the chest, reaches the chest: no
+                // highlight is up yet.
+                game.Restart(0);
+                game.Do("click Chest");
+                game.Host.Wait(1);
+                Assert.Contains("ButtonText: Open for", game.Screen);
                 Assert.Contains("You won a chest: tap it to unlock it", game.Screen);
 
                 Tap(game);
@@ -120,6 +132,13 @@ namespace Tests
                 Assert.Contains("Tap Info to see the unit", game.Screen);
                 Tap(game);
                 Assert.True(Named(game, "UnitUpgrade").Completed);
+                Assert.Contains("Tap Upgrade to make the unit stronger", game.Screen);
+                // Back closes the popup and ends the running step; the info shown again leads on from there.
+                game.Do("back");
+                game.Host.Wait(1);
+                game.Do("click Archer");
+                game.Do("click Info");
+                game.Host.Wait(1);
                 Assert.Contains("Tap Upgrade to make the unit stronger", game.Screen);
                 Tap(game);
                 Assert.Contains("Tap Close to go back to your cards", game.Screen);
