@@ -73,6 +73,11 @@ namespace UnityEngine
         {
             return go.GetComponentsInChildren<T>(includeInactive);
         }
+
+        public T GetComponentInParent<T>()
+        {
+            return go.GetComponentInParent<T>();
+        }
     }
 
     public class Behaviour : Component

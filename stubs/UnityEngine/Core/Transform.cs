@@ -380,6 +380,16 @@ namespace UnityEngine
             }
         }
 
+        // Corners in world space: bottom-left, top-left, top-right, bottom-right.
+        public void GetWorldCorners(Vector3[] fourCornersArray)
+        {
+            Rect r = rect;
+            fourCornersArray[0] = TransformPoint(new Vector3(r.x, r.y, 0f));
+            fourCornersArray[1] = TransformPoint(new Vector3(r.x, r.y + r.height, 0f));
+            fourCornersArray[2] = TransformPoint(new Vector3(r.x + r.width, r.y + r.height, 0f));
+            fourCornersArray[3] = TransformPoint(new Vector3(r.x + r.width, r.y, 0f));
+        }
+
         internal override void CopyValuesTo(Transform other)
         {
             base.CopyValuesTo(other);
