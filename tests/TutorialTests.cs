@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using _Scripts.Boothstrap;
 using _Scripts.Screens;
+using External_Assets.TBS_Framework.Scripts.Core;
 using Nordedor.Framework.Core.Singleton;
 using Nordedor.Framework.TutorialManager;
 using Nordedor.Framework.TutorialManager.OnBoarding;
@@ -32,8 +33,32 @@ namespace Tests
             game.Host.Wait(1);
         }
 
+        // The battle played as a player plays it, to the win: the player's unit attacks an enemy it reaches, or else
+        // defends; then the result's Continue.
+        private static void WinTheBattle(Session game)
+        {
+            for (var turn = 0; turn < 60 && !game.Screen.Contains("[CloseButton]"); turn++)
+            {
+                var grid = Object.FindObjectOfType<GridCombatStateMachine>();
+                var unit = grid.CurrentPlayingUnit;
+                var enemy = grid.Units.FirstOrDefault(x => x.PlayerNumber == 1);
+                if (unit != null && unit.PlayerNumber == 0 && grid.State is CellGridStateUnitSelected && enemy != null)
+                {
+                    game.Do("click " + ((Component) enemy).name);
+                    game.Do("click " + ((Component) enemy).name);
+                    game.Host.Wait(3);
+                    if (grid.CurrentPlayingUnit == unit && grid.State is CellGridStateUnitSelected)
+                        game.Do("click DefendButton");
+                }
+                game.Host.Wait(2);
+            }
+            Assert.Contains("HeaderWin: Victory!", game.Screen);
+            game.Do("click CloseButton");
+            game.Host.Wait(3);
+        }
+
         [Fact]
-        public void ANewPlayerIsLedToTheBattleAndThroughTheFirstBattleOnce()
+        public void ANewPlayerIsLedToTheFirstBattleOnce()
         {
             using (var game = new Session(tutorials: true))
             {
@@ -52,18 +77,6 @@ namespace Tests
                 game.Host.Wait(1);
                 Assert.DoesNotContain("Tap Battle to fight your first battle", game.Screen);
                 Assert.True(Named(game, "BattleButton").Completed);
-
-                // The battle against the scripted AI: the tutorial waits for the start, the player's turn and
-                // the archers' turn.
-                game.Host.Wait(5);
-                var firstBattle = Named(game, "FirstBattle");
-                Assert.True(firstBattle.Started);
-                for (var turn = 0; turn < 12 && !firstBattle.Completed; turn++)
-                {
-                    game.Do("click DefendButton");
-                    game.Host.Wait(3);
-                }
-                Assert.True(firstBattle.Completed);
                 Assert.Equal(0, game.Exceptions);
 
                 game.Restart();
@@ -109,12 +122,20 @@ namespace Tests
         {
             using (var game = new Session(tutorials: true))
             {
-                game.Do("back");
+                // The battle's hint tapped and the first battle won; its chest's hint, the chest unlocked with gems and
+                // opened: an archer card, outside the hero's army.
+                Tap(game);
+                game.Host.Wait(4);
+                WinTheBattle(game);
+                Assert.Contains("You won a chest: tap it to unlock it", game.Screen);
+                Tap(game);
+                game.Do("click Chest");
                 game.Host.Wait(1);
-                game.Do("click No");
-                // The archer waits outside the hero's army, to be taken in.
+                game.Do("click Unlock");
+                game.Host.Wait(1);
+                ChestTests.RevealRewards(game);
                 var player = game.Host.Scene.GameContext.player;
-                player.RemoveUnitFromHero(player.GetHeroCardArmy().First(x => x.Card.Card.Name == "Archer"));
+                Assert.DoesNotContain(player.GetHeroCardArmy(), x => x.Card.Card.Name == "Archer");
                 game.Do("click Cards");
                 game.Host.Wait(1);
                 Assert.Contains("This is your ranged unit: tap its card", game.Screen);
@@ -122,9 +143,30 @@ namespace Tests
                 Assert.Contains("Tap Use to take it into battle", game.Screen);
                 Tap(game);
                 Assert.True(Named(game, "RangedCard").Completed);
+                Assert.Contains(player.GetHeroCardArmy(), x => x.Card.Card.Name == "Archer");
 
+                // The next battle, with the archers (through the pre-fight popup if the first left wounds): the
+                // tutorial waits for the start, the player's turn and the archers' turn; then the player leaves.
                 game.Do("click Battle");
                 game.Host.Wait(1);
+                game.Do("click BattleButton");
+                game.Host.Wait(1);
+                game.Do("click FightAnywayButton");
+                game.Host.Wait(5);
+                var firstBattle = Named(game, "FirstBattle");
+                Assert.True(firstBattle.Started);
+                for (var turn = 0; turn < 12 && !firstBattle.Completed; turn++)
+                {
+                    game.Do("click DefendButton");
+                    game.Host.Wait(3);
+                }
+                Assert.True(firstBattle.Completed);
+                game.Do("click LeaveButton");
+                game.Do("click Yes");
+                game.Host.Wait(2);
+                game.Do("click CloseButton");
+                game.Host.Wait(3);
+
                 game.Do("click Cards");
                 game.Host.Wait(1);
                 Assert.Contains("This card can be upgraded: tap it", game.Screen);
