@@ -65,15 +65,15 @@ namespace Tests
             {
                 var spells = Player(game).SpellCardService;
                 spells.AddHeroesCard(spells.GetHeroesCard(Resources.Load<HeroSpell>("Data/Spells/Fireball").Card), 1);
-                Open(game, "Cards", "Archer", "Drop");
-                Assert.Equal(new[] { "Griffin", "Swordsman" }, HeroUnits(game));
+                Open(game, "Cards", "Griffin", "Drop");
+                Assert.Equal(new[] { "Swordsman" }, HeroUnits(game));
                 Open(game, "Spells", "Fireball", "Use");
                 Assert.Equal("Fireball", Player(game).PlayerHero.Spells.Collection.Single().Spell.Card.Name);
 
                 game.Restart();
+                Assert.Equal(new[] { "Swordsman" }, HeroUnits(game));
+                Open(game, "Cards", "Griffin", "Use", "Spells", "Fireball", "Drop");
                 Assert.Equal(new[] { "Griffin", "Swordsman" }, HeroUnits(game));
-                Open(game, "Cards", "Archer", "Use", "Spells", "Fireball", "Drop");
-                Assert.Equal(new[] { "Archer", "Griffin", "Swordsman" }, HeroUnits(game));
                 Assert.Empty(Player(game).PlayerHero.Spells.Collection);
                 Open(game, "Heroes", "Necromancer", "Use");
                 Assert.Equal("Necromancer", Player(game).PlayerHero.Hero.name);
@@ -81,7 +81,7 @@ namespace Tests
                 game.Restart();
                 Assert.Equal("Necromancer", Player(game).PlayerHero.Hero.name);
                 var knight = Player(game).PlayerHeroes.First(x => x.Hero.name == "Knight");
-                Assert.Equal(new[] { "Archer", "Griffin", "Swordsman" }, knight.Units.Army.Select(x => x.UnitTemplate.name).OrderBy(x => x));
+                Assert.Equal(new[] { "Griffin", "Swordsman" }, knight.Units.Army.Select(x => x.UnitTemplate.name).OrderBy(x => x));
                 Assert.Empty(knight.Spells.Collection);
                 Open(game, "Cards");
                 Assert.Contains("Name: Necromancer", game.Screen);
@@ -94,12 +94,10 @@ namespace Tests
         {
             using (var game = new Session())
             {
-                Open(game, "Cards", "Archer", "Info");
-                Assert.Contains("Description: Castle bowman who shoots from afar.", game.Screen);
+                Open(game, "Cards", "Griffin", "Info");
+                Assert.Contains("Description: Swift flying beast of the Castle.", game.Screen);
                 Assert.Contains("[Next]", game.Screen);
                 Assert.DoesNotContain("[Previous]", game.Screen);
-                Open(game, "Next");
-                Assert.Contains("Name: Griffin", game.Screen);
                 Open(game, "Next");
                 Assert.Contains("Name: Swordsman", game.Screen);
                 Assert.DoesNotContain("[Next]", game.Screen);
@@ -122,16 +120,16 @@ namespace Tests
         {
             using (var game = new Session())
             {
-                Open(game, "Cards", "Archer", "Info");
-                Assert.Contains("Cards: 12/5", game.Screen);
+                Open(game, "Cards", "Griffin", "Info");
+                Assert.Contains("Cards: 4/2", game.Screen);
                 Open(game, "UpgradeButton");
-                Assert.Equal(400, Gold(game).Value);
-                Assert.Contains("Level: 3", game.Screen);
+                Assert.Equal(300, Gold(game).Value);
+                Assert.Contains("Level: 4", game.Screen);
 
                 game.Restart();
-                Assert.Equal(400, Gold(game).Value);
-                Open(game, "Cards", "Archer", "Info");
-                Assert.Contains("Level: 3", game.Screen);
+                Assert.Equal(300, Gold(game).Value);
+                Open(game, "Cards", "Griffin", "Info");
+                Assert.Contains("Level: 4", game.Screen);
                 Assert.Equal(0, game.Exceptions);
             }
         }
@@ -143,23 +141,23 @@ namespace Tests
             {
                 var spells = Player(game).SpellCardService;
                 spells.AddHeroesCard(spells.GetHeroesCard(Resources.Load<HeroSpell>("Data/Spells/Fireball").Card), 10);
-                // Rare Archer at level 2 needs 10 cards and 300 gold for level 4; common Fireball 10 cards and 50 gold.
-                Open(game, "Cards", "Archer", "Info", "UpgradeButton");
+                // Common Swordsman at level 2 needs 20 cards and 150 gold for level 3; common Fireball 10 cards and 50 gold.
+                Open(game, "Cards", "Swordsman", "Info", "UpgradeButton");
                 game.Host.Wait(2);
-                Assert.Contains("Cards: 12/10", game.Screen);
-                Assert.Contains("Cost: 300", game.Screen);
+                Assert.Contains("Cards: 20/20", game.Screen);
+                Assert.Contains("Cost: 150", game.Screen);
                 Open(game, "Close", "Spells", "Fireball", "Info");
                 Assert.Contains("Cards: 10/10", game.Screen);
                 Assert.Contains("Cost: 50", game.Screen);
                 Open(game, "UpgradeButton");
-                Assert.Equal(350, Gold(game).Value);
+                Assert.Equal(400, Gold(game).Value);
                 Assert.Equal(2, spells.GetCardDynamicStats(1).Level);
 
-                Gold(game).Value = 299;
-                Open(game, "Close", "Army", "Archer", "Info", "UpgradeButton");
+                Gold(game).Value = 149;
+                Open(game, "Close", "Army", "Swordsman", "Info", "UpgradeButton");
                 Assert.Contains("Caption: Card offers", game.Screen);
-                Assert.Equal(299, Gold(game).Value);
-                Assert.Equal(2, Player(game).CardService.GetCardDynamicStats(Stack(game, "Archer").UnitTemplate.Card.Id).Level);
+                Assert.Equal(149, Gold(game).Value);
+                Assert.Equal(2, Player(game).CardService.GetCardDynamicStats(Stack(game, "Swordsman").UnitTemplate.Card.Id).Level);
 
                 // Epic Griffin with 4 cards: 2 cards and 200 gold, then 4 and 600; the next level needs 8 cards.
                 Gold(game).Value = 5000;
@@ -181,24 +179,20 @@ namespace Tests
         {
             using (var game = new Session(ShortHealing))
             {
-                Wound(game, "Archer", 5);
-                Wound(game, "Swordsman", 10);
+                Wound(game, "Swordsman", 5);
                 Open(game, "Cards");
-                Assert.Contains("Units: 5/12", game.Screen);
+                Assert.Contains("Units: 5/20", game.Screen);
                 System.Threading.Thread.Sleep(2200);
                 game.Host.Wait(1);
-                Assert.InRange(Stack(game, "Archer").Count, 7, 8);
-                Assert.InRange(Stack(game, "Swordsman").Count, 12, 13);
-                Assert.Contains("Units: " + Stack(game, "Archer").Count + "/12", game.Screen);
+                Assert.InRange(Stack(game, "Swordsman").Count, 7, 8);
+                Assert.Contains("Units: " + Stack(game, "Swordsman").Count + "/20", game.Screen);
 
                 // The timers are saved and go on after a restart (the restored timer counts the units it healed
                 // before the restart again, so the stack may heal faster than one a second).
-                var archers = Stack(game, "Archer").Count;
                 var swordsmen = Stack(game, "Swordsman").Count;
                 game.Restart();
                 System.Threading.Thread.Sleep(1200);
                 game.Host.Wait(1);
-                Assert.True(Stack(game, "Archer").Count > archers);
                 Assert.True(Stack(game, "Swordsman").Count > swordsmen);
                 Assert.Equal(0, game.Exceptions);
             }
@@ -209,7 +203,7 @@ namespace Tests
         {
             using (var game = new Session())
             {
-                // 15 gold a missing unit of the epic Griffin, 10 of the rare Archer, 5 of the common Swordsman.
+                // 15 gold a missing unit of the epic Griffin, 5 of the common Swordsman.
                 Wound(game, "Griffin", 1);
                 Open(game, "Cards", "Griffin", "Info");
                 Assert.Contains("Cost: 45", game.Screen);
@@ -218,17 +212,17 @@ namespace Tests
                 Assert.Equal(4, Stack(game, "Griffin").Count);
                 Assert.DoesNotContain("[Heal]", game.Screen);
 
-                Wound(game, "Archer", 2);
+                Wound(game, "Griffin", 2);
                 Wound(game, "Swordsman", 10);
                 Open(game, "Close", "HealAll");
-                Assert.Equal(305, Gold(game).Value);
-                Assert.Equal(12, Stack(game, "Archer").Count);
+                Assert.Equal(375, Gold(game).Value);
+                Assert.Equal(4, Stack(game, "Griffin").Count);
                 Assert.Equal(20, Stack(game, "Swordsman").Count);
                 Assert.Contains("Units: 20/20", game.Screen);
 
                 game.Restart();
-                Assert.Equal(305, Gold(game).Value);
-                Assert.Equal(12, Stack(game, "Archer").Count);
+                Assert.Equal(375, Gold(game).Value);
+                Assert.Equal(4, Stack(game, "Griffin").Count);
                 Assert.Equal(0, game.Exceptions);
             }
         }
@@ -238,19 +232,19 @@ namespace Tests
         {
             using (var game = new Session())
             {
-                Gold(game).Value = 40;
-                Wound(game, "Archer", 8);
+                Gold(game).Value = 45;
+                Wound(game, "Griffin", 1);
                 Wound(game, "Swordsman", 19);
                 Open(game, "Cards", "HealAll");
-                Assert.Equal(40, Gold(game).Value);
-                Assert.Equal(8, Stack(game, "Archer").Count);
+                Assert.Equal(45, Gold(game).Value);
+                Assert.Equal(1, Stack(game, "Griffin").Count);
                 Assert.Equal(19, Stack(game, "Swordsman").Count);
-                Open(game, "Archer", "Info");
-                Assert.Contains("Cost: 40", game.Screen);
-                Gold(game).Value = 39;
+                Open(game, "Griffin", "Info");
+                Assert.Contains("Cost: 45", game.Screen);
+                Gold(game).Value = 44;
                 Open(game, "Heal");
                 Assert.Contains("Caption: Card offers", game.Screen);
-                Assert.Equal(8, Stack(game, "Archer").Count);
+                Assert.Equal(1, Stack(game, "Griffin").Count);
                 Assert.Equal(0, game.Exceptions);
             }
         }
