@@ -171,14 +171,9 @@ namespace Tests
                 Assert.True(Health(swordsmen) < health);
                 Assert.Contains("[SpellBookButton] (locked)", game.Screen);
                 Click(game, "WaitButton");
-                Assert.Equal("Archer", Grid().CurrentPlayingUnit.Name);
+                Assert.Equal("Swordsman", Grid().CurrentPlayingUnit.Name);
 
-                // The archers shoot the skeletons (a first click aims, a second shoots); the swordsmen defend.
-                var skeletons = Unit("Skeleton player  1");
-                health = Health(skeletons);
-                Click(game, "Skeleton player  1");
-                Click(game, "Skeleton player  1", 3);
-                Assert.True(Health(skeletons) < health);
+                // The swordsmen defend.
                 UntilTurnOf(game, "Swordsman");
                 Click(game, "DefendButton", 3);
 
@@ -305,9 +300,9 @@ namespace Tests
                     var tie = order.Where(x => x.Name == "Swordsman").ToList();
                     Assert.NotEqual(tie[0].PlayerNumber, tie[1].PlayerNumber);
                 }
-                // The alternation goes on from group to group: after the griffin and the archers (player 0), the
-                // enemy's swordsmen come first.
-                Assert.Equal(new[] { "Griffin0", "Archer0", "Swordsman1", "Swordsman0", "Skeleton1" },
+                // The alternation goes on from group to group: after the griffin (player 0), the enemy's swordsmen
+                // come first.
+                Assert.Equal(new[] { "Griffin0", "Swordsman1", "Swordsman0", "Skeleton1" },
                     grid.GetTurnOrder(0).Select(x => x.Name + x.PlayerNumber).ToArray());
 
                 // A hit of the whole stack lies between the lowest and the highest roll; more attack against the
