@@ -19,13 +19,20 @@ namespace Tests
         private static GameCurrency Gold => Resources.Load<GameCurrency>("Currencies/Gold");
         private static GameCurrency Gems => Resources.Load<GameCurrency>("Currencies/Gems");
 
-        // The fourth win's score moves the player from the tutorial arena into arena 1, as a battle's reward does.
+        // A won battle as the result popup's Continue ends it: its score is claimed, then the win is logged.
+        private static void Win(Session game, int score)
+        {
+            var player = game.Host.Scene.GameContext.player;
+            player.AddScore(score);
+            player.GameFinished(ChestTests.Won(game, 0));
+        }
+
+        // The fourth win moves the player from the tutorial arena into arena 1.
         private static void ReachArenaOne(Session game)
         {
-            var context = game.Host.Scene.GameContext;
-            for (int i = 0; i < 4; i++)
-                context.BattleProgress.LogResult(true);
-            context.player.AddScore(30);
+            for (int i = 0; i < 3; i++)
+                Win(game, 0);
+            Win(game, 30);
             game.Host.Wait(1);
         }
 
@@ -52,14 +59,12 @@ namespace Tests
                 game.Host.Wait(1);
                 var context = game.Host.Scene.GameContext;
                 for (int i = 0; i < 3; i++)
-                    context.BattleProgress.LogResult(true);
-                context.player.AddScore(30);
+                    Win(game, 10);
                 game.Host.Wait(1);
                 Assert.Equal(0, context.BattleProgress.Progress.ArenaProgres.ArenaRank);
                 Assert.DoesNotContain("New Arena Reached", game.Screen);
 
-                context.BattleProgress.LogResult(true);
-                context.player.AddScore(30);
+                Win(game, 30);
                 game.Host.Wait(1);
                 var popup = game.Screen;
                 Assert.Contains("Move: New Arena Reached", popup);

@@ -153,6 +153,9 @@ namespace _Scripts.Players
             // Only the result for player number 0 is logged. First throws if no such entry exists.
             var result = combatResult.Result.First(x => x.Player.PlayerNumber == 0);
             BattleProgress.LogResult(result.Win);
+            // The battle's score was added before the result is logged, so the tutorial arena's
+            // win count is looked at again here.
+            Configuration.ArenaConfig.ProcessArenaMove(BattleProgress, this);
 
             ResumeHealing();
 
