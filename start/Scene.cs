@@ -54,6 +54,7 @@ namespace Start
             var screens = scene.Canvas.gameObject.AddComponent<ScreenManagerInstaller>();
             screens._FadeColor = Color.black;
             screens._FadingType = FadeType.ImageFade;
+            screens._PreloadScreens = true;
             screens._Canvas = scene.Canvas;
 
             scene.Instantiate("Scene/CombatGrid");

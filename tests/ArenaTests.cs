@@ -53,10 +53,6 @@ namespace Tests
         {
             using (var game = new Session())
             {
-                game.Do("click Plus");
-                game.Host.Wait(1);
-                game.Do("back");
-                game.Host.Wait(1);
                 var context = game.Host.Scene.GameContext;
                 for (int i = 0; i < 3; i++)
                     Win(game, 10);
@@ -65,7 +61,7 @@ namespace Tests
                 Assert.DoesNotContain("New Arena Reached", game.Screen);
 
                 Win(game, 30);
-                game.Host.Wait(1);
+                game.Host.Wait(2);
                 var popup = game.Screen;
                 Assert.Contains("Move: New Arena Reached", popup);
                 Assert.Contains("Rank: Arena 1", popup);
@@ -81,9 +77,12 @@ namespace Tests
                 Assert.Equal(700, Gold.Value);
                 Assert.Equal(30, Gems.Value);
                 Assert.Contains("ArenaNumber: Arena 1", game.Screen);
-                // The shop had been opened, so it heard the rank event and added arena 1's offer.
+                // The shop, never opened, heard the rank event and added arena 1's offer, which the card screen shows.
                 var offers = context.Container.Resolve<HeroesSpecialOffersManager>().GetActive();
                 Assert.Contains(offers, x => x.Product.name == "StarterPack");
+                game.Do("click Cards");
+                game.Host.Wait(2);
+                Assert.Contains("Caption: Special offer", game.Screen);
                 // The bar's locks are looked at on a start and after a battle.
                 game.Restart();
                 Assert.Contains("[Shop]", game.Screen);
@@ -180,7 +179,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TheFifthArenaUnlocksAFourthCardOfferSlotInTheOpenedShop()
+        public void TheFifthArenaUnlocksAFourthCardOfferSlotInTheShopNeverOpened()
         {
             using (var game = new Session())
             {
@@ -188,8 +187,6 @@ namespace Tests
                 game.Do("click Continue");
                 game.Host.Wait(1);
                 game.Restart();
-                game.Do("click Shop");
-                game.Host.Wait(1);
                 var context = game.Host.Scene.GameContext;
                 var offers = context.Container.Resolve<ShopCardOffersManager>();
                 foreach (var score in new[] { 300, 300, 400 })

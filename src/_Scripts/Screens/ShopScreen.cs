@@ -75,9 +75,6 @@ namespace _Scripts.Screens
         private void Start()
         {
             base.Start();
-            // Subscribed here and in Start, so rank moves are handled only after the screen has
-            // started, and the handler is never removed.
-            ArenaRankMove += OnArenaRankMove;
             CardOffersPanel.OnClick += CardOffersPanelClick;
             InGameProducts.OnProductClick += InGameProductClick;
             ChestProducts.OnProductClick += ChestProductClick;
@@ -171,6 +168,9 @@ namespace _Scripts.Screens
         public override void OnCreate()
         {
             base.OnCreate();
+            // Subscribed when the screen is made (the scene preloads its screens), so rank moves
+            // are handled before the shop is first shown, and the handler is never removed.
+            ArenaRankMove += OnArenaRankMove;
             // Coins and gems videos give a specific reward type, shown with its first reward
             // entry. The chest video shows the whole chest.
             CreateVideoReward(ShopVideoRewards.CoinsRewardPortion, InGameProducts.PanelContent, true);

@@ -11,7 +11,6 @@ namespace _Scripts.Screens
     /// Spell card overview. Tracks which card currently shows its info button, so only one shows it
     /// at a time.
     /// </summary>
-    [View("SpellManagmentScreen")]
     public class SpellManagmentScreen : ScreenView
     {
         public HeroesSpellCardService CardService;

@@ -17,7 +17,6 @@ using _Scripts.UI.CombatScreen;
 
 namespace _Scripts.Screens.Popups
 {
-    [View("FightDetailPopup")]
     public class FightDetailPopup : BasePopupScreen
     {
         public HeroHeader OponentPanel;

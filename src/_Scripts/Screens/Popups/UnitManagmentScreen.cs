@@ -15,7 +15,6 @@ namespace _Scripts.Screens.Popups
     /// <summary>
     /// Lists the player's unit cards. Only one card shows its info button at a time.
     /// </summary>
-    [View("UnitManagmentScreen")]
     public class UnitManagmentScreen : ScreenView
     {
         public HeroesCardUnitService CardService;
