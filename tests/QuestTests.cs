@@ -50,6 +50,14 @@ namespace Tests
                 Assert.Contains("Text: Finished", game.Screen);
                 Assert.DoesNotContain("[Claim]", game.Screen);
 
+                // The claimed portion stays claimed over a restart with the popup closed.
+                game.Do("back");
+                game.Host.Wait(1);
+                Assert.DoesNotContain("Text: Finished", game.Screen);
+                game.Restart();
+                game.Do("click DailyRewardButton");
+                game.Host.Wait(1);
+                Assert.Contains("Text: Finished", game.Screen);
                 Thread.Sleep(1200);
                 game.Host.Wait(0.5f);
                 gold = Gold;

@@ -242,6 +242,9 @@ namespace _Scripts.Rewards.TimedRewards
                 myTimer.AddTimer(RewardInterval.TimeSpan);
                 activePortion = -1;
             }
+            // Saved at once: the popup that holds this manager is inactive when closed, and pause
+            // and quit reach active objects only.
+            Save();
         }
 
 
