@@ -177,6 +177,10 @@ namespace Tests
                 fight.Invoke(Won(game, 6));
                 game.Host.Wait(2);
                 Assert.Contains("CountLabel: 6/10", game.Screen);
+                // The count is shown again after a restart, and the next kills add to it.
+                game.Restart();
+                Assert.Contains("CountLabel: 6/10", game.Screen);
+                fight = Resources.Load<AfterFightResultEvent>("Events/AfterFightResultEvent");
                 fight.Invoke(Won(game, 6));
                 game.Host.Wait(2);
                 Assert.Contains("[KillerClaim]", game.Screen);

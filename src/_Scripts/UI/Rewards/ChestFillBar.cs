@@ -54,10 +54,10 @@ namespace _Scripts.UI.Rewards
         [Inject]
         private LocalNotificationService localNotifications;
 
-        private void Start()
+        private void Awake()
         {
-            // The id is built from the object name's hash, so two bars with the same name share
-            // one timer state.
+            // Set in Awake, before the chest's Start calls Setup. The id is built from the object
+            // name's hash, so two bars with the same name share one timer state.
             myTimer.SetId("KillerChestTimer" + name.GetHashCode());
             myTimer.OnTimerExpired += MyTimerExpired;
             myTimer.OnRemainingTimeUpdate += OnRemainingTimeUpdate;
