@@ -121,6 +121,43 @@ namespace Tests
             }
         }
 
+        // Claims the goal bar's goal once the menu comes back, as after a battle.
+        private static void ClaimGoal(Session game)
+        {
+            game.Host.Wait(1.5f);
+            game.Do("click Cards");
+            game.Host.Wait(1);
+            game.Do("click Battle");
+            game.Host.Wait(1);
+            game.Do("click GoalClaim");
+            game.Host.Wait(1);
+            Continue(game);
+        }
+
+        [Fact]
+        public void TheGoalBarsLastGoalStartsAgainOnceClaimed()
+        {
+            using (var game = new Session())
+            {
+                ReachArenaOne(game);
+                var context = game.Host.Scene.GameContext;
+                context.BattleProgress.Progress.BattlesWon += 4;
+                context.player.AddScore(100);
+                ClaimGoal(game);
+                ClaimGoal(game);
+                ClaimGoal(game);
+                Assert.Contains("Label: Keep Winning", game.Screen);
+
+                context.BattleProgress.Progress.BattlesWon += 5;
+                var gold = Gold;
+                ClaimGoal(game);
+                Assert.Equal(gold + 100, Gold);
+                Assert.Contains("Label: Keep Winning", game.Screen);
+                Assert.DoesNotContain("[GoalClaim]", game.Screen);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
         [Fact]
         public void DailyQuestsCountFromTheirStartAndResetAtTheResetTime()
         {
