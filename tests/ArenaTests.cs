@@ -106,6 +106,15 @@ namespace Tests
                 Assert.Equal(50, state.Leaderboard.Players.Count);
                 Assert.Contains("Player", game.Screen);
                 Assert.Contains(state.Leaderboard.Players[0].Username, game.Screen);
+                Assert.DoesNotContain("Rank: 1st", game.Screen);
+
+                // The list follows the finger: the top row dragged onto the bottom one brings up the rows above,
+                // up to the first places and their rewards.
+                for (var i = 0; i < 8; i++)
+                    Assert.Equal("", game.Do("drag Row(Clone)#1 to Row(Clone)#7"));
+                game.Host.Wait(1);
+                Assert.Contains("Rank: 1st", game.Screen);
+                Assert.Contains("Range: 1-1", game.Screen);
                 Assert.Equal(0, game.Exceptions);
             }
         }

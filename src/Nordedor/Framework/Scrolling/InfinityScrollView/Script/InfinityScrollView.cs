@@ -2,15 +2,17 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 namespace Nordedor.Framework.Scrolling.InfinityScrollView.Script
 {
     /// <summary>
     /// A long list shown through a few recycled rows: the rows from the current index on are
     /// reloaded with their items, and the skip objects (rows of another kind placed after an
-    /// item index) stand between them while their place is in view.
+    /// item index) stand between them while their place is in view. A finger's drag moves the
+    /// list with it.
     /// </summary>
-    public class InfinityScrollView : MonoBehaviour
+    public class InfinityScrollView : MonoBehaviour, IBeginDragHandler, IDragHandler
     {
         public GameObject prefab;
         public Transform content;
@@ -23,6 +25,7 @@ namespace Nordedor.Framework.Scrolling.InfinityScrollView.Script
         private readonly List<InfinityBaseItem> _rows = new List<InfinityBaseItem>();
         private int _count;
         private int _currentIndex;
+        private int _draggedItem = -1;
 
         public void Setup(int count)
         {
@@ -62,6 +65,30 @@ namespace Nordedor.Framework.Scrolling.InfinityScrollView.Script
                 if (skip.activeSelf)
                     skip.transform.SetSiblingIndex(_rows[after - 1].transform.GetSiblingIndex() + 1);
             }
+        }
+
+        public void OnBeginDrag(PointerEventData eventData)
+        {
+            StopAllCoroutines();
+            var row = RowAt(eventData.pointerPressRaycast.gameObject);
+            _draggedItem = row != null ? row.Index : -1;
+        }
+
+        /// <summary>
+        /// The item the finger took is brought under the row the finger is over, so dragging a row
+        /// up shows the items below it.
+        /// </summary>
+        public void OnDrag(PointerEventData eventData)
+        {
+            var row = RowAt(eventData.pointerCurrentRaycast.gameObject);
+            if (_draggedItem >= 0 && row != null)
+                SetCurrentIndex(_currentIndex + _draggedItem - row.Index);
+        }
+
+        private InfinityBaseItem RowAt(GameObject target)
+        {
+            var row = target != null ? target.GetComponentInParent<InfinityBaseItem>() : null;
+            return row != null && _rows.Contains(row) ? row : null;
         }
 
         public void SlideFrom(int from, int to, float time)
