@@ -109,6 +109,8 @@ namespace Tests
                 Assert.DoesNotContain("[UpgradeButton]", game.Screen);
                 Open(game, "Close", "Knight", "Info");
                 Assert.Contains("Description: A steadfast commander of the Castle.", game.Screen);
+                // The hero's details alone: not those of the card opened before.
+                Assert.DoesNotContain("Name: Skeleton", game.Screen);
                 Open(game, "Next");
                 Assert.Contains("Name: Necromancer", game.Screen);
                 Open(game, "Close");

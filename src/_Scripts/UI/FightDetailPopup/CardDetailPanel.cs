@@ -96,12 +96,9 @@ namespace _Scripts.UI.FightDetailPopup
             DisableNavigation();
         }
 
-        /// <summary>
-        /// CardDetails is neither activated nor deactivated here, so it keeps whatever state the
-        /// previous Set call left.
-        /// </summary>
         public void SetHeroCard(IPlayerHero hero)
         {
+            CardDetails.gameObject.Deactivate();
             SpellDetails.gameObject.Deactivate();
             UnitDetails.gameObject.Deactivate();
             HeroDetails.gameObject.Activate();
