@@ -19,13 +19,20 @@ namespace Tests
         private static GameCurrency Gold => Resources.Load<GameCurrency>("Currencies/Gold");
         private static GameCurrency Gems => Resources.Load<GameCurrency>("Currencies/Gems");
 
-        // The fourth win's score moves the player from the tutorial arena into arena 1, as a battle's reward does.
+        // A won battle as the result popup's Continue ends it: its score is claimed, then the win is logged.
+        private static void Win(Session game, int score)
+        {
+            var player = game.Host.Scene.GameContext.player;
+            player.AddScore(score);
+            player.GameFinished(ChestTests.Won(game, 0));
+        }
+
+        // The fourth win moves the player from the tutorial arena into arena 1.
         private static void ReachArenaOne(Session game)
         {
-            var context = game.Host.Scene.GameContext;
-            for (int i = 0; i < 4; i++)
-                context.BattleProgress.LogResult(true);
-            context.player.AddScore(30);
+            for (int i = 0; i < 3; i++)
+                Win(game, 0);
+            Win(game, 30);
             game.Host.Wait(1);
         }
 
@@ -46,21 +53,15 @@ namespace Tests
         {
             using (var game = new Session())
             {
-                game.Do("click Plus");
-                game.Host.Wait(1);
-                game.Do("back");
-                game.Host.Wait(1);
                 var context = game.Host.Scene.GameContext;
                 for (int i = 0; i < 3; i++)
-                    context.BattleProgress.LogResult(true);
-                context.player.AddScore(30);
+                    Win(game, 10);
                 game.Host.Wait(1);
                 Assert.Equal(0, context.BattleProgress.Progress.ArenaProgres.ArenaRank);
                 Assert.DoesNotContain("New Arena Reached", game.Screen);
 
-                context.BattleProgress.LogResult(true);
-                context.player.AddScore(30);
-                game.Host.Wait(1);
+                Win(game, 30);
+                game.Host.Wait(2);
                 var popup = game.Screen;
                 Assert.Contains("Move: New Arena Reached", popup);
                 Assert.Contains("Rank: Arena 1", popup);
@@ -76,9 +77,12 @@ namespace Tests
                 Assert.Equal(700, Gold.Value);
                 Assert.Equal(30, Gems.Value);
                 Assert.Contains("ArenaNumber: Arena 1", game.Screen);
-                // The shop had been opened, so it heard the rank event and added arena 1's offer.
+                // The shop, never opened, heard the rank event and added arena 1's offer, which the card screen shows.
                 var offers = context.Container.Resolve<HeroesSpecialOffersManager>().GetActive();
                 Assert.Contains(offers, x => x.Product.name == "StarterPack");
+                game.Do("click Cards");
+                game.Host.Wait(2);
+                Assert.Contains("Caption: Special offer", game.Screen);
                 // The bar's locks are looked at on a start and after a battle.
                 game.Restart();
                 Assert.Contains("[Shop]", game.Screen);
@@ -102,6 +106,15 @@ namespace Tests
                 Assert.Equal(50, state.Leaderboard.Players.Count);
                 Assert.Contains("Player", game.Screen);
                 Assert.Contains(state.Leaderboard.Players[0].Username, game.Screen);
+                Assert.DoesNotContain("Rank: 1st", game.Screen);
+
+                // The list follows the finger: the top row dragged onto the bottom one brings up the rows above,
+                // up to the first places and their rewards.
+                for (var i = 0; i < 8; i++)
+                    Assert.Equal("", game.Do("drag Row(Clone)#1 to Row(Clone)#7"));
+                game.Host.Wait(1);
+                Assert.Contains("Rank: 1st", game.Screen);
+                Assert.Contains("Range: 1-1", game.Screen);
                 Assert.Equal(0, game.Exceptions);
             }
         }
@@ -175,7 +188,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TheFifthArenaUnlocksAFourthCardOfferSlotInTheOpenedShop()
+        public void TheFifthArenaUnlocksAFourthCardOfferSlotInTheShopNeverOpened()
         {
             using (var game = new Session())
             {
@@ -183,8 +196,6 @@ namespace Tests
                 game.Do("click Continue");
                 game.Host.Wait(1);
                 game.Restart();
-                game.Do("click Shop");
-                game.Host.Wait(1);
                 var context = game.Host.Scene.GameContext;
                 var offers = context.Container.Resolve<ShopCardOffersManager>();
                 foreach (var score in new[] { 300, 300, 400 })
