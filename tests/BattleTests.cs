@@ -254,6 +254,118 @@ namespace Tests
             }
         }
 
+        // Starts an arena battle from the menu, through the pre-fight popup's heal when the army is wounded.
+        private static void StartArenaBattle(Session game)
+        {
+            Click(game, "BattleButton");
+            if (game.Screen.Contains("[HealButton]"))
+            {
+                Click(game, "HealButton");
+                Click(game, "FightButton");
+            }
+            game.Host.Wait(4);
+        }
+
+        // Waits for the human side's next turn, true, or the battle's result, false; fails when no unit's turn starts.
+        private static bool NextHumanTurn(Session game)
+        {
+            var unit = Grid().CurrentPlayingUnit;
+            for (var waited = 0f; waited < 30; waited += 0.5f)
+            {
+                if (game.Screen.Contains("[CloseButton]"))
+                {
+                    // The result popup takes taps once it has faded in.
+                    game.Host.Wait(1);
+                    return false;
+                }
+                if (Grid().CurrentPlayingUnit != unit)
+                {
+                    unit = Grid().CurrentPlayingUnit;
+                    waited = 0;
+                }
+                if (Grid().State is CellGridStateUnitSelected && unit?.PlayerNumber == 0 && game.Screen.Contains("[DefendButton]\n"))
+                {
+                    // The player looks at the board first.
+                    game.Host.Wait(1);
+                    return true;
+                }
+                game.Host.Wait(0.5f);
+            }
+            Assert.Fail("no unit's turn started after " + unit?.Name + "'s\n" + game.Screen);
+            return false;
+        }
+
+        // The human's turn: a quick double click on an enemy it can attack, else Wait (the first time) or Defend; then the
+        // next unit's turn must start.
+        private static void PlayHumanTurn(Session game, bool wait)
+        {
+            var unit = Grid().CurrentPlayingUnit;
+            var reachable = unit.GetAvailableDestinations(Grid().Cells).ToList();
+            var target = Grid().Units.FirstOrDefault(x => x.PlayerNumber == 1 && (unit.CanAttackTarget(x) || unit.IsUnitReachableForAttack(x, unit.FrontCell, reachable)));
+            if (target != null)
+            {
+                Assert.True(game.Do("click " + ((Component) target).name) + game.Do("click " + ((Component) target).name) == "", game.Screen);
+            }
+            else
+                Click(game, wait && unit.CanPass ? "WaitButton" : "DefendButton", 0);
+            for (var i = 0; i < 20 && Grid().CurrentPlayingUnit == unit && Grid().State is CellGridStateUnitSelected; i++)
+                game.Host.Wait(0.5f);
+            Assert.True(Grid().CurrentPlayingUnit != unit || !(Grid().State is CellGridStateUnitSelected), unit.Name + "'s turn doesn't go on\n" + game.Screen);
+        }
+
+        [Fact]
+        public void BattlesInARowEachStartEveryTurnWhetherWonLostLeftOrOnAuto()
+        {
+            using (var game = new Session(Fresh))
+            {
+                Veteran(game);
+                var progress = game.Host.Scene.GameContext.BattleProgress.Progress;
+
+                // A win by hand, against a weak opponent, with waits, defends and quick double clicks.
+                StartArenaBattle(game);
+                Grid().Units.Where(x => x.PlayerNumber == 1).ToList().ForEach(x => ((HeroesCardUnit) x).UnitStack.Count = 1);
+                var won = progress.BattlesWon;
+                for (var wait = true; NextHumanTurn(game); wait = false)
+                    PlayHumanTurn(game, wait);
+                Assert.Contains("HeaderWin: Victory!", game.Screen);
+                Click(game, "CloseButton", 3);
+                Assert.Equal(won + 1, progress.BattlesWon);
+
+                // A loss against a strong opponent: turns by hand after its attacks until one stack is left, then auto-fight
+                // plays on to the result.
+                StartArenaBattle(game);
+                Grid().Units.Where(x => x.PlayerNumber == 1).ToList().ForEach(x => ((HeroesCardUnit) x).UnitStack.Count = 300);
+                while (NextHumanTurn(game) && Grid().Units.Count(x => x.PlayerNumber == 0) > 1)
+                    PlayHumanTurn(game, false);
+                Click(game, "AutoFightToggle");
+                for (var i = 0; i < 120 && !game.Screen.Contains("[CloseButton]"); i++)
+                    game.Host.Wait(1);
+                Assert.Contains("HeaderLose: Defeat", game.Screen);
+                game.Host.Wait(1);
+                Click(game, "CloseButton", 3);
+
+                // The next battle starts with auto-fight off and the human's turns; a unit defends and the battle is left
+                // at once, before the next (human) unit's turn (the confirmation, tapped before it faded in, stays up: No closes it).
+                StartArenaBattle(game);
+                Assert.Contains("[AutoFightToggle] (off)", game.Screen);
+                while (NextHumanTurn(game) && Grid().CurrentTurnQeueu.First().PlayerNumber != 0)
+                    PlayHumanTurn(game, true);
+                Click(game, "DefendButton", 0);
+                Click(game, "LeaveButton", 0);
+                Click(game, "Yes", 2);
+                Click(game, "CloseButton", 2);
+                game.Do("click No");
+                game.Host.Wait(1);
+
+                // And one more, by hand to the result.
+                StartArenaBattle(game);
+                while (NextHumanTurn(game))
+                    PlayHumanTurn(game, false);
+                Assert.Contains("[CloseButton]", game.Screen);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
         [Fact]
         public void HexDistancesNeighboursAndReachableCellsFollowTheGrid()
         {

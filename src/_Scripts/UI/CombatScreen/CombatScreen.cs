@@ -225,7 +225,7 @@ namespace _Scripts.UI.CombatScreen
         /// </summary>
         private void CheckAutoFight(List<IPlayerSetup> players)
         {
-            AutoFightTogle.Set(false);
+            AutoFightTogle.Set(false, false);
             AutoFightTogle.gameObject.Activate();
         }
 

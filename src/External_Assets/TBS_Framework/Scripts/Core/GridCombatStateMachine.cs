@@ -703,6 +703,7 @@ namespace External_Assets.TBS_Framework.Scripts.Core
             ClearOldObstacles();
             ClearCells();
             //Reset combat phase
+            StopAllCoroutines();
             State = null;
         }
 

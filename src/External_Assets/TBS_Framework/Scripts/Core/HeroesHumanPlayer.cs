@@ -183,7 +183,6 @@ namespace External_Assets.TBS_Framework.Scripts.Core
 
         private void OnFinishPalying(IUnit unit)
         {
-            CombatStateMachine.SetClickable(false);
             unit.UnitDestroyed -= UnitDestroyed;
         }
 
