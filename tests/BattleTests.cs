@@ -303,9 +303,7 @@ namespace Tests
             var reachable = unit.GetAvailableDestinations(Grid().Cells).ToList();
             var target = Grid().Units.FirstOrDefault(x => x.PlayerNumber == 1 && (unit.CanAttackTarget(x) || unit.IsUnitReachableForAttack(x, unit.FrontCell, reachable)));
             if (target != null)
-            {
                 Assert.True(game.Do("click " + ((Component) target).name) + game.Do("click " + ((Component) target).name) == "", game.Screen);
-            }
             else
                 Click(game, wait && unit.CanPass ? "WaitButton" : "DefendButton", 0);
             for (var i = 0; i < 20 && Grid().CurrentPlayingUnit == unit && Grid().State is CellGridStateUnitSelected; i++)
@@ -344,11 +342,11 @@ namespace Tests
                 game.Host.Wait(1);
                 Click(game, "CloseButton", 3);
 
-                // The next battle starts with auto-fight off and the human's turns; a unit defends and the battle is left
-                // at once, before the next (human) unit's turn (the confirmation, tapped before it faded in, stays up: No closes it).
+                // The next battle starts with auto-fight off and the human's turns; a unit defends and the battle is left at
+                // once, before the next (human) unit's turn. The confirmation, tapped before it faded in, stays up: No closes it.
                 StartArenaBattle(game);
                 Assert.Contains("[AutoFightToggle] (off)", game.Screen);
-                while (NextHumanTurn(game) && Grid().CurrentTurnQeueu.First().PlayerNumber != 0)
+                while (NextHumanTurn(game) && Grid().CurrentTurnQeueu.FirstOrDefault()?.PlayerNumber != 0)
                     PlayHumanTurn(game, true);
                 Click(game, "DefendButton", 0);
                 Click(game, "LeaveButton", 0);
