@@ -26,12 +26,13 @@ namespace Tutorial.CardManagmentScreen
         }
 
         /// <summary>
-        /// Three frames pass before the target is looked up, so the card instances and their layout
-        /// exist first.
+        /// Four frames pass before the target is looked up, so the card instances and their layout
+        /// exist first: a screen shown for the first time refills its cards two frames after its Start.
         /// </summary>
         private IEnumerator Init(_Scripts.Screens.CardManagmentScreen screen)
         {
             Log.Debug("Courutine start");
+            yield return 1;
             yield return 1;
             yield return 1;
             yield return 1;
