@@ -22,6 +22,26 @@ namespace Tests
             game.Host.Wait(2);
         }
 
+        // From the menu to the campaign's recruit popup: ten of the first unit and five of the second recruited, then
+        // back to the map. Returns the popup's screen before the recruit was tapped.
+        private static string Recruit(Session game)
+        {
+            game.Do("click Campaign");
+            game.Host.Wait(1);
+            game.Do("click Recruit");
+            game.Host.Wait(2);
+            for (var i = 0; i < 10; i++)
+                game.Do("click Plus");
+            for (var i = 0; i < 5; i++)
+                game.Do("click Plus#2");
+            var screen = game.Screen;
+            game.Do("click RecruitUnits");
+            game.Host.Wait(2);
+            game.Do("back");
+            game.Host.Wait(1);
+            return screen;
+        }
+
         [Fact]
         public void RecruitedUnitsWinTheFirstLevelWhichUnlocksTheNextAndPaysItsRewards()
         {
@@ -30,20 +50,8 @@ namespace Tests
                 // Auto-fight shows from the first arena on.
                 game.Host.Scene.GameContext.BattleProgress.Progress.ArenaProgres.ArenaRank = 1;
                 var gold = Resources.Load<Nordedor.Framework.Currencies.ScriptableObjects.InGameCurrency>("Campaign/Gold");
-                game.Do("click Campaign");
-                game.Host.Wait(1);
-                game.Do("click Recruit");
-                game.Host.Wait(2);
-                for (var i = 0; i < 10; i++)
-                    game.Do("click Plus");
-                for (var i = 0; i < 5; i++)
-                    game.Do("click Plus#2");
-                Assert.Contains("TotalCost: 350", game.Screen);
-                game.Do("click RecruitUnits");
-                game.Host.Wait(2);
+                Assert.Contains("TotalCost: 350", Recruit(game));
                 Assert.Equal(150, gold.Value);
-                game.Do("back");
-                game.Host.Wait(1);
 
                 OpenLevel(game, 1);
                 game.Do("click Fight");
@@ -68,18 +76,7 @@ namespace Tests
             using (var game = new Session(() => Random.InitState(3)))
             {
                 var account = game.Host.Scene.GameContext.Container.Resolve<IPlayerAccount>();
-                game.Do("click Campaign");
-                game.Host.Wait(1);
-                game.Do("click Recruit");
-                game.Host.Wait(2);
-                for (var i = 0; i < 10; i++)
-                    game.Do("click Plus");
-                for (var i = 0; i < 5; i++)
-                    game.Do("click Plus#2");
-                game.Do("click RecruitUnits");
-                game.Host.Wait(2);
-                game.Do("back");
-                game.Host.Wait(1);
+                Recruit(game);
                 game.Do("click SpellLibrary");
                 game.Host.Wait(2);
                 game.Do("click Fireball");
