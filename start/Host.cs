@@ -123,7 +123,7 @@ namespace Start
         {
             if (!target.activeInHierarchy)
                 return false;
-            var point = Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : target.transform.position;
+            var point = ScreenPoint(target.transform.position);
             var blocked = false;
             var overlay = Object.FindObjectsOfType<FocusedRectView>().FirstOrDefault(x => x.isActiveAndEnabled && x._MouseBlock);
             if (overlay != null && !target.transform.IsChildOf(overlay.transform))
@@ -136,7 +136,7 @@ namespace Start
                 {
                     var corners = new Vector3[4];
                     area.GetComponent<RectTransform>().GetWorldCorners(corners);
-                    point = (Camera.main != null ? Camera.main.WorldToScreenPoint(corners[2]) : corners[2]) + Vector3.one;
+                    point = ScreenPoint(corners[2]) + Vector3.one;
                 }
                 blocked = !inside || !overlay._PropagateClickOnArea;
             }
@@ -144,6 +144,11 @@ namespace Start
             Engine.Tap(point);
             Frame();
             return blocked || Pointer.Click(target);
+        }
+
+        private static Vector3 ScreenPoint(Vector3 world)
+        {
+            return Camera.main != null ? Camera.main.WorldToScreenPoint(world) : world;
         }
 
         private string Act(string name, Func<GameObject, bool> action, string verb)
