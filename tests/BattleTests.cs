@@ -360,6 +360,49 @@ namespace Tests
         }
 
         [Fact]
+        public void AnArchersShotEndsItsTurnOnceAndTheTurnOrderGoesOn()
+        {
+            using (var game = new Session(Fresh))
+            {
+                Veteran(game);
+                var cards = Player(game).CardService;
+                cards.AddHeroesCard(cards.GetHeroesCard(Resources.Load<UnitTemplateCard>("Data/Units/Archer").Card), 1);
+                Click(game, "Cards");
+                Click(game, "Archer");
+                Click(game, "Use");
+                Click(game, "Battle");
+                StartArenaBattle(game);
+
+                // On each of its turns the archers shoot an enemy (not the next to play) from afar; their turn ends once,
+                // and the unit after them in the turn order plays next, for its own side.
+                var played = new List<IUnit>();
+                Grid().UnitChanged += (sender, grid) => played.Add(grid.CurrentPlayingUnit);
+                for (var turn = 0; turn < 2; turn++)
+                {
+                    while (NextHumanTurn(game) && Grid().CurrentPlayingUnit.Name != "Archer")
+                        Click(game, "DefendButton", 0);
+                    var archer = Grid().CurrentPlayingUnit;
+                    var next = Grid().CurrentTurnQeueu.First();
+                    var target = Grid().Units.Where(x => x.PlayerNumber == 1).OrderBy(x => x == next).First();
+                    var health = Health(target);
+                    var finished = 0;
+                    archer.UnitFinished += (sender, args) => finished++;
+                    played.Clear();
+                    Click(game, ((Component) target).name, 0);
+                    Click(game, ((Component) target).name, 0);
+                    for (var i = 0; i < 40 && played.Count == 0; i++)
+                        game.Host.Wait(0.25f);
+                    game.Host.Wait(3);
+                    Assert.True(!target.Alive || Health(target) < health);
+                    Assert.Equal(1, finished);
+                    Assert.Equal(next, played.First());
+                    Assert.True(next.PlayerNumber == 1 || Grid().State is CellGridStateUnitSelected && Grid().CurrentPlayingUnit == next);
+                }
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
+        [Fact]
         public void HexDistancesNeighboursAndReachableCellsFollowTheGrid()
         {
             using (var game = new Session(Fresh))

@@ -310,7 +310,12 @@ namespace External_Assets.TBS_Framework.Scripts.Core
         {
             yield return new WaitForSeconds(waitTime);
             _acting = false;
-            AfterAction();
+            // With no action left, the attack ends the unit's turn itself once it is over, a ranged one's
+            // projectile included (BasicAttack.AttackComplete).
+            if (_unit.CanAttack)
+            {
+                AfterAction();
+            }
         }
 
         /// <summary>
