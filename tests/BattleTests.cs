@@ -502,6 +502,11 @@ namespace Tests
             {
                 Click(game, "Versus");
                 var sides = Object.FindObjectsOfType<PlayerUnitsSetupPanel>().OrderBy(x => x.name).ToArray();
+                // Side one is set to AI (side two is by default), then both sides' heroes change.
+                Click(game, "Player1AI");
+                Assert.Contains("[Player1AI] (on)", game.Screen);
+                Assert.Equal("", game.Do("type Hero Necromancer"));
+                Assert.Equal("", game.Do("type Hero#2 Necromancer"));
                 Assert.True(Pointer.Drag(game.Host.Find("Swordsman"), sides[0].gameObject));
                 Assert.True(Pointer.Drag(game.Host.Find("Archer"), sides[0].gameObject));
                 Assert.True(Pointer.Drag(game.Host.Find("Skeleton"), sides[1].gameObject));
@@ -513,11 +518,11 @@ namespace Tests
                 // Each stack's field shows its count.
                 Assert.Contains("[Count]\n  Text: 10\n", game.Screen);
                 Assert.Contains("[Count]\n  Text: 1\n", game.Screen);
-                Click(game, "Player1AI");
-                Assert.Contains("[Player1AI] (on)", game.Screen);
 
-                // Two AIs play it out with the template units; the result comes without rewards.
+                // Two AIs play it out with the chosen heroes and the template units; the result comes without rewards.
                 Click(game, "StartButton", 3);
+                Assert.All(new[] { 0, 1 }, x => Assert.IsType<HeroesSimpleAiPlayer>(Grid().GetPlayer(x).Player));
+                Assert.All(new[] { 0, 1 }, x => Assert.Equal("Necromancer", Grid().GetPlayer(x).PlayerHero.Hero.name));
                 Assert.All(Grid().Units, x => Assert.IsType<HeroesUnit>(x));
                 Assert.Contains("[Skeleton player  1]", game.Screen);
                 for (var i = 0; i < 120 && !game.Screen.Contains("[CloseButton]"); i++)

@@ -22,16 +22,17 @@ namespace Tests
             game.Host.Wait(2);
         }
 
-        // From the menu to the campaign's recruit popup: ten of the first unit and five of the second recruited, then
-        // back to the map. Returns the popup's screen before the recruit was tapped.
+        // From the menu to the campaign's recruit popup: ten of the first unit (eleven Plus, one Minus) and five of the
+        // second recruited, then back to the map. Returns the popup's screen before the recruit was tapped.
         private static string Recruit(Session game)
         {
             game.Do("click Campaign");
             game.Host.Wait(1);
             game.Do("click Recruit");
             game.Host.Wait(2);
-            for (var i = 0; i < 10; i++)
+            for (var i = 0; i < 11; i++)
                 game.Do("click Plus");
+            game.Do("click Minus");
             for (var i = 0; i < 5; i++)
                 game.Do("click Plus#2");
             var screen = game.Screen;
@@ -50,7 +51,11 @@ namespace Tests
                 // Auto-fight shows from the first arena on.
                 game.Host.Scene.GameContext.BattleProgress.Progress.ArenaProgres.ArenaRank = 1;
                 var gold = Resources.Load<Nordedor.Framework.Currencies.ScriptableObjects.InGameCurrency>("Campaign/Gold");
-                Assert.Contains("TotalCost: 350", Recruit(game));
+                var recruit = Recruit(game);
+                Assert.Contains("TotalCost: 350", recruit);
+                // Each row shows its count.
+                Assert.Contains("[UnitBuyCount]\n  Text: 10\nUnitCost: 20\n", recruit);
+                Assert.Contains("[UnitBuyCount]\n  Text: 5\nUnitCost: 30\n", recruit);
                 Assert.Equal(150, gold.Value);
 
                 OpenLevel(game, 1);

@@ -60,9 +60,10 @@ namespace _Scripts.UI.SetupScreen
         private void HeroChange(int index)
         {
             var hero = heroes[index];
-            // Each hero change replaces the whole player object and starts the hero at level 1.
+            // Each hero change replaces the player object (its human or AI player kept) and starts the hero at level 1.
             HeroesPlayer.Player = new HeroesPlayer()
             {
+                Player = HeroesPlayer.Player?.Player,
                 playerHero = new PlayerHero {Hero = hero, Level = 1},
                 HeroEffects = BasicHeroEffects
             };
