@@ -99,8 +99,8 @@ namespace Tests
                 Assert.DoesNotContain("Tap Battle", game.Screen);
                 Assert.True(Named(game, "BattleButton").Completed);
 
-                // After the first battle, with its chest in the first slot, the menu points at the chest.
-                game.Host.Scene.GameContext.BattleProgress.Progress.BattlesFought = 1;
+                // After the first battle won, with its chest in the first slot, the menu points at the chest.
+                game.Host.Scene.GameContext.BattleProgress.LogResult(true);
                 var menu = Object.FindObjectOfType<MainMenuScreen>();
                 menu.ChestSlots.AddChest(menu.ChestRewards.TutorialChests[0].Chest);
                 // A tap a moment after the start, before the hint is placed on the chest, reaches the chest: no
@@ -117,6 +117,38 @@ namespace Tests
                 Assert.Equal(0, game.Exceptions);
             }
         }
+
+        [Fact]
+        public void ANewPlayerWhoLeavesTheFirstBattleIsLedToTheNextAndAfterAWinToItsChest()
+        {
+            using (var game = new Session(tutorials: true))
+            {
+                // The battle's hint tapped and the battle left: a battle fought, none won, no chest and no hint.
+                Tap(game);
+                game.Host.Wait(4);
+                game.Do("click LeaveButton");
+                game.Host.Wait(1);
+                game.Do("click Yes");
+                game.Host.Wait(2);
+                game.Do("click CloseButton");
+                game.Host.Wait(3);
+                Assert.DoesNotContain("You won a chest", game.Screen);
+                Assert.Null(Object.FindObjectOfType<OnBoardingGuidePrefab>());
+
+                // The menu's Battle leads to the next battle; won, its chest comes with the hint on it.
+                game.Do("click BattleButton");
+                game.Host.Wait(1);
+                game.Do("click FightAnywayButton");
+                game.Host.Wait(5);
+                WinTheBattle(game);
+                Assert.Contains("You won a chest: tap it to unlock it", game.Screen);
+                Tap(game);
+                Assert.True(Named(game, "Chest").Completed);
+                Assert.Contains("ButtonText: Open for", game.Screen);
+                Assert.Equal(0, game.Exceptions);
+            }
+        }
+
         [Fact]
         public void TheCardScreenLeadsToTheRangedUnitThenToTheUpgradeAndItsInfo()
         {

@@ -12,9 +12,9 @@ namespace Nordedor.Framework.Tutorial.Conditions
 
         public override bool IsConditionMet()
         {
-            // Met only on an exact match of battles fought, not at or above the count, so it fires
+            // Met only on an exact match of battles won, not at or above the count, so it fires
             // at a single point in progress.
-            return SingletonMono<GameContext>.Instance.player.BattleProgress.Progress.BattlesFought == NumberOfBattlesWon;
+            return SingletonMono<GameContext>.Instance.player.BattleProgress.Progress.BattlesWon == NumberOfBattlesWon;
         }
     }
 }
