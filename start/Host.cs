@@ -131,14 +131,20 @@ namespace Start
                 // The data give the UI no positions: the highlighted area covers the guide's target and what
                 // lies in it, and a tap on anything else lands just beside the area.
                 var area = overlay._ClickAbleArea;
-                var inside = area != null && target.transform.IsChildOf(overlay.GetComponentInParent<Nordedor.Framework.TutorialManager.OnBoarding.OnboardingGuide>()._Target);
+                var guide = overlay.GetComponentInParent<Nordedor.Framework.TutorialManager.OnBoarding.OnboardingGuide>();
+                var inside = area != null && target.transform.IsChildOf(guide._Target);
                 if (!inside && area != null)
                 {
                     var corners = new Vector3[4];
                     area.GetComponent<RectTransform>().GetWorldCorners(corners);
                     point = ScreenPoint(corners[2]) + Vector3.one;
                 }
-                blocked = !inside || !overlay._PropagateClickOnArea;
+                // An object drawn above the guide (a later sibling of it, or in one: a popup opened over the
+                // hint) takes the tap before the overlay does.
+                var above = target.transform;
+                while (above != null && above.parent != guide.transform.parent)
+                    above = above.parent;
+                blocked = (!inside || !overlay._PropagateClickOnArea) && (above == null || above.GetSiblingIndex() < guide.transform.GetSiblingIndex());
             }
             // The frame in which the finger is down, then what the pointer events make of the tap.
             Engine.Tap(point);

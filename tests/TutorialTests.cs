@@ -67,7 +67,7 @@ namespace Tests
                 Assert.Same(game.Host.Find("BattleButton").transform, guide._Target.transform);
 
                 // Taps beside the highlight reach nothing.
-                game.Do("click Cards");
+                game.Do("click Versus");
                 game.Do("click DailyRewardButton");
                 game.Host.Wait(1);
                 Assert.Contains("Tap Battle to fight your first battle", game.Screen);
@@ -225,17 +225,52 @@ namespace Tests
         [Fact]
         public void ASpellAndAHeroLevelLeadToTheSpellbookAndTheHeroStats()
         {
-            // The test's own data: only the spell and hero tutorials on the card screen.
+            // The test's own data: only the ranged unit, spell and hero tutorials on the card screen.
             using (var game = new Session(() => Resources.Load<GameObject>("Installers/TutorialManager").GetComponent<TutorialManager>()
-                .Tutorials.RemoveAll(x => x.Name is "RangedCard" or "UnitUpgrade" or "UnitInfo"), tutorials: true))
+                .Tutorials.RemoveAll(x => x.Name is "UnitUpgrade" or "UnitInfo"), tutorials: true))
             {
                 game.Do("back");
                 game.Host.Wait(1);
                 game.Do("click No");
                 game.Host.Wait(1);
+                // The fourth win moves the player to arena 1, where a new spell and a ranged unit go on the hero at
+                // once: their cards show Drop, so their hints don't come; the hero's level does.
                 var player = game.Host.Scene.GameContext.player;
+                for (var i = 0; i < 4; i++)
+                    player.GameFinished(ChestTests.Won(game, 0));
+                game.Host.Wait(2);
+                game.Do("click Continue");
+                game.Host.Wait(1);
                 var spells = player.SpellCardService;
                 spells.AddHeroesCard(spells.GetHeroesCard(Resources.Load<_Scripts.Spells.HeroSpell>("Data/Spells/Fireball").Card), 1);
+                player.CardService.AddHeroesCard(Resources.Load<_Scripts.Units.UnitTemplateCard>("Data/Units/Archer").Card, 5);
+                player.AddHeroExperience(100);
+                game.Do("click Cards");
+                game.Host.Wait(2);
+                Assert.DoesNotContain("Tap Spells to see your spells", game.Screen);
+                Assert.DoesNotContain("This is your ranged unit", game.Screen);
+                Assert.Contains("Your hero has a new level: tap the hero's card", game.Screen);
+                // Arena 1's special offer opens above the hint, and its Close is reached.
+                Assert.Contains("Caption: Special offer", game.Screen);
+                game.Do("click Close");
+                game.Host.Wait(1);
+                Assert.DoesNotContain("Caption: Special offer", game.Screen);
+                Tap(game);
+                Tap(game);
+                Assert.True(Named(game, "HeroLevelUp").Completed);
+                Assert.Contains("Spend your hero's points on stats", game.Screen);
+                for (var step = 0; step < 6; step++)
+                    Tap(game);
+                Assert.True(Named(game, "HeroStats").Completed);
+
+                // The spell taken off the hero: its card shows Use, and the spell's hint leads to it.
+                game.Do("click Close");
+                game.Host.Wait(1);
+                game.Do("click Spells");
+                game.Do("click Fireball");
+                game.Do("click Drop");
+                game.Do("click Battle");
+                game.Host.Wait(1);
                 game.Do("click Cards");
                 game.Host.Wait(1);
                 Assert.Contains("Tap Spells to see your spells", game.Screen);
@@ -245,20 +280,7 @@ namespace Tests
                 Assert.Contains("Tap Use to give the spell to your hero", game.Screen);
                 Tap(game);
                 Assert.True(Named(game, "SpellCard").Completed);
-
-                player.AddHeroExperience(100);
-                game.Do("click Battle");
-                game.Host.Wait(1);
-                game.Do("click Cards");
-                game.Host.Wait(1);
-                Assert.Contains("Your hero has a new level: tap the hero's card", game.Screen);
-                Tap(game);
-                Tap(game);
-                Assert.True(Named(game, "HeroLevelUp").Completed);
-                Assert.Contains("Spend your hero's points on stats", game.Screen);
-                for (var step = 0; step < 6; step++)
-                    Tap(game);
-                Assert.True(Named(game, "HeroStats").Completed);
+                Assert.NotEmpty(player.PlayerHero.Spells.Collection);
                 Assert.Equal(0, game.Exceptions);
             }
         }

@@ -11,8 +11,10 @@ namespace Nordedor.Framework.Tutorial.Conditions
     {
         public override bool IsConditionMet()
         {
-            // Checks the player's whole army, not a hero's units, for any ranged unit.
-            return SingletonMono<GameContext>.Instance.player.PlayerArmy.Army.Any(x => x.UnitTemplate.UnitType.Ranged);
+            // True when the player owns a ranged unit and the current hero's army holds none yet, so its card
+            // shows Use (a unit won after the tutorial arena goes into the hero's army at once).
+            var player = SingletonMono<GameContext>.Instance.player;
+            return player.PlayerArmy.Army.Any(x => x.UnitTemplate.UnitType.Ranged) && !player.PlayerHero.Units.Army.Any(x => x.UnitTemplate.UnitType.Ranged);
         }
     }
 }

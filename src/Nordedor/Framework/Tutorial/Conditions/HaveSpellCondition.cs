@@ -11,8 +11,10 @@ namespace Nordedor.Framework.Tutorial.Conditions
     {
         public override bool IsConditionMet()
         {
-            // True when the player owns any spell at all, whether or not a hero carries it.
-            return SingletonMono<GameContext>.Instance.player.PlayerSpells.Any();
+            // True when the player owns a spell and the current hero carries none yet, so the first
+            // spell's card shows Use (a spell won after the tutorial arena goes on the hero at once).
+            var player = SingletonMono<GameContext>.Instance.player;
+            return player.PlayerSpells.Any() && !player.PlayerHero.Spells.Collection.Any();
         }
     }
 }
