@@ -199,6 +199,16 @@ namespace Tests
                 game.Do("click CloseButton");
                 game.Host.Wait(3);
 
+                // Without the gold the upgrade costs, no hint leads to it (its Upgrade would open the shop).
+                var gold = game.Host.Scene.GameContext.Gold;
+                var owned = gold.Value;
+                gold.Value = 0;
+                game.Do("click Cards");
+                game.Host.Wait(1);
+                Assert.DoesNotContain("This card can be upgraded", game.Screen);
+                game.Do("click Battle");
+                game.Host.Wait(1);
+                gold.Value = owned;
                 game.Do("click Cards");
                 game.Host.Wait(1);
                 Assert.Contains("This card can be upgraded: tap it", game.Screen);

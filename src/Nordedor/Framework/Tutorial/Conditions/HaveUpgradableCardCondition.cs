@@ -11,8 +11,11 @@ namespace Nordedor.Framework.Tutorial.Conditions
     {
         public override bool IsConditionMet()
         {
-            // True when at least one card in the player's army can be upgraded now.
-            return SingletonMono<GameContext>.Instance.player.GetCardArmy().Any(x => x.Card.IsUpgradable);
+            // True when the first upgradable card in the player's army, the one the steps lead to, can be
+            // upgraded now: with the gold its upgrade costs (without it, Upgrade opens the shop).
+            var context = SingletonMono<GameContext>.Instance;
+            var card = context.player.GetCardArmy().FirstOrDefault(x => x.Card.IsUpgradable);
+            return card != null && context.Gold.Value >= card.Card.UpgradeDetails.UpgradeCost;
         }
     }
 }
