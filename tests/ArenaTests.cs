@@ -77,16 +77,15 @@ namespace Tests
                 Assert.Equal(700, Gold.Value);
                 Assert.Equal(30, Gems.Value);
                 Assert.Contains("ArenaNumber: Arena 1", game.Screen);
+                // The tabs of arena 1 show at once.
+                Assert.Contains("[Shop]", game.Screen);
+                Assert.Contains("[Trophy]", game.Screen);
                 // The shop, never opened, heard the rank event and added arena 1's offer, which the card screen shows.
                 var offers = context.Container.Resolve<HeroesSpecialOffersManager>().GetActive();
                 Assert.Contains(offers, x => x.Product.name == "StarterPack");
                 game.Do("click Cards");
                 game.Host.Wait(2);
                 Assert.Contains("Caption: Special offer", game.Screen);
-                // The bar's locks are looked at on a start and after a battle.
-                game.Restart();
-                Assert.Contains("[Shop]", game.Screen);
-                Assert.Contains("[Trophy]", game.Screen);
                 Assert.Equal(0, game.Exceptions);
             }
         }
@@ -114,7 +113,8 @@ namespace Tests
                     Assert.Equal("", game.Do("drag Row(Clone)#1 to Row(Clone)#7"));
                 game.Host.Wait(1);
                 Assert.Contains("Rank: 1st", game.Screen);
-                Assert.Contains("Range: 1-1", game.Screen);
+                // The first place's row shows what arena 1's league pays it.
+                Assert.Contains("Range: 1-1\n  Count: 40\n  Count: 1000\n", game.Screen);
                 Assert.Equal(0, game.Exceptions);
             }
         }

@@ -170,7 +170,7 @@ namespace Tests
             using (var game = new Session(() =>
             {
                 Resources.Load<GameObject>("BattleScreen").GetComponentInChildren<ChestFillBar>(true).LockInterval =
-                    new SerializableTimeSpan(TimeSpan.FromSeconds(1));
+                    new SerializableTimeSpan(TimeSpan.FromSeconds(3));
             }))
             {
                 var fight = Resources.Load<AfterFightResultEvent>("Events/AfterFightResultEvent");
@@ -194,8 +194,12 @@ namespace Tests
                 game.Host.Wait(2);
                 Assert.DoesNotContain("[KillerClaim]", game.Screen);
                 Assert.DoesNotContain("CountLabel: 3/10", game.Screen);
+                // Started again, as a process of its own, the bar is still locked and offers no second chest.
+                var started = game.StartProcess("screen");
+                Assert.Contains("[KillerBar]", started);
+                Assert.DoesNotContain("[KillerClaim]", started);
 
-                Thread.Sleep(1200);
+                Thread.Sleep(2000);
                 game.Host.Wait(1);
                 Assert.Contains("CountLabel: 0/10", game.Screen);
                 Assert.Equal(0, game.Exceptions);

@@ -1,7 +1,9 @@
 // A player's session with the game, as the start command runs it but without sleeping: a fresh data
 // folder per test (kept over restarts within the test), the commands of the start, and the screen as text.
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Text.RegularExpressions;
 using Nordedor.Framework.TutorialManager;
 using Start;
 using UnityEngine;
@@ -14,7 +16,8 @@ namespace Tests
 {
     public sealed class Session : IDisposable
     {
-        public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+        // The user's data folder as the start finds it under XDG_DATA_HOME.
+        public readonly string DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"), "HeroesGame");
         public Host Host { get; private set; }
         private int exceptionsBeforeRestarts;
 
@@ -63,11 +66,38 @@ namespace Tests
             Host.Wait(wait);
         }
 
+        /// <summary>
+        /// Quits as Restart does, then runs the start command itself over the saves, a process of its own as a
+        /// start on the device is (a string's hash, for one, differs from the last process's), with the commands
+        /// and a quit; gives what it prints and counts its log's exceptions. The session then starts again.
+        /// </summary>
+        public string StartProcess(string commands)
+        {
+            Host.Quit();
+            exceptionsBeforeRestarts += Engine.ExceptionCount;
+            var start = new ProcessStartInfo("dotnet", typeof(Host).Assembly.Location)
+                {RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true};
+            start.Environment["XDG_DATA_HOME"] = Path.GetDirectoryName(DataPath);
+            string output;
+            using (var process = Process.Start(start))
+            {
+                var log = process.StandardError.ReadToEndAsync();
+                process.StandardInput.Write(commands + "\nquit\n");
+                process.StandardInput.Close();
+                output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                exceptionsBeforeRestarts += Regex.Matches(log.Result, "Exception").Count;
+            }
+            Host = new Host(DataPath, beforeScene);
+            Host.Wait(1);
+            return output;
+        }
+
         public void Dispose()
         {
             Host.Quit();
             Engine.Reset();
-            try { Directory.Delete(DataPath, true); } catch (IOException) { }
+            try { Directory.Delete(Path.GetDirectoryName(DataPath), true); } catch (IOException) { }
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Reflection;
 using _Scripts.Boothstrap;
 using _Scripts.Screens;
+using _Scripts.UI.Rewards;
 using External_Assets.TBS_Framework.Scripts.Core;
 using Nordedor.Framework.Core.Singleton;
 using Nordedor.Framework.TutorialManager;
@@ -34,7 +35,7 @@ namespace Tests
         }
 
         // The battle played as a player plays it, to the win: the player's unit attacks an enemy it reaches, or else
-        // defends; then the result's Continue.
+        // defends; then the result, with the hero's experience, and its Continue.
         private static void WinTheBattle(Session game)
         {
             for (var turn = 0; turn < 60 && !game.Screen.Contains("[CloseButton]"); turn++)
@@ -53,6 +54,9 @@ namespace Tests
                 game.Host.Wait(2);
             }
             Assert.Contains("HeaderWin: Victory!", game.Screen);
+            // The hero's bar shows the experience with the win's gain (1 or 2 in the first arena).
+            var gain = Object.FindObjectsOfType<RewardScript>().Single(x => x.Reward.Type.name == "HeroExperience").Reward.Value;
+            Assert.Contains($"Experience: {game.Host.Scene.GameContext.player.PlayerHero.Experience + gain}/", game.Screen);
             game.Do("click CloseButton");
             game.Host.Wait(3);
         }

@@ -273,6 +273,7 @@ namespace _Scripts.Boothstrap
             {
                 PlayerLeaderboard.RegenerateLeaderboard();
             }
+            RefreshNavigators();
             
             // The arena popup waits 0.6 seconds, after any leaderboard rebuild.
             MonoExtensions.Execute(this, () =>

@@ -57,8 +57,8 @@ namespace _Scripts.UI.Rewards
         private void Awake()
         {
             // Set in Awake, before the chest's Start calls Setup. The id is built from the object
-            // name's hash, so two bars with the same name share one timer state.
-            myTimer.SetId("KillerChestTimer" + name.GetHashCode());
+            // name, so two bars with the same name share one timer state.
+            myTimer.SetId("KillerChestTimer" + name);
             myTimer.OnTimerExpired += MyTimerExpired;
             myTimer.OnRemainingTimeUpdate += OnRemainingTimeUpdate;
             myTimer.Initialize();
