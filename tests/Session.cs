@@ -67,14 +67,13 @@ namespace Tests
         }
 
         /// <summary>
-        /// Quits as Restart does, then runs the start command itself over the saves, a process of its own as a
-        /// start on the device is (a string's hash, for one, differs from the last process's), with the commands
-        /// and a quit; gives what it prints and counts its log's exceptions. The session then starts again.
+        /// Quits, then runs the start command itself over the saves, a process of its own as a start on the device
+        /// is (a string's hash, for one, differs from the last process's), with the commands and a quit; gives what
+        /// it prints and counts its log's exceptions. The session then starts again, as Restart does.
         /// </summary>
         public string StartProcess(string commands)
         {
             Host.Quit();
-            exceptionsBeforeRestarts += Engine.ExceptionCount;
             var start = new ProcessStartInfo("dotnet", typeof(Host).Assembly.Location)
                 {RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true};
             start.Environment["XDG_DATA_HOME"] = Path.GetDirectoryName(DataPath);
@@ -88,8 +87,7 @@ namespace Tests
                 process.WaitForExit();
                 exceptionsBeforeRestarts += Regex.Matches(log.Result, "Exception").Count;
             }
-            Host = new Host(DataPath, beforeScene);
-            Host.Wait(1);
+            Restart();
             return output;
         }
 
