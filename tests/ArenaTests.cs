@@ -1,7 +1,8 @@
-// Arena ranks, the New Arena popup, the league table and the league's end (jobs J6, J27, J28).
+// Arena ranks, the New Arena popup and the quests that open with it, the league table and the league's end (jobs J6, J24, J25, J27, J28).
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using _Scripts.Players;
 using _Scripts.Screens.Popups;
@@ -80,6 +81,21 @@ namespace Tests
                 // The tabs of arena 1 show at once.
                 Assert.Contains("[Shop]", game.Screen);
                 Assert.Contains("[Trophy]", game.Screen);
+                // The quests are there as soon as their button shows, and the next win counts on them.
+                game.Do("click QuestButton");
+                game.Host.Wait(1);
+                var quests = game.Screen;
+                Assert.Contains("DescriptionText: Win 3 battles", quests);
+                Assert.Contains("DescriptionText: Kill 20 enemy units", quests);
+                Assert.Equal(6, Regex.Matches(quests, "DescriptionText: ").Count);
+                game.Do("click Close");
+                Win(game, 0);
+                game.Host.Wait(1.5f);
+                game.Do("click QuestButton");
+                game.Host.Wait(1);
+                Assert.Contains("DescriptionText: Win 3 battles\nCountLabel: 1/3", game.Screen);
+                game.Do("click Close");
+                game.Host.Wait(1);
                 // The shop, never opened, heard the rank event and added arena 1's offer, which the card screen shows.
                 var offers = context.Container.Resolve<HeroesSpecialOffersManager>().GetActive();
                 Assert.Contains(offers, x => x.Product.name == "StarterPack");

@@ -177,6 +177,10 @@ namespace Tests
                 fight.Invoke(Won(game, 6));
                 game.Host.Wait(2);
                 Assert.Contains("CountLabel: 6/10", game.Screen);
+                // A tap on the bar shows what the chest holds: its gold and its cards.
+                game.Do("click KillerBar");
+                game.Host.Wait(1);
+                Assert.Contains("Label: 40 - 60\nCardsLabel: 3 - 5", game.Screen);
                 // The count is shown again after a restart, and the next kills add to it.
                 game.Restart();
                 Assert.Contains("CountLabel: 6/10", game.Screen);

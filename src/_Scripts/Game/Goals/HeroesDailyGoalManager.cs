@@ -1,4 +1,5 @@
 using System;
+using _Scripts.Events;
 using _Scripts.Game.Progress;
 using Nordedor.Framework.Goals;
 using Zenject;
@@ -11,6 +12,7 @@ namespace _Scripts.Game.Goals
     public class HeroesDailyGoalManager : DailyGoalsManager<HeroesGoal>
     {
         public bool Active = false;
+        public PlayerMovedArenaRankEvent ArenaMovedEvent;
 
         [Inject] private BattleProgress progress;
 
@@ -19,6 +21,8 @@ namespace _Scripts.Game.Goals
             // Subscribes so goals start at the first progress change after the player reaches rank
             // 1.
             BattleProgress.OnProgressChanged += ProgressChanged; 
+            // The move out of the tutorial arena comes after that battle's progress change.
+            ArenaMovedEvent += move => ProgressChanged(this, progress.Progress);
             
             Active = progress.Progress.ArenaProgres.ArenaRank > 0;
             if (Active)

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using _Scripts.Events;
 using _Scripts.Game.Progress;
 using _Scripts.Rewards;
 using _Scripts.Rewards.RewardServices;
@@ -26,11 +27,14 @@ namespace _Scripts.Game.Goals
         [Inject] private IScreenManager screenManager;
         [Inject] private BattleProgress progress;
         public ChestRewardsConfig ChestRewards;
+        public PlayerMovedArenaRankEvent ArenaMovedEvent;
         
         private void Start()
         {
             // Activates later if the player is still at rank 0 now.
             BattleProgress.OnProgressChanged += ProgressChanged; 
+            // The move out of the tutorial arena comes after that battle's progress change.
+            ArenaMovedEvent += move => ProgressChanged(this, progress.Progress);
 
             Active = progress.Progress.ArenaProgres.ArenaRank > 0;
             if (Active)
