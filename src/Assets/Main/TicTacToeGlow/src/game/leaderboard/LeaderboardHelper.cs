@@ -89,8 +89,8 @@ namespace Assets.Main.TicTacToeGlow.src.game.leaderboard
         /// </summary>
         public static string GetUsername(List<string> excludeUsernames)
         {
-            // Refill happens before exclusion, not after. If the exclusions remove every remaining
-            // name, Count is 0 and the indexer at the draw throws ArgumentOutOfRangeException.
+            // Refill happens before exclusion, and again after it if the exclusions remove every
+            // remaining name.
             if (m_usernames.Count == 0)
             {
                 m_usernames = USERNAMES.Split(',').ToList();
@@ -101,6 +101,12 @@ namespace Assets.Main.TicTacToeGlow.src.game.leaderboard
                 // Contains on a list costs O(pool × excluded). Removal is permanent, so excluded
                 // names are not offered again until the pool refills.
                 m_usernames.RemoveAll(x => excludeUsernames.Contains(x));
+
+                if (m_usernames.Count == 0)
+                {
+                    m_usernames = USERNAMES.Split(',').ToList();
+                    m_usernames.RemoveAll(x => excludeUsernames.Contains(x));
+                }
             }
 
             // Integer Random.Range excludes the upper bound, so the index is always valid when
