@@ -342,6 +342,7 @@ namespace Assets.Main.TicTacToeGlow.src.game.leaderboard
 				}
 				else
 				{
+					Players.Clear();
 					Players.AddRange(LeaderboardHelper.CreateRandomPlayers(NumberOfPlayers - 1,
 						Player.Score - Player.Score/(2*(int) League), Player.Score +
 						Mathf.RoundToInt(GetScoreTopInterval())));
