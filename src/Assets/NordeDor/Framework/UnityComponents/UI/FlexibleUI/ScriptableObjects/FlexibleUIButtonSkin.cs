@@ -58,6 +58,7 @@ namespace Assets.Nordedor.Framework.UnityComponents.UI.FlexibleUI.ScriptableObje
                 var background = new GameObject("Background");
                 background.transform.SetParent(buttonGameObject.transform);
                 var doneBackgroundRT = background.AddComponent<RectTransform>();
+                background.AddComponent<Image>().sprite = _DefaultSprite;
                 // Zero size delta with anchors at 0 and 1 stretches the child to fill the parent
                 // exactly.
                 doneBackgroundRT.anchorMin = Vector2.zero;
