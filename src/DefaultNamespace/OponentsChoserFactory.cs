@@ -238,8 +238,8 @@ namespace DefaultNamespace
             var closest = units.Aggregate((x, y) => Math.Abs(x.Value - power) < Math.Abs(y.Value - power) ? x : y);
             var unit =  opponent.Units.Army.First(x => x.UnitTemplate.Card.Id == closest.Key);
             // Removes about power / unit-score units, never more than the stack holds. A stack of
-            // one is dropped, together with its level entry.
-            if (unit.Count > 1)
+            // one, or one that would be emptied, is dropped, together with its level entry.
+            if (unit.Count > 1 && unit.Count > (int)(power / closest.Value))
                 unit.Count -= Mathf.Clamp((int)(power / closest.Value), 0, unit.Count);
             else
             {
