@@ -107,20 +107,7 @@ namespace External_Assets.TBS_Framework.Scripts.Core
             GenerateUnits(players);
             
             // Built after units spawn so StartingCount holds each stack's size at the start.
-            Result = new GameResult()
-            {
-                Result = _players.Select(x => new PlayerResult()
-                {
-                    Player = x.Player, 
-                    PlayerArmyScore = x.PlayerArmyScore,
-                    UnitState = Units.Where(u => u.PlayerNumber == x.Player.PlayerNumber).Select(s =>
-                        new UnitCombat()
-                        {
-                            UnitTemplate = s.Template,
-                            StartingCount = s.UnitStackCount
-                        }).ToList()
-                }).ToList()
-            };
+            Result = NewResult();
             _players.ForEach(x => x.Player.OnSpellCast += HeroSpellCast);
         }
 
@@ -163,8 +150,28 @@ namespace External_Assets.TBS_Framework.Scripts.Core
             //Remove units
             ClearOldUnits();
             GenerateUnits(_players);
+
+            Result = NewResult();
             StartGame();
 
+        }
+
+        private GameResult NewResult()
+        {
+            return new GameResult()
+            {
+                Result = _players.Select(x => new PlayerResult()
+                {
+                    Player = x.Player, 
+                    PlayerArmyScore = x.PlayerArmyScore,
+                    UnitState = Units.Where(u => u.PlayerNumber == x.Player.PlayerNumber).Select(s =>
+                        new UnitCombat()
+                        {
+                            UnitTemplate = s.Template,
+                            StartingCount = s.UnitStackCount
+                        }).ToList()
+                }).ToList()
+            };
         }
 
         private void ClearOldObstacles()
@@ -323,13 +330,13 @@ namespace External_Assets.TBS_Framework.Scripts.Core
             // Removed before the finish check so BattleFinished counts survivors only.
             _units.Remove(deadUnit);
 
-            // A unit missing from the queue has already had its turn, so it leaves the played
-            // count.
+            // A unit missing from the queue, other than the acting one, has already had its turn,
+            // so it leaves the played count.
             if (CurrentTurnQeueu.Contains(deadUnit))
             {
                 CurrentTurnQeueu.Remove(deadUnit);
             }
-            else
+            else if (deadUnit != CurrentPlayingUnit)
             {
                 unitsPlayed--;
             }
@@ -469,7 +476,7 @@ namespace External_Assets.TBS_Framework.Scripts.Core
         {
             if (BattleFinished)
             {
-                yield return 0;
+                yield break;
             }
 
 
