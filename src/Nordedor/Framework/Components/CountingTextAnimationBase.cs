@@ -180,9 +180,9 @@ namespace Nordedor.Framework.Components
 					{
 						m_previusCount = m_increase ? m_previusCount + 1 : m_previusCount - 1;
 						text = m_previusCount.ToString();
-						// With _Lerp, elapsed time eases toward AnimationTime, so later steps come
+						// With _Lerp, elapsed time eases toward _Delay + AnimationTime, so later steps come
 						// more slowly.
-						m_animationTime = !_Lerp ? m_animationTime + Time.deltaTime : Mathf.Lerp(m_animationTime, AnimationTime(), Time.deltaTime);
+						m_animationTime = !_Lerp ? m_animationTime + Time.deltaTime : Mathf.Lerp(m_animationTime, _Delay + AnimationTime(), Time.deltaTime);
 
 						if (m_changeCallback != null)
 						{
@@ -194,7 +194,7 @@ namespace Nordedor.Framework.Components
 					}
 					else
 					{
-						m_animationTime = !_Lerp ? m_animationTime + Time.deltaTime : Mathf.Lerp(m_animationTime, AnimationTime(), Time.deltaTime);
+						m_animationTime = !_Lerp ? m_animationTime + Time.deltaTime : Mathf.Lerp(m_animationTime, _Delay + AnimationTime(), Time.deltaTime);
 					}
 				}
 				else
