@@ -140,7 +140,7 @@ namespace Nordedor.Framework.Components
             }
 			else if (_Positioning == POSITIONING.WOLD_TO_LOCAL)
             {
-                _LinePosition = _Line.transform.localPosition = _Line.transform.InverseTransformPoint(center);
+                _LinePosition = _Line.transform.localPosition = _Line.transform.parent != null ? _Line.transform.parent.InverseTransformPoint(center) : center;
             }
 
             var diff = end - start;
