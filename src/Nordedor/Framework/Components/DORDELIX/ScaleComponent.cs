@@ -104,7 +104,7 @@ namespace Nordedor.Framework.Components.DORDELIX
                 else if (moveY) target.localPosition = new Vector2(target.localPosition.x, y);
 
                 if (((target.localPosition.x - m_startingPosition.x) >= moveSize.x)
-                    || ((target.localPosition.y - m_startingPosition.y) >= moveSize.x))
+                    || ((target.localPosition.y - m_startingPosition.y) >= moveSize.y))
                 {
                     m_positiveMove = false;
                 }
