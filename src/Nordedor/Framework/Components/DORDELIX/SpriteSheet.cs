@@ -62,8 +62,9 @@ namespace Nordedor.Framework.Components.DORDELIX
             {
                 // OnEnable calls Init through SetFrame first, except after completion; with
                 // _ReplayOnEnable set, the wrapper must already exist here.
-                m_spriteRenderer.SetSprite(m_Sprites[_StartFrame]);
-                GotoAndPlay(_StartFrame);
+                int frame = _StartFrame < 0 ? Random.Range(0, m_Sprites.Length) : _StartFrame;
+                m_spriteRenderer.SetSprite(m_Sprites[frame]);
+                GotoAndPlay(frame);
             }
         }
 
@@ -162,6 +163,7 @@ namespace Nordedor.Framework.Components.DORDELIX
                     if (_EndFrameDisable)
                     {
                         m_spriteRenderer.SetSprite(null);
+                        m_Filled = false;
                         return;
                     }
                 }
