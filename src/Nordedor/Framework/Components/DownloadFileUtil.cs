@@ -130,7 +130,7 @@ namespace Nordedor.Framework.Components
 
 					yield return null;
                 }
-                if (isFailDownload)
+                if (isFailDownload || !string.IsNullOrEmpty(w.error))
                 {
 					RetryAttempDownloadFile(url, processCallback, secondTimeout, maxRetry, retryCount);
 				}
