@@ -84,7 +84,8 @@ public Image _ClickAbleAreaMask;
             // keeps its size.
             if (_ClickAbleArea)
             {
-                SetRectangle(_ClickAbleArea.GetComponent<RectTransform>().rect);
+                var areaRect = _ClickAbleArea.GetComponent<RectTransform>();
+                SetRectangle(new Rect((Vector2)areaRect.localPosition + areaRect.rect.center, areaRect.rect.size));
             }
             _ClickAbleArea.DestroySave();
             _ClickAbleArea = CreateClickAbleArea("ClickAbleArea");
@@ -266,7 +267,7 @@ public void RedrawBackground()
             {
                 // The click is tested against the area's rect, not its colliders, and uses the
                 // main camera.
-                if (RectTransformUtility.RectangleContainsScreenPoint(_ClickAbleArea.GetComponent<RectTransform>(), Input.mousePosition, Camera.main))
+                if (!_ClickAbleArea.IsNullOrDestroyed() && RectTransformUtility.RectangleContainsScreenPoint(_ClickAbleArea.GetComponent<RectTransform>(), Input.mousePosition, Camera.main))
                 {
                     OnClick();
                 }
