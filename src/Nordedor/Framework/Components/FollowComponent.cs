@@ -45,9 +45,9 @@ public class FollowComponent : MonoBehaviour
     
     void FixedUpdate()
     {
-        // Only x and y are compared, and against the offset target, so a nonzero offset retriggers
-        // a move every fixed step.
-        if (ObjectToFollow.position.x != _target.x || ObjectToFollow.position.y != _target.y)
+        // Only x and y are compared, with the offset applied to the followed position before
+        // comparing it to the target.
+        if (ObjectToFollow.position.x + _offset.x != _target.x || ObjectToFollow.position.y + _offset.y != _target.y)
         {
             _target = ObjectToFollow.position + _offset;
 
