@@ -11,8 +11,8 @@ namespace Nordedor.Framework.Components
         Sprite[] _baseSprites;
         private bool _firstSwitch = true;
         /// <summary>
-        /// Swaps extra images to pressed sprites on press, restoring the originals on normal or
-        /// highlighted.
+        /// Swaps extra images to pressed sprites on press, restoring the originals on any other
+        /// state.
         /// </summary>
         protected override void DoStateTransition(Button.SelectionState state,bool instant)
         {
@@ -59,6 +59,13 @@ namespace Nordedor.Framework.Components
                     _firstSwitch = false;
                     break;
                 default:
+                    if (_firstSwitch == false)
+                    {
+                        for (int i = 0; i < _AditionalGraphics.Length; i++)
+                        {
+                            _AditionalGraphics[i].sprite = _baseSprites[i];
+                        }
+                    }
                     break;
             }
         }
