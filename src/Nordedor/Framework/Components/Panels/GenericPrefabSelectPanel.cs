@@ -50,9 +50,10 @@ namespace Nordedor.Framework.Components.Panels
                 {
                     if (_InstancesRecyclabe.Any())
                     {
-                        // A pooled instance is never taken out of the pool, so one instance can be
-                        // handed to several new ids.
+                        // A pooled instance is taken out of the pool, so each new id gets its own
+                        // instance.
                         instance = _InstancesRecyclabe.PickRandom();
+                        _InstancesRecyclabe.Remove(instance);
                         instance.Id = playlistid;
                         UpdatePrefab(instance);
                         instance.gameObject.Activate();
