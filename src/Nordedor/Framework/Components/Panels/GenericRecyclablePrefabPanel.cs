@@ -52,9 +52,10 @@ namespace Nordedor.Framework.Components.Panels
                 {
                     if (_InstancesRecyclabe.Any())
                     {
-                        // Reused instances are kept in the pool, so the same one can be picked
-                        // again for another object.
+                        // Reused instances are taken out of the pool, so each one serves a single
+                        // object.
                         instance = _InstancesRecyclabe.PickRandom();
+                        _InstancesRecyclabe.Remove(instance);
                         instance.Id = playlistid.Id;
                         UpdatePrefab(playlistid, instance);
                         instance.gameObject.Activate();
