@@ -137,7 +137,7 @@ namespace Nordedor.Framework.Components
 
 
             // Together with |x| < 0.5, this means y is below about -0.87.
-            if (currentSwipe.y < DETECT_TRESHOLD)
+            if (currentSwipe.y < -DETECT_TRESHOLD)
             {
                 //Swipe down
                 if (currentSwipe.x > -0.5f && currentSwipe.x < 0.5f)
@@ -149,7 +149,7 @@ namespace Nordedor.Framework.Components
 
             // |y| < 0.3 on a unit vector means |x| > 0.95, so only near-horizontal drags count,
             // and x below the threshold then means x < -0.95.
-            if (currentSwipe.x < DETECT_TRESHOLD)
+            if (currentSwipe.x < -DETECT_TRESHOLD)
             {
                 //Swipe left
                 if (currentSwipe.y > -0.3f && currentSwipe.y < 0.3f)
