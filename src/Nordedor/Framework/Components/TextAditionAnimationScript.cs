@@ -21,13 +21,15 @@ namespace Nordedor.Framework.Components
             CountLabel.text = wins.ToString();
             // Hides the addition label immediately with no tween, so a direct set never leaves a
             // previous gain showing.
-            AdditionCountLabel.color = AdditionCountLabel.color.WithAlpha(0);
+            if (AdditionCountLabel != null)
+                AdditionCountLabel.color = AdditionCountLabel.color.WithAlpha(0);
         }
 
         public void SetCount(string wins)
         {
             CountLabel.text = wins;
-            AdditionCountLabel.color = AdditionCountLabel.color.WithAlpha(0);
+            if (AdditionCountLabel != null)
+                AdditionCountLabel.color = AdditionCountLabel.color.WithAlpha(0);
         }
 
 
