@@ -208,7 +208,7 @@ namespace Nordedor.Framework.Components
 
                     // m_positiveMove turns false once the far end is reached and back to true at
                     // or below the start. This makes the next frame's Lerp run the other way.
-                    if (target.localPosition.x - _StartingPosition.x >= moveSize.x || target.localPosition.y - _StartingPosition.y >= moveSize.x)
+                    if (target.localPosition.x - _StartingPosition.x >= moveSize.x || target.localPosition.y - _StartingPosition.y >= moveSize.y)
                         m_positiveMove = false;
                     if (target.localPosition.x <= _StartingPosition.x || target.localPosition.y <= _StartingPosition.y)
                         m_positiveMove = true;
