@@ -310,6 +310,7 @@ namespace Nordedor.Framework.Core.CanvasScaler
             {
                 Texture2D texture = new Texture2D(1, 1, TextureFormat.RGBA4444, false);
                 texture.SetPixel(0, 0, new Color(0, 0, 0, 1));
+                texture.Apply();
                 m_Sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f), 1);
             }
 
