@@ -95,14 +95,14 @@ namespace Nordedor.Framework.Core.Logging
         private static string GetLogFor(object target)
         {
             // Value types and strings print through ToString. Anything else prints one "Name =
-            // value" line per public instance property, and a getter that throws propagates out of
+            // value" line per public non-indexed instance property, and a getter that throws propagates out of
             // the log call.
             if (target.GetType().IsPrimitive || target.GetType().IsValueType || target is string)
             {
                 return target.ToString();
             }
 
-            var props = target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance);
+            var props = target.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.GetIndexParameters().Length == 0).ToArray();
             IEnumerable<aa<string, object>> tuples = from property in props
                                                      select new aa<string, object>
                                                      (
