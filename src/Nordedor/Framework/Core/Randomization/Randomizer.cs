@@ -120,7 +120,7 @@ namespace Nordedor.Framework.Core.Randomization
             {
                 // Swaps slot i with a slot drawn from i onward, so earlier slots are not
                 // revisited.
-                var index = i + (int)(UnityEngine.Random.value * (length - i));
+                var index = UnityEngine.Random.Range(i, length);
                 var temp = array[index];
                 array[index] = array[i];
                 array[i] = temp;
@@ -132,7 +132,7 @@ namespace Nordedor.Framework.Core.Randomization
             var length = list.Count;
             for (var i = 0; i < length; i++)
             {
-                var index = i + (int)(UnityEngine.Random.value * (length - i));
+                var index = UnityEngine.Random.Range(i, length);
                 var temp = list[index];
                 list[index] = list[i];
                 list[i] = temp;
