@@ -54,7 +54,7 @@ namespace Nordedor.Framework.EnergySystem
         }
 
         /// <summary>
-        /// Spends cost and calls playCallback. When energy is low it shows the popup and returns
+        /// Spends cost (nothing when unlimited) and calls playCallback. When energy is low it shows the popup and returns
         /// false. Inactive, unconfigured or failing systems let play continue.
         /// </summary>
         public static bool TryToPlay(EnergySystemType systemType, int cost, Action playCallback = null)
@@ -70,8 +70,13 @@ namespace Nordedor.Framework.EnergySystem
                 var system = GetActive(systemType);
                 if (system != null)
                 {
-                    // Unlimited is not checked here, so an unlimited system still needs a value of
-                    // at least cost.
+                    // An unlimited system plays without spending energy.
+                    if (system._DynamicStats._Unlimited)
+                    {
+                        playCallback?.Invoke();
+                        return true;
+                    }
+
                     if (system._Value >= cost)
                     {
                         system._Value -= cost;
