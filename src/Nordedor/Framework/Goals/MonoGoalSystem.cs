@@ -158,6 +158,9 @@ namespace Nordedor.Framework.Goals
                         {
                             active.Goal.Reset(active.Value);
                             ActiveGoal = newGoal;
+                            var newValue = this.ActiveGoals.FirstOrDefault(x => x.Id == newGoal);
+                            if (newValue != null && newValue.IsFinished)
+                                recuringGoals.First(x => x.Id == newGoal).Reset(newValue);
                         }
                     }
                     else if (active.Goal.IsRecuring)
@@ -209,7 +212,7 @@ namespace Nordedor.Framework.Goals
         #region saving stuff
 
         /// <summary>
-        /// Saved entries whose goal was removed are skipped.
+        /// Saved entries whose goal was removed are skipped; goals missing from the save get a fresh entry.
         /// </summary>
         protected override void OnLoaded(GoalSystem loadeData)
         {
@@ -229,6 +232,12 @@ namespace Nordedor.Framework.Goals
                         IsClaimed = goal.IsClaimed
                     });
                 }
+            }
+
+            foreach (var goal in this.Goals)
+            {
+                if (!this.ActiveGoals.Any(x => x.Id == goal.Id))
+                    this.ActiveGoals.Add(new GoalDynamicValue { Id = goal.Id });
             }
         }
 
