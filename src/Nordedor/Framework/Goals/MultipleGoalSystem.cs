@@ -97,10 +97,6 @@ namespace Nordedor.Framework.Goals
                 return;
             }
 
-            // This runs before Load, so activeGoals is still the empty initial list on the first
-            // call and Active becomes false here.
-            Active = Active && activeGoals.Any();
-
             // When nothing was saved, pick ActiveGoalsNumber random goals as fresh slots.
             if (!Load())
             {
@@ -113,17 +109,19 @@ namespace Nordedor.Framework.Goals
             }
 
             // Tops up when fewer goals were restored than configured, for example when saved ids
-            // were dropped from Goals. The picks come from all of Goals, so a top-up can repeat an
-            // id that is already active.
+            // were dropped from Goals. The picks skip ids that are already active.
             if (activeGoals.Count < ActiveGoalsNumber)
             {
-                activeGoals.AddRange(new List<T>(Goals)
+                activeGoals.AddRange(new List<T>(Goals.Where(x => activeGoals.All(a => a.Id != x.Id)))
                     .PickRandom(ActiveGoalsNumber - activeGoals.Count)
                     .Select(x => new GoalDynamicValue()
                     {
                         Id = x.Id,
                     }).ToList());
             }
+
+            // This runs after Load and the top-up, so Active stays true only when goals are active.
+            Active = Active && activeGoals.Any();
 
             Goals.ForEach(x => { x.OnGoalFinished += GoalFinished; });
 
