@@ -57,17 +57,17 @@ namespace Nordedor.Framework.MetaCards
         }
 
         /// <summary>
-        /// Here the saved level is used directly as an index, so level 0 reads the first entry;
+        /// Here the saved level is 1-based, so level 1 reads the first entry;
         /// past the end it returns the last.
         /// </summary>
         public virtual U GetCardStaticStats(T card)
         {
             var stats = GetCardDynamicStats(card.Id);
 
-            if (stats.Level >= card.GetStats().Count)
+            if (stats.Level - 1 >= card.GetStats().Count)
                 return card.GetStats().Last();
 
-            return card.GetStats()[stats.Level];
+            return card.GetStats()[stats.Level - 1];
         }
 
         /// <summary>
@@ -78,10 +78,10 @@ namespace Nordedor.Framework.MetaCards
         {
             var stats = GetCardDynamicStats(card.Id);
 
-            if (stats.Level + 1 >= card.GetStats().Count)
+            if (stats.Level >= card.GetStats().Count)
                 return card.GetStats().Last();
 
-            return card.GetStats()[stats.Level + 1];
+            return card.GetStats()[stats.Level];
         }
 
         public virtual int GetCardsNeededForLevel(T card, int level)
