@@ -34,10 +34,14 @@ namespace Nordedor.Framework.MetaRewards
 
         public override void Start()
         {
-            // Subscribes to a static popup event; the handler is never removed here, so it
-            // outlives this panel.
+            // Subscribes to a static popup event; the handler is removed in OnDestroy.
             ChestUnlockPopup.OnChestUnlocked += ChestUnlocked;
             base.Start();
+        }
+
+        private void OnDestroy()
+        {
+            ChestUnlockPopup.OnChestUnlocked -= ChestUnlocked;
         }
 
         /// <summary>
