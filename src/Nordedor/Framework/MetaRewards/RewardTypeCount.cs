@@ -14,7 +14,7 @@ namespace Nordedor.Framework.MetaRewards
         public int Id;
         public RewardType Type;
         /// <summary>
-        /// Item ids are matched on Id, but merging finds the entry to add to by Type.
+        /// Merging adds to the entry with the same Id.
         /// </summary>
         public int AggregateId;
         public int MinAmount;

@@ -143,7 +143,7 @@ namespace Nordedor.Framework.MetaRewards
             // gives 1-5.
             if (counts.Any(x => x.Id == count.Id))
             {
-                RewardTypeCount typeCount = counts.First(x => x.Type == count.Type);
+                RewardTypeCount typeCount = counts.First(x => x.Id == count.Id);
                 typeCount.MaxAmount += count.MaxAmount;
                 typeCount.MinAmount += count.MinAmount;
             }
