@@ -27,7 +27,7 @@ namespace Nordedor.Framework.ScreenManager.Base
 			if (OnFadeIn != null)
 				OnFadeIn(this, this);
 			// A fade type other than these two runs no transition and never calls the callback.
-			if (_screenManager.FadeType == FadeType.FadeIn)
+			if (_screenManager.FadeType == FadeType.ImageFade)
 				FadeInImage(onCompete);
 			if (_screenManager.FadeType == FadeType.MoveScreen)
 				FadeInMove(directionForward, onCompete);
@@ -74,7 +74,7 @@ namespace Nordedor.Framework.ScreenManager.Base
 			if (OnFadeOut != null)
 				OnFadeOut(this, this);
 
-			if (_screenManager.FadeType == FadeType.FadeIn)
+			if (_screenManager.FadeType == FadeType.ImageFade)
 				FadeOutImage(onCompete);
 
 			if (_screenManager.FadeType == FadeType.MoveScreen)
