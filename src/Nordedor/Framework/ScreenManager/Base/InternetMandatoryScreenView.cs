@@ -32,6 +32,11 @@ namespace Nordedor.Framework.ScreenManager.Base
 
 		private void InstanceOnChangeStatus(object sender, bool e)
 		{
+			if (this == null)
+			{
+				InternetChecker.CHANGE_STATUS -= InstanceOnChangeStatus;
+				return;
+			}
             CheckInternet(e);
 		}
 
