@@ -418,9 +418,8 @@ namespace Nordedor.Framework.ScreenManager
                 {
                     last.gameObject.Deactivate();
                     m_OpenedPopupDictionary.Remove(last);
-                    // Passes a popup already removed, so it fades out a second time before the
-                    // stack is rechecked.
-                    ProcessClosePopup(last);
+                    // Restores whatever is now on top and notifies listeners.
+                    OnPopupClosed();
                 });
             }
         }
