@@ -88,7 +88,7 @@ namespace Nordedor.Framework.ScriptableAssets
                         }
                         return false;
                     }
-                    catch (NotSupportedException e)
+                    catch (Exception e)
                     {
                         Debug.LogError("Cannot parse from " + DataKey + " Stack: " + e);
                         return false;
