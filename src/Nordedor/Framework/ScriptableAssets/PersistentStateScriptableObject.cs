@@ -23,7 +23,9 @@ namespace Nordedor.Framework.ScriptableAssets
             }
             set
             {
+                if (_value != null) _value.OnStateChanged -= ValueOnOnStateChanged;
                 _value = value;
+                if (_value != null) _value.OnStateChanged += ValueOnOnStateChanged;
                 Save();
             }
         }
