@@ -17,13 +17,13 @@ namespace Nordedor.Framework.Shop.Factories
 		[Inject] DiContainer _instantiator;
 		
 		/// <summary>
-		/// Picks a prefab by the runtime type of product, not by T. The check asks whether that
-		/// type is assignable from the listed class, so it matches the class itself or one of its
-		/// base types. No match returns null, so callers must handle a null handler.
+		/// Picks a prefab by the runtime type of product, not by T. The check asks whether the
+		/// listed class is assignable from that type, so it matches the class itself or one of its
+		/// derived types. No match returns null, so callers must handle a null handler.
 		/// </summary>
 		public IProductBoughtEventHandler<T> Create<T>(GameProduct product, Transform parent) where T : GameProduct
 		{
-			if (product.GetType().IsAssignableFrom(typeof(ConsumableShopProduct)) || product.GetType().IsAssignableFrom(typeof(NonConsumableShopProduct)))
+			if (typeof(ConsumableShopProduct).IsAssignableFrom(product.GetType()) || typeof(NonConsumableShopProduct).IsAssignableFrom(product.GetType()))
 			{
 				// The container instantiates the prefab so the component's injected fields are
 				// filled before Init runs.
@@ -34,14 +34,14 @@ namespace Nordedor.Framework.Shop.Factories
 				return (IProductBoughtEventHandler<T>)productInstance;
 			}
 
-			if (product.GetType().IsAssignableFrom(typeof(InGameVideoProduct)))
+			if (typeof(InGameVideoProduct).IsAssignableFrom(product.GetType()))
 			{
 				var productInstance = _instantiator.InstantiatePrefabForComponent<VideoProductMonoTemplate>(_VideoProductPrefab, parent);
 				productInstance.Init((InGameVideoProduct)product);
 				return (IProductBoughtEventHandler<T>)productInstance;
 			}
 
-			if (product.GetType().IsAssignableFrom(typeof(InGameExchangeProduct)))
+			if (typeof(InGameExchangeProduct).IsAssignableFrom(product.GetType()))
 			{
 				var productInstance = _instantiator.InstantiatePrefabForComponent<InGameExchangeProductMonoTemplate>(_InGameProductPrefab, parent);
 				productInstance.Init((InGameExchangeProduct)product);
