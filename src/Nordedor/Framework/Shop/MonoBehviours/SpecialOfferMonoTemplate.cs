@@ -29,13 +29,14 @@ namespace Nordedor.Framework.Shop.MonoBehviours
 
         public void SetOffer(SpecialOffer offer)
         {
+            if (this.offer != null)
+                this.offer.Product.OnProductBought -= OnProductBought;
             this.offer = offer;
             
             ProductName.text = offer.Product._ProductName;
             ChestIcon.sprite = offer.Product._ProductIcon;
             ProductPrice.text = offer.Product._PriceString;
-            // Subscribes without a matching unsubscribe; a template set up more than once gets
-            // more than one call.
+            // Subscribes once; the previous product is unsubscribed above and on destroy.
             offer.Product.OnProductBought += OnProductBought;
             
             // Chest-and-currency products show the chest icon and one amount label per configured
@@ -80,6 +81,12 @@ namespace Nordedor.Framework.Shop.MonoBehviours
         public void Click()
         {
             _OnProductClick?.Invoke(this, offer);
+        }
+
+        private void OnDestroy()
+        {
+            if (offer != null)
+                offer.Product.OnProductBought -= OnProductBought;
         }
 
         private void OnProductBought(object ssneder, GameProductEventArgs offer)
