@@ -30,9 +30,9 @@ namespace Nordedor.Framework.Shop.ScriptableObjects
                     // Example: started at 10:00 with a 2h offer, at 11:30 this gives 30 minutes.
                     var remaining = StartedIn.Add(OfferTime) - TimeService.Now;
 
-                    // Remaining time at or above the full offer length means the start time lies
-                    // at or after now; the offer is stopped and reported as over.
-                    if (remaining.TotalSeconds >= OfferTime.TotalSeconds)
+                    // Remaining time above the full offer length means the start time lies
+                    // after now; the offer is stopped and reported as over.
+                    if (remaining.TotalSeconds > OfferTime.TotalSeconds)
                     {
                         Started = false;
                         return TimeSpan.Zero;
