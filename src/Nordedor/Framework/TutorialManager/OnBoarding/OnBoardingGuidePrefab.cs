@@ -19,6 +19,7 @@ namespace Nordedor.Framework.TutorialManager.OnBoarding
 
         private bool currentOveride;
         private Sprite currentOverideGraphic;
+        private bool hasSavedOveride;
 
         public event EventHandler<RectTransform> OnClickEvent;
         public event EventHandler<RectTransform> OnOutsideClickEvent;
@@ -32,8 +33,12 @@ namespace Nordedor.Framework.TutorialManager.OnBoarding
         public void SetTarget(RectTransform transform)
         {
             CelearMultipleMasks();
-            _OwerideBlendGraphic = currentOveride;
-            _OwerideGraphic = currentOverideGraphic;
+            if (hasSavedOveride)
+            {
+                _OwerideBlendGraphic = currentOveride;
+                _OwerideGraphic = currentOverideGraphic;
+                hasSavedOveride = false;
+            }
             _Target = transform;
             TargetChanged();
         }
@@ -42,8 +47,12 @@ namespace Nordedor.Framework.TutorialManager.OnBoarding
         {
             CelearMultipleMasks();
             // Remembers the inspector values before replacing them for this step.
-            currentOveride = _OwerideBlendGraphic;
-            currentOverideGraphic = _OwerideGraphic;
+            if (!hasSavedOveride)
+            {
+                currentOveride = _OwerideBlendGraphic;
+                currentOverideGraphic = _OwerideGraphic;
+                hasSavedOveride = true;
+            }
             _OwerideBlendGraphic = true;
             _OwerideGraphic = overideGraphic;
             _Target = transform;
@@ -90,7 +99,7 @@ namespace Nordedor.Framework.TutorialManager.OnBoarding
                 _TutorialView._ClickAbleAreaMask.enabled = true;
             }
 
-            multipleMasks.ForEach(x => Destroy(x.gameObject));
+            multipleMasks.ForEach(x => { if (x != null) Destroy(x.gameObject); });
             multipleMasks.Clear();
         }
 
