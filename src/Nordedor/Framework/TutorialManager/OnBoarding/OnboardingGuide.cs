@@ -118,7 +118,11 @@ namespace Nordedor.Framework.TutorialManager.OnBoarding
                 descriptionInstance.transform.localScale = Vector3.one;
                 descriptionInstance.transform.localPosition = _DescriptionLocalPopsition;
                 descriptionObject = descriptionInstance.transform;
-                var text = descriptionInstance.GetComponent<TextMeshProUGUI>() ?? descriptionInstance.GetComponentInChildren<TextMeshProUGUI>();
+                var text = descriptionInstance.GetComponent<TextMeshProUGUI>();
+                if (text == null)
+                {
+                    text = descriptionInstance.GetComponentInChildren<TextMeshProUGUI>();
+                }
                 if (text != null)
                 {
                     text.text = _Description;
@@ -132,7 +136,11 @@ namespace Nordedor.Framework.TutorialManager.OnBoarding
             if (_GuideImagePrefab != null)
             {
                var guide = Instantiate(_GuideImagePrefab, parent.transform);
-               var follow = guide.GetComponent<FollowComponent>() ?? guide.AddComponent<FollowComponent>();
+               var follow = guide.GetComponent<FollowComponent>();
+               if (follow == null)
+               {
+                   follow = guide.AddComponent<FollowComponent>();
+               }
                 follow.FolowingTime = _GuideAnimationTime;
                 // Passing _Target here means the image starts following whatever target is current
                 // when built.
@@ -218,7 +226,11 @@ namespace Nordedor.Framework.TutorialManager.OnBoarding
             }
             // Uses the target's own sprite as the hole shape, else its first child image; with
             // none the previous mask sprite stays.
-            var image = _Target.GetComponent<Image>() ?? _Target.GetComponentInChildren<Image>();
+            var image = _Target.GetComponent<Image>();
+            if (image == null)
+            {
+                image = _Target.GetComponentInChildren<Image>();
+            }
             if (image != null)
             {
                 focusetView._ClickAbleAreaMask.sprite = image.sprite;
