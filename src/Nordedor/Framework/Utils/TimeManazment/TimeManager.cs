@@ -420,11 +420,18 @@ namespace Nordedor.Framework.Utils.TimeManazment
 
             if (this.m_MoveToExpired.Count > 0)
             {
+                List<TimerInfoVO> moved = new List<TimerInfoVO>();
                 for (int i = 0; i < this.m_MoveToExpired.Count; i++)
                 {
-                    string id = this.m_MoveToExpired[i];
-                    TimerInfoVO timer = this.m_TimeManagerVO._RunningTimer[id];
-                    this.m_TimeManagerVO._RunningTimer.Remove(id);
+                    string movedId = this.m_MoveToExpired[i];
+                    moved.Add(this.m_TimeManagerVO._RunningTimer[movedId]);
+                    this.m_TimeManagerVO._RunningTimer.Remove(movedId);
+                }
+                this.m_MoveToExpired.Clear();
+                for (int i = 0; i < moved.Count; i++)
+                {
+                    TimerInfoVO timer = moved[i];
+                    string id = timer._Id;
                     // The timer is already out of the running map before listeners run, so they
                     // see the final state.
                     this.SignalExpiredTimer.Dispatch(timer);
@@ -433,8 +440,6 @@ namespace Nordedor.Framework.Utils.TimeManazment
                         this.m_SignalExpiredTimerById[id].Execute(timer);
                     }
                 }
-                // Cleared so the next Refresh starts with an empty list.
-                this.m_MoveToExpired.Clear();
                 this.SignalRefresh.Dispatch();
             }
         }
@@ -502,11 +507,12 @@ namespace Nordedor.Framework.Utils.TimeManazment
 
         public void Execute(TimerInfoVO timeiInfoVo)
         {
-            for (int i = 0; i < this.m_UniqueActions.Count; i++)
+            List<Action<TimerInfoVO>> actions = new List<Action<TimerInfoVO>>(this.m_UniqueActions);
+            for (int i = 0; i < actions.Count; i++)
             {
                 // An exception in one action stops the rest and propagates to the caller that
                 // expired the timer.
-                this.m_UniqueActions[i].Invoke(timeiInfoVo);
+                actions[i].Invoke(timeiInfoVo);
             }
         }
     }
