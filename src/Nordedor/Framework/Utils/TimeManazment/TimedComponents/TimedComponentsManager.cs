@@ -181,9 +181,16 @@ namespace Nordedor.Framework.Utils.TimeManazment.TimedComponents
             
             component.StartedTime = new SerializableDateTime(TimeService.Now);
             component.ExpireIn = new SerializableDateTime(TimeService.Now).Add(timer);
+            component.Paused = false;
             
-            TimeComponents.Add(component.Identification, component );
-            pauseUpdate = false;
+            try
+            {
+                TimeComponents.Add(component.Identification, component );
+            }
+            finally
+            {
+                pauseUpdate = false;
+            }
         }
         
         /// <summary>
