@@ -43,8 +43,12 @@ namespace Nordedor.Framework.Utils.TimeManazment
         public void Remove(TimeoutElement timeoutElement)
         {
             // The element goes back to the pool, so the caller must not keep using the reference.
-            this.m_sortedList.Remove(timeoutElement);
-            this.m_PoolTimeElement.SetToPool(timeoutElement);
+            // Pooled only if still scheduled or never scheduled; a running element is pooled by
+            // Update.
+            if (this.m_sortedList.Remove(timeoutElement) || timeoutElement._CallBack == null)
+            {
+                this.m_PoolTimeElement.SetToPool(timeoutElement);
+            }
         }
 
         /// <summary>
@@ -81,17 +85,15 @@ namespace Nordedor.Framework.Utils.TimeManazment
     /// </summary>
     public void Update()
         {
-            int lastIndex = -1;
-
             if (this.m_sortedList == null)
             {
                 return;
             }
             
             
-             for (int i=0; i<m_sortedList.Count; i++) 
+             while (m_sortedList.Count > 0) 
             {
-                TimeoutElement currentAction = this.m_sortedList[i];
+                TimeoutElement currentAction = this.m_sortedList[0];
                 
                 // The list is sorted, so the first element not yet due ends the scan. An element
                 // due exactly now waits until the next frame.
@@ -103,8 +105,8 @@ namespace Nordedor.Framework.Utils.TimeManazment
                 if (currentAction._RepeatTimes > 0)
                 {
                     currentAction._RepeatTimes--;
-                    // Repeats are queued and re-added after the due prefix is removed, so they do
-                    // not change the list while it is being iterated.
+                    // Repeats are queued and re-added after the loop, so they do not change the
+                    // list while it is being iterated.
                     TimeoutInit init=new TimeoutInit();
                     init._RepeatTimes = currentAction._RepeatTimes;
                     init._Delay = currentAction._Delay;
@@ -112,7 +114,8 @@ namespace Nordedor.Framework.Utils.TimeManazment
                     this.m_WaitForInit.Add(init);
                 }
                 
-                lastIndex = i;
+                // Taken off the list before its callback runs, so the callback may remove timeouts.
+                this.m_sortedList.RemoveAt(0);
                 
                 if (currentAction._CallBack != null)
                 {
@@ -132,12 +135,6 @@ namespace Nordedor.Framework.Utils.TimeManazment
                 this.m_PoolTimeElement.SetToPool(currentAction);
             }
 
-            if (lastIndex != -1)
-            {
-                // Removes all processed elements in one call; they form a prefix of the list.
-                this.m_sortedList.RemoveRange(0,lastIndex+1);
-            }
-            
             if (m_WaitForInit.Count > 0)
             {
                 for (int i = 0; i < m_WaitForInit.Count; i++)
