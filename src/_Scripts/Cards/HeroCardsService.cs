@@ -14,10 +14,10 @@ namespace _Scripts.Cards
 
         public List<UnOwnedCard> GetUnOwnedCards(PlayerDetails player)
         {
-            // Heroes the player already owns are excluded by comparing name hashes, then sorted by
+            // Heroes the player already owns are excluded by comparing asset names, then sorted by
             // fraction and then rarity.
             return CardRepository.GetAllHeroeCards()
-                .Where(x => player.PlayerHeroes.All(h => h.Name.GetHashCode() != x.name.GetHashCode()))
+                .Where(x => player.PlayerHeroes.All(h => h.Hero.name != x.name))
                 .OrderBy(x => x.Fraction.Id)
                 .ThenBy(x => x.Rarity.Value)
                 .Select(CardRepository.ConstructUnOwned)
