@@ -56,8 +56,8 @@ namespace _Scripts.Heroes
             ins.name = name;
             ins.Icon = Icon;
             ins.Avatar = Avatar;
-            // Stats are deep copied, but the ability list is shared by reference, and heroName is
-            // not copied, so Name falls back to the asset name.
+            // Stats are deep copied, but the ability list is shared by reference.
+            ins.heroName = heroName;
             ins.Stats = Stats.Clone();
             ins.MaxsStats = MaxsStats.Clone();
             ins.MaxLevel = MaxLevel;
