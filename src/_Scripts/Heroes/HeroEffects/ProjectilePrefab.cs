@@ -61,7 +61,7 @@ namespace _Scripts.Heroes.HeroEffects
         /// Travel time is Speed times distance; at Speed 0.001 and distance 300 that is 0.3
         /// seconds. Total life adds Lenght.
         /// </summary>
-        public virtual void Shoot(Transform target, Vector3 toShift = default, 
+        public override void Shoot(Transform target, Vector3 toShift = default, 
             Vector3 fromshift = default)
         {
             Vector3 vectorToTarget = target.transform.position + toShift - (transform.position + fromshift);
