@@ -26,9 +26,9 @@ namespace _Scripts.Players
             {
                 GameState.SessionNumber++;
 
-                // The reset only happens when the saved LastRefill is later than the current local
+                // The reset only happens when the saved LastRefill is a day or more before the current local
                 // time.
-                if ((GameState.LastRefill - DateTime.Now).TotalDays>0)
+                if ((GameState.LastRefill - DateTime.Now).TotalDays<=-1)
                 {
                     GameState.FreeRefils = 4;
                     GameState.LastRefill = new SerializableDateTime(TimeService.Now);
