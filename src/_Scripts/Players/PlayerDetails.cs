@@ -107,8 +107,8 @@ namespace _Scripts.Players
                         Count = x.CardStats.Count
                     }));
                 // Every starting stack is assigned to the active hero. Positions are numbered from
-                // 1 in army order, so the first stack takes position 1.
-                PlayerArmy.Army.ForEachWithindex((x, i) => AddUnitToHero(x, 1 + i));
+                // 0 in army order, so the first stack takes position 0.
+                PlayerArmy.Army.ForEachWithindex((x, i) => AddUnitToHero(x, i));
 
                 PlayerSpells = SpellCardService
                     .GetAvaliableCards()
@@ -316,7 +316,7 @@ namespace _Scripts.Players
             var leveledUp = false;
             // The loop can add several levels from one large gain. Each level adds 5 stat points
             // and refills mana. The level-up event fires once, covering the whole range of levels.
-            while (hero.Experience >= Configuration.HeroLevelConfig.GetNextLevelExperience(hero.Level) && hero.Level <= hero.Hero.MaxLevel)
+            while (hero.Experience >= Configuration.HeroLevelConfig.GetNextLevelExperience(hero.Level) && hero.Level < hero.Hero.MaxLevel)
             {
                 hero.Level++;
                 hero.StatsToDistribute += 5;
