@@ -24,9 +24,9 @@ namespace _Scripts.Rewards
         public override int CardId => Card != null ? Card.Card.Id : -1;
 
         /// <summary>
-        /// Unlike the properties above, this one has no fallback when Card is null.
+        /// With no card assigned, it falls back to no graphic (null).
         /// </summary>
-        public override Sprite RewardGraphic => Card.Icon;
+        public override Sprite RewardGraphic => Card != null ? Card.Icon : null;
 
         public override CardRewardAmount Clone()
         {
