@@ -230,7 +230,6 @@ namespace _Scripts.Rewards.TimedRewards
         /// </summary>
         public void ClaimPortion(TimedRewardPortion portion)
         {
-            ExpiredDelta = TimeSpan.Zero;
             Portions[portion.Index].Claimed = true;
             Portions[portion.Index].Active = false;
 
@@ -242,6 +241,7 @@ namespace _Scripts.Rewards.TimedRewards
                 myTimer.AddTimer(RewardInterval.TimeSpan);
                 activePortion = -1;
             }
+            ExpiredDelta = TimeSpan.Zero;
             // Saved at once: the popup that holds this manager is inactive when closed, and pause
             // and quit reach active objects only.
             Save();
@@ -256,7 +256,7 @@ namespace _Scripts.Rewards.TimedRewards
         public TimedRewardPortion GetActive()
         {
             // This returns null while the chain is finished, when activePortion is -1.
-            if (activePortion < 0 || activePortion >= PortionsCount)
+            if (activePortion < 0 || activePortion >= Portions.Count)
                 return null;
             return Portions[activePortion];
         }
@@ -270,10 +270,9 @@ namespace _Scripts.Rewards.TimedRewards
             var availableRewards = new List<HeroesRewardChest>(ChestRewards.GetDailyRewards(progress));
             Portions.ForEach(x => x.Cancel());
             activePortion = -1;
-            for (int i = 0; i < PortionsCount; i++)
+            for (int i = 0; i < Portions.Count; i++)
             {
-                // This indexes Portions up to PortionsCount, so the list must hold at least that
-                // many entries.
+                // This indexes every entry that Portions holds.
                 var p = Portions[i];
                 p.Expired = p.Active = p.Claimed = false;
                 p.SetReward(availableRewards.PickRandom());
