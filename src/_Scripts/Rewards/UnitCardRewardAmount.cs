@@ -20,7 +20,7 @@ namespace _Scripts.Rewards
         public override string CardName => Card == null ? "None" : Card.Card.Name;
         public override GameCardRarity CardRarity => Card == null ? Rarity : Card.Card.Rarity;
         public override int CardId => Card == null ? -1 : Card.Card.Id;
-        public override Sprite RewardGraphic => Card.Card.Icon;
+        public override Sprite RewardGraphic => Card == null ? null : Card.Card.Icon;
         public override CardRewardAmount Clone()
         {
             // The clone shares the same Fractions list and card object. CopyMe copies the base
