@@ -53,6 +53,7 @@ namespace _Scripts.Screens.Popups
                                     // The reward table is chosen by leaderboardRank, then the
                                     // player's rank picks the bracket inside that table.
                                     rewards       = LeaderboardRewards.GetRewards(leaderboardRank).GetRewardsInRange(playerLeaderboardRank);
+                                    claimed       = false;
 
                                     if (rewards.Rewards.Any())
                                     {
