@@ -45,7 +45,7 @@ namespace _Scripts.Shop
         {
             var shopProduct = eProduct;
             // Converts the product price in its currency to USD by reading a web page.
-            var url = String.Format("https://finance.google.com/finance/converter?a={0}&from={1}&to={2}", shopProduct.Price, shopProduct.Currency, "USD");
+            var url = String.Format(System.Globalization.CultureInfo.InvariantCulture, "https://finance.google.com/finance/converter?a={0}&from={1}&to={2}", shopProduct.Price, shopProduct.Currency, "USD");
             var www = new WWW(url);
             yield return www;
 
@@ -56,7 +56,7 @@ namespace _Scripts.Shop
                     // The amount is scraped from the page's HTML; any parse failure is caught and
                     // the callback does not fire.
                     var match = Regex.Matches(www.text, @"<span class=\""?bld\""?>([^<]+) USD</span>");
-                    var score = decimal.Parse(match[0].Groups[1].Value);
+                    var score = decimal.Parse(match[0].Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture);
                     onFetchComplete?.Invoke(eProduct, score);
                 }
                 catch (Exception)
