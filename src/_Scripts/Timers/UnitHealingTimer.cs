@@ -52,33 +52,36 @@ namespace _Scripts.Timers
             {
                 TimedComponentsManager.Instance.AddNewTimer(this, TimeSpan.FromSeconds(time));
             }
+            else
+            {
+                // A restored timer keeps its start, so the baseline leaves out what it healed before.
+                UnitCountChanged();
+            }
         }
 
         public void ResumeUnitToHeal(CardUnitStack stack)
         {
             UnitToHeal = stack;
-            // The starting count only moves down, so losses taken while paused are counted but
-            // counts already healed are kept.
-            if (StartingHealth > stack.Count)
+            // The baseline is rebuilt from the counts healed before the pause, so losses taken
+            // while paused are counted and counts already healed are not healed again.
+            if (TimedComponentsManager.Instance.ResumeComponent(this) == true)
+                UnitCountChanged();
+            else
             {
                 StartingHealth = stack.Count;
+                TimedComponentsManager.Instance.AddNewTimer(this, TimeSpan.FromSeconds((stack.MaxCount - stack.Count) * timeTohealOneCount));
             }
-            int time = (stack.MaxCount - stack.Count) * timeTohealOneCount;
-         
-            if (TimedComponentsManager.Instance.ResumeComponent(this) == true)
-                ExpireIn = new SerializableDateTime(StartedTime.DateTime.Add(TimeSpan.FromSeconds(time)));
-            else
-                TimedComponentsManager.Instance.AddNewTimer(this, TimeSpan.FromSeconds(time));
         }
 
         /// <summary>
-        /// Call when the stack count changes from outside. It resets the baseline and the expiry,
-        /// but keeps the original start time.
+        /// Call when the stack count changes from outside. It sets the baseline to the current count
+        /// less the counts healed since the start, and the expiry from the start time.
         /// </summary>
         public void UnitCountChanged()
         {
-            StartingHealth = UnitToHeal.Count;
-            int time = (UnitToHeal.MaxCount - UnitToHeal.Count) * timeTohealOneCount;
+            int healedSinceStart = Math.Max(0, (int)((LastRefreshed.DateTime - StartedTime.DateTime).TotalSeconds / timeTohealOneCount));
+            StartingHealth = UnitToHeal.Count - healedSinceStart;
+            int time = (UnitToHeal.MaxCount - StartingHealth) * timeTohealOneCount;
             ExpireIn = new SerializableDateTime(StartedTime.DateTime.Add(TimeSpan.FromSeconds(time)));
         }
 
@@ -114,7 +117,7 @@ namespace _Scripts.Timers
                     OneCountTimerPortion = (float)oneCountPortion,
                     FullyHealedPortion = (float)fullyHealedPortion,
                     Stack = UnitToHeal,
-                    RemainingToNextHeal = timeHealed - TimeSpan.FromSeconds(healed*timeTohealOneCount),
+                    RemainingToNextHeal = TimeSpan.FromSeconds((healed + 1) * timeTohealOneCount) - timeHealed,
                     Reaminig = ExpireIn - Nordedor.Framework.Core.TimeService.Now
                 });
             // Finishes early once the stack is full while time is still left on the timer.
