@@ -99,9 +99,9 @@ namespace _Scripts.UI.Common
             UnitStats.SetStats(card.Card.card.GetCardStats(card.Card.CardStats.Level),
                 card.Card.CardStats.Count >= card.Card.UpgradeDetails.CardsNeededForNextLevel ? card.Card.card.GetCardStats(card.Card.CardStats.Level + 1) : null);
             AbilitiesPanel.Create(card);
-            UpgradeDetails.gameObject.Activate();
             if (UpgradeDetails != null)
             {
+                UpgradeDetails.gameObject.Activate();
                 UpgradeDetails.SetUnit(card.Card);
             }
         }
@@ -138,7 +138,7 @@ namespace _Scripts.UI.Common
 
             HealButton.gameObject.Deactivate();
             HealthPanel.gameObject.Deactivate();
-            UpgradeDetails.gameObject.Deactivate();
+            if (UpgradeDetails != null) UpgradeDetails.gameObject.Deactivate();
 
             AbilitiesPanel.Create(unitTemplate, card);
 
