@@ -37,7 +37,18 @@ namespace _Scripts.UI.FightDetailPopup
         private void Start()
         {
             background = GetComponent<Image>();
+            CacheInfoButtonColor();
+        }
+
+        private void CacheInfoButtonColor()
+        {
+            if (infoButtonColorCached)
+            {
+                return;
+            }
+
             InfoButtonColor = InfoButton.targetGraphic.color;
+            infoButtonColorCached = true;
         }
 
         protected void SetCard(C card)
@@ -47,6 +58,7 @@ namespace _Scripts.UI.FightDetailPopup
             LevelPanel.SetLevel(card);
             UpgradeGraphic.SetActive(IsUpgradable(card));
             // Each newly bound card starts unselected, resetting the button to Info.
+            CacheInfoButtonColor();
             Deselect();
         }
 
@@ -95,6 +107,7 @@ namespace _Scripts.UI.FightDetailPopup
 
         private Image background;
         private Color InfoButtonColor;
+        private bool infoButtonColorCached;
 
         /// <summary>
         /// Does nothing before Start has cached the background image.
