@@ -76,5 +76,11 @@ namespace _Scripts.UI.Goals
             RemainingTime.text = DateTimeHelper.FormatTimeIntervalCountdown(e);
         }
 
+        private void OnDestroy()
+        {
+            multipleGoals.GetTimer().OnRemainingTimeUpdate -= UpdateReaminingTime;
+            multipleGoals.GetTimer().OnTimerExpired -= TimerExpired;
+        }
+
     }
 }
