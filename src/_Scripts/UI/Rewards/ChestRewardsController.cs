@@ -87,6 +87,8 @@ namespace _Scripts.UI.Rewards
                 MoveToSumarize(i);
             }
 
+            uncoverRewardIndex = rewards.Count;
+
             Sumarize();
 
             Completed = true;
@@ -260,8 +262,8 @@ namespace _Scripts.UI.Rewards
 
         private void MoveLastToSumarize()
         {
-            // With no rewards uncovered the index is -1, which this check lets through.
-            if (uncoverRewardIndex - 1 < rewardPrefabs.Count)
+            // With no rewards uncovered the index is -1, which this check skips.
+            if (uncoverRewardIndex - 1 >= 0 && uncoverRewardIndex - 1 < rewardPrefabs.Count)
             {
                 MoveToSumarize(uncoverRewardIndex - 1);
             }
