@@ -36,9 +36,13 @@ namespace _Scripts.UI.Shop
 
         public void SetPortion(VideoRewardWithDelayPortion portion, RewardChest reward, string caption, RewardTypeCount specReward = null)
         {
+            if (this.portion != null)
+            {
+                this.portion.OnUpdateRemaining -= PortionOnOnUpdateRemaining;
+                this.portion.OnPortionExpired -= PortionOnOnPortionExpired;
+            }
             this.portion = portion;
-            // Handlers are added on every call and never removed here, so calling SetPortion twice
-            // on one instance makes each event run its handler twice.
+            // Handlers of a previous portion are removed before the new ones are added.
             portion.OnUpdateRemaining += PortionOnOnUpdateRemaining;
             portion.OnPortionExpired += PortionOnOnPortionExpired;
             Caption.text = caption;
@@ -65,6 +69,15 @@ namespace _Scripts.UI.Shop
         public void Refresh()
         {
             SetExpired(portion.Expired);
+        }
+
+        private void OnDestroy()
+        {
+            if (portion != null)
+            {
+                portion.OnUpdateRemaining -= PortionOnOnUpdateRemaining;
+                portion.OnPortionExpired -= PortionOnOnPortionExpired;
+            }
         }
 
         public void Click()
