@@ -415,9 +415,9 @@ namespace _Scripts.Units
         
         public void Heal(int amount)
         {
-            // The heal amount is clamped to 0 to MaxHealth, but the resulting CurrentHealth is not
-            // capped.
-            CurrentHealth += Mathf.Clamp(amount, 0, MaxHealth);
+            // The heal amount is clamped to 0 to MaxHealth, and the resulting CurrentHealth is
+            // capped at MaxHealth.
+            CurrentHealth = Mathf.Min(CurrentHealth + Mathf.Clamp(amount, 0, MaxHealth), MaxHealth);
 
             if(amount != 0)
             {
