@@ -28,9 +28,10 @@ namespace _Scripts.Units
         public void Initialize(RuntimeAnimatorController animator)
         {
             Animator.runtimeAnimatorController = animator;
-            // The override controller is built from the assigned controller but never assigned
-            // back to Animator, so clips swapped through OvverideClip only live in this object.
+            // The override controller is built from the assigned controller and assigned back to
+            // Animator, so clips swapped through OvverideClip are the ones played.
             this.ovverideAnimator = new AnimatorOverrideController(Animator.runtimeAnimatorController);
+            Animator.runtimeAnimatorController = this.ovverideAnimator;
             // Warms the three clip caches once so later length queries do not scan the clip list.
             GetAttackAnimationClip();
             GetMoveAnimationClip();
