@@ -24,9 +24,9 @@ namespace _Scripts.Units.UnitAttackTypes
 
         public override IEnumerator CounterAttack(ICombatStateMachine battleGrid, IUnit myself, IUnit target)
         {
-            // Counters are measured from the current front cell, so remaining MovementPoints still
-            // widen the counter reach.
-            if (IsInAttackRange(battleGrid, myself, target, myself.FrontCell))
+            // Counters are measured from the current front cell, and the unit does not move for
+            // them, so only AttackRange counts.
+            if (base.IsInAttackRange(battleGrid, myself, target, myself.FrontCell))
             {
 
                 myself.MarkAsAttacking(target.Instance);
