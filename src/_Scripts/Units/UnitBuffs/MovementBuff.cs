@@ -39,7 +39,7 @@ namespace _Scripts.Units.UnitBuffs
             // Undo reverses the clamped BuffValue, so the stored value after Apply must be left
             // untouched.
             unit.UnitStats.Movement -= BuffValue;
-            unit.UnitStats.Innitiative -= BuffValue;
+            unit.MovementPoints -= BuffValue;
         }
     }
 }
