@@ -29,13 +29,21 @@ namespace _Scripts.Units.UnitBuffs
             // casualties to bring back.
             if (casualties != null && casualties.HasLoos && BuffValue >= unit.MaxHealth)
             {
-                // Continuing the example: remaining 19 revives 1 stack (capped by casualties) and
-                // heals the leftover 9; healAmount itself is not applied on this path.
+                // Continuing the example: healAmount fills the wounded unit, the remaining 19 revives
+                // 1 unit and the leftover 9 one more at 9 health (capped by casualties).
                 var remaining = BuffValue - healAmount;
+                unit.Heal(healAmount);
                 var revived = Mathf.Clamp(remaining / unit.MaxHealth, 0, casualties.Count);
                 var restHeal = remaining % unit.MaxHealth;
                 unit.AddStack(revived);
-                unit.Heal(restHeal);
+                // The top unit is full, so the leftover brings back one more, wounded unit.
+                if (restHeal > 0 && revived < casualties.Count)
+                {
+                    unit.AddStack(1);
+                    unit.CurrentHealth = restHeal;
+                    unit.UpdateHealthBar();
+                    revived++;
+                }
                 casualties.Count -= revived;
                 return;
             }
