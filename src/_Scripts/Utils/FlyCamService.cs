@@ -18,13 +18,16 @@ namespace _Scripts.Utils
 
         /// <summary>
         /// Scales by width relative to 1920 px, e.g. 60 at 960 px wide gives 30, clamped to 40. It
-        /// multiplies the current value, so repeated calls compound from the last result.
+        /// scales the value the camera had on the first call, so repeated calls give the same result.
         /// </summary>
         private void AdjustFieldOfView() {
             // The world scales dinamically, so the fyCamera needs adjustment depending on the field depth
+            if (baseFieldOfView < 0) baseFieldOfView = FlyCamera.fieldOfView;
             var diff = (Screen.width / 1920f);
-            FlyCamera.fieldOfView = Mathf.Clamp((FlyCamera.fieldOfView * diff), 40, 60);
+            FlyCamera.fieldOfView = Mathf.Clamp((baseFieldOfView * diff), 40, 60);
         }
+
+        private float baseFieldOfView = -1f;
 
         System.Action flyFinished;
         
