@@ -70,8 +70,11 @@ namespace Nordedor.Framework.Components
                 // Checks the hovered object, then its ancestors, so a drop on a child of a target
                 // still counts as that target.
                 if (eventData.pointerEnter != null)
-                    dest = eventData.pointerEnter.GetComponent<TDestination>() ??
-                           eventData.pointerEnter.GetComponentInParent<TDestination>();
+                {
+                    dest = eventData.pointerEnter.GetComponent<TDestination>();
+                    if (dest == null)
+                        dest = eventData.pointerEnter.GetComponentInParent<TDestination>();
+                }
 
                 if (dest != null)
                     OnSucesfullDragFinished(_dragingObjectData, dest, eventData);
