@@ -58,6 +58,11 @@ namespace _Scripts.UI.CombatScreen
             }
         }
 
+        void OnDestroy()
+        {
+            BuffIcon.OnBuffIconClick -= BuffClick;
+        }
+
         /// <summary>
         /// SetUnit must run before RefreshStats; every refresh reads the stored unit.
         /// </summary>

@@ -33,6 +33,12 @@ namespace _Scripts.UI.Goals
 
         }
 
+        private void OnDestroy()
+        {
+            dailyGoals.GetTimer().OnRemainingTimeUpdate -= UpdateReaminingTime;
+            dailyGoals.GetTimer().OnTimerExpired -= TimerExpired;
+        }
+
         protected override List<GoalValue<HeroesGoal>> GetGoals()
         {
             return dailyGoals.ActiveGoals;

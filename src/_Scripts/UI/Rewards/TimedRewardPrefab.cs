@@ -48,6 +48,11 @@ namespace _Scripts.UI.Rewards
             }
         }
 
+        private void OnDestroy()
+        {
+            ClearPortions();
+        }
+
         /// <summary>
         /// Once the wait ends, the countdown text is swapped for "Claim".
         /// </summary>

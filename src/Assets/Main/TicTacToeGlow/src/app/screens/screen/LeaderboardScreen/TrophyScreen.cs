@@ -44,11 +44,16 @@ namespace Assets.Main.TicTacToeGlow.src.app.screens.screen.LeaderboardScreen
     }
 
     /// <summary>
-    /// The static row event is subscribed here and never removed in this class.
+    /// The static row event is subscribed here and removed in OnDestroy.
     /// </summary>
     private void Start()
     {
       PlayerLeaderboardRowScript.OnLeaderboardRowClick += OnLeaderboardRowScript;
+    }
+
+    private void OnDestroy()
+    {
+      PlayerLeaderboardRowScript.OnLeaderboardRowClick -= OnLeaderboardRowScript;
     }
 
     /// <summary>
