@@ -3,8 +3,8 @@ using _Scripts.Units;
 namespace _Scripts.Game.Units
 {
     /// <summary>
-    /// Runtime stack of one unit type in combat, tracking its current count against the count it
-    /// started with.
+    /// Runtime stack of one unit type in combat; in a result, Count is the number lost, compared
+    /// with the count it started with.
     /// </summary>
     public class UnitCombat: IUnitStack<IUnitTemplate>
     {

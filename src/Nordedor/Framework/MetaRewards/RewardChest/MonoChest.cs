@@ -10,7 +10,7 @@ using UnityEngine.UI;
 namespace Nordedor.Framework.MetaRewards.RewardChest
 {
     /// <summary>
-    /// Clickable chest view; Open becomes true once its rewards are claimed.
+    /// Clickable chest view; Open becomes true when the slot's timer finishes or the rewards are claimed.
     /// </summary>
     public abstract class MonoChest : MonoBehaviour
     {
