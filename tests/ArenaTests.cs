@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
+using _Scripts.Game.Goals;
 using _Scripts.Players;
 using _Scripts.Screens.Popups;
 using _Scripts.Shop;
@@ -52,7 +53,9 @@ namespace Tests
         [Fact]
         public void TheFourthWinOpensTheFirstArenaWhosePopupShowsRewardsAndUnlocksAndPaysOnClose()
         {
-            using (var game = new Session())
+            // Long-term quests that are done as soon as they start.
+            using (var game = new Session(() => Resources.Load<GameObject>("Installers/TimedRewards")
+                       .GetComponent<HeroesMultipleGoalsSystem>().Goals.ForEach(x => x.ValueToAchieve = 0)))
             {
                 var context = game.Host.Scene.GameContext;
                 for (int i = 0; i < 3; i++)
@@ -81,7 +84,11 @@ namespace Tests
                 // The tabs of arena 1 show at once.
                 Assert.Contains("[Shop]", game.Screen);
                 Assert.Contains("[Trophy]", game.Screen);
-                // The quests are there as soon as their button shows, and the next win counts on them.
+                // The quests are there as soon as their button shows, and the next win counts on them. The long-term
+                // ones run with the popup closed: done at once here, they are finished before it opens.
+                var longTerm = context.Container.Resolve<HeroesMultipleGoalsSystem>().ActiveGoals;
+                Assert.Equal(3, longTerm.Count);
+                Assert.All(longTerm, x => Assert.True(x.Value.IsFinished));
                 game.Do("click QuestButton");
                 game.Host.Wait(1);
                 var quests = game.Screen;
@@ -278,6 +285,17 @@ namespace Tests
                 game.Do("click Close");
                 game.Host.Wait(1);
                 Assert.Equal(gold + 600, Gold.Value);
+
+                // A league claimed does not keep the next league's popup from paying when closed.
+                screens.ShowScreen<LeaderboardLeagueEndedPopup>().WithParams(3, 1);
+                game.Host.Wait(1);
+                game.Do("click Claim");
+                game.Host.Wait(1);
+                screens.ShowScreen<LeaderboardLeagueEndedPopup>().WithParams(3, 1);
+                game.Host.Wait(1);
+                game.Do("click Close");
+                game.Host.Wait(1);
+                Assert.Equal(gold + 1800, Gold.Value);
                 Assert.Equal(0, game.Exceptions);
             }
         }

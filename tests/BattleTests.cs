@@ -15,6 +15,7 @@ using _Scripts.UI.SetupScreen;
 using _Scripts.Units;
 using _Scripts.Units.UnitDefenseTypes;
 using External_Assets.TBS_Framework.Scripts.Core;
+using Nordedor.Framework.Core.Serialization;
 using Nordedor.Framework.Core.Singleton;
 using UnityEngine;
 using Pointer = UnityEngine.Host.Pointer;
@@ -136,6 +137,16 @@ namespace Tests
                 Click(game, "FightAnywayButton", 5);
                 Assert.Contains("[DefendButton]", game.Screen);
                 Assert.Equal(stack.MaxCount - 3, stack.Count);
+
+                // A day after the last free heals, the next start gives them back.
+                var state = game.Host.Scene.GameContext.GameStateHandler.GameState;
+                state.LastRefill = new SerializableDateTime(state.LastRefill.DateTime.AddDays(-1));
+                game.Restart();
+                stack = Player(game).PlayerArmy.Army.First(x => x.UnitTemplate.name == "Swordsman");
+                stack.Count = stack.MaxCount - 3;
+                Player(game).ResumeHealing();
+                Click(game, "BattleButton");
+                Assert.Contains("free", game.Screen);
                 Assert.Equal(0, game.Exceptions);
             }
         }
@@ -148,9 +159,12 @@ namespace Tests
                 Veteran(game);
                 var spells = Player(game).SpellCardService;
                 spells.AddHeroesCard(spells.GetHeroesCard(Resources.Load<HeroSpell>("Data/Spells/Fireball").Card), 1);
+                spells.AddHeroesCard(spells.GetHeroesCard(Resources.Load<HeroSpell>("Data/Spells/Heal").Card), 1);
                 Click(game, "Cards");
                 Click(game, "Spells");
                 Click(game, "Fireball");
+                Click(game, "Use");
+                Click(game, "Heal");
                 Click(game, "Use");
                 Click(game, "Battle");
                 Click(game, "BattleButton", 4);
@@ -183,9 +197,15 @@ namespace Tests
                 Assert.Equal("Cell 3,2", Unit("Griffin player  0").FrontCell.name);
                 Click(game, "DefendButton", 3);
 
-                // Next turn the griffin flies to an enemy and attacks it in melee.
+                // Next turn a heal on the griffin fills it no further than its health; it then flies to an enemy and
+                // attacks it in melee.
                 UntilTurnOf(game, "Griffin");
                 Assert.Equal(2, Grid().CurrentTurn);
+                var griffin = Unit("Griffin player  0");
+                Click(game, "SpellBookButton");
+                Click(game, "Heal");
+                Click(game, "Griffin player  0", 3);
+                Assert.Equal(griffin.MaxHealth, griffin.CurrentHealth);
                 var target = Grid().Units.First(x => x.PlayerNumber == 1);
                 health = Health(target);
                 Click(game, ((Component) target).name);
