@@ -1,4 +1,4 @@
-// Arena ranks, the New Arena popup and the quests that open with it, the league table and the league's end (jobs J6, J24, J25, J27, J28).
+// Arena ranks, the New Arena popup and the quests that open with it, the league table and the league's end.
 using System;
 using System.Collections.Generic;
 using System.Linq;

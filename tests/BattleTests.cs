@@ -1,4 +1,4 @@
-// The arena battle (jobs J3, J4, J5, J14, J39): the Battle button, through the pre-fight popup when the army is
+// The arena battle: the Battle button, through the pre-fight popup when the army is
 // wounded, flies the camera into the battle against a generated opponent; the battle is played by clicks, by the
 // AI or by auto-fight to its result popup, whose rewards and losses stay with the player; the versus battle
 // between two armies of unit templates; then the battle's rules through the game's code.

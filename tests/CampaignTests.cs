@@ -1,6 +1,6 @@
 // The legacy campaign: the map, a level's details, units recruited with gold, a won level unlocking the next with
 // its rewards, energy spent on a fight or a raid and refused without it, energy refilling, the difficulty choice and
-// the saved progress (jobs J40, J41, J46).
+// the saved progress.
 using System.Linq;
 using _Scripts.Game;
 using _Scripts.Game.Levels;

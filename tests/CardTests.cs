@@ -1,4 +1,4 @@
-// The card screen (jobs J10-J13, J15): the hero's army, spellbook and active hero, card details, upgrades for
+// The card screen: the hero's army, spellbook and active hero, card details, upgrades for
 // gold, healing wounded stacks and spending a hero's stat points; each change kept over a restart.
 using System.Linq;
 using _Scripts.Cards;

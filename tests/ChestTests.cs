@@ -1,4 +1,4 @@
-// Chests (jobs J7, J8, J9): a won chest into a slot, its timer, the unlock popup, collecting and the reward
+// Chests: a won chest into a slot, its timer, the unlock popup, collecting and the reward
 // popup with its ad double, the killer chest; then the rules of the chest cycle, the price and the rolls.
 using System;
 using System.Linq;

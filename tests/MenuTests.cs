@@ -1,4 +1,4 @@
-// The main menu, the navigation bar, the settings, the currency "+" and quitting (jobs J1, J2, J29, J30, J31).
+// The main menu, the navigation bar, the settings, the currency "+" and quitting.
 using Xunit;
 
 namespace Tests

@@ -1,4 +1,4 @@
-// Daily rewards, daily quests, long-term quests and the goal bar (jobs J23 to J26); then the rules of goal
+// Daily rewards, daily quests, long-term quests and the goal bar; then the rules of goal
 // progress, the daily reset and the replacement of claimed quests.
 using System;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Local notifications, badges, rewarded ads, statistics and analytics, Play Games, music (jobs J33 to J38).
+// Local notifications, badges, rewarded ads, statistics and analytics, Play Games, music.
 using System;
 using System.IO;
 using System.Linq;

@@ -1,5 +1,5 @@
 // The shop: card offers and their slots, exchange, chests, in-app products, special offers and rewarded
-// videos (jobs J16 to J22), reached through the currency "+" (J31).
+// videos, reached through the currency "+".
 using System;
 using System.Linq;
 using System.Threading;

@@ -1,4 +1,4 @@
-// The tutorial (job J32): a new player's tutorials start on their screens, highlight their target and go on
+// The tutorial: a new player's tutorials start on their screens, highlight their target and go on
 // when it is tapped; back completes the running one; completed ones are saved and don't come back.
 using System.Linq;
 using System.Reflection;
