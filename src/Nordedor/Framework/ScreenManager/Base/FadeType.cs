@@ -6,7 +6,6 @@ namespace Nordedor.Framework.ScreenManager.Base
     public enum FadeType
     {
         ImageFade,
-        MoveScreen,
-        FadeIn = ImageFade
+        MoveScreen
     }
 }
