@@ -189,8 +189,13 @@ namespace Tests
                 Assert.InRange(Stack(game, "Swordsman").Count, 7, 8);
                 Assert.Contains("Units: " + Stack(game, "Swordsman").Count + "/20", game.Screen);
 
-                // The timers are saved and go on after a restart (the restored timer counts the units it healed
-                // before the restart again, so the stack may heal faster than one a second).
+                // A battle pauses the healing: the units lost in it heal anew, and the ones healed before it not again.
+                Player(game).PauseHealing();
+                Wound(game, "Swordsman", 4);
+                game.Host.Wait(0.5f);
+                Assert.InRange(Stack(game, "Swordsman").Count, 4, 5);
+
+                // The timers are saved and go on after a restart.
                 var swordsmen = Stack(game, "Swordsman").Count;
                 game.Restart();
                 System.Threading.Thread.Sleep(1200);
