@@ -520,6 +520,11 @@ namespace Tests
                 grid.GameEnded += (sender, result) => ended = result;
                 var units = grid.Units.ToList();
                 Click(game, "AutoFightToggle");
+                for (var i = 0; i < 480 && ended == null && !(grid.State is CellGridStateGameOver); i++)
+                    game.Host.Wait(0.25f);
+                // The battle stays over: the last unit's finished turn starts no next turn.
+                game.Host.Wait(0.1f);
+                Assert.IsType<CellGridStateGameOver>(grid.State);
                 for (var i = 0; i < 120 && ended == null; i++)
                     game.Host.Wait(1);
 
