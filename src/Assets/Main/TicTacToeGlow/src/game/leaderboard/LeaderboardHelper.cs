@@ -89,24 +89,19 @@ namespace Assets.Main.TicTacToeGlow.src.game.leaderboard
         /// </summary>
         public static string GetUsername(List<string> excludeUsernames)
         {
-            // Refill happens before exclusion, and again after it if the exclusions remove every
-            // remaining name.
-            if (m_usernames.Count == 0)
-            {
-                m_usernames = USERNAMES.Split(',').ToList();
-            }
-
             if (excludeUsernames.Any())
             {
                 // Contains on a list costs O(pool × excluded). Removal is permanent, so excluded
                 // names are not offered again until the pool refills.
                 m_usernames.RemoveAll(x => excludeUsernames.Contains(x));
+            }
 
-                if (m_usernames.Count == 0)
-                {
-                    m_usernames = USERNAMES.Split(',').ToList();
-                    m_usernames.RemoveAll(x => excludeUsernames.Contains(x));
-                }
+            // Refill happens after exclusion, when the pool is used up or the exclusions removed
+            // every remaining name; the refilled pool leaves the excluded names out too.
+            if (m_usernames.Count == 0)
+            {
+                m_usernames = USERNAMES.Split(',').ToList();
+                m_usernames.RemoveAll(x => excludeUsernames.Contains(x));
             }
 
             // Integer Random.Range excludes the upper bound, so the index is always valid when
