@@ -36,11 +36,7 @@ namespace _Scripts.UI.Shop
 
         public void SetPortion(VideoRewardWithDelayPortion portion, RewardChest reward, string caption, RewardTypeCount specReward = null)
         {
-            if (this.portion != null)
-            {
-                this.portion.OnUpdateRemaining -= PortionOnOnUpdateRemaining;
-                this.portion.OnPortionExpired -= PortionOnOnPortionExpired;
-            }
+            ClearPortion();
             this.portion = portion;
             // Handlers of a previous portion are removed before the new ones are added.
             portion.OnUpdateRemaining += PortionOnOnUpdateRemaining;
@@ -72,6 +68,14 @@ namespace _Scripts.UI.Shop
         }
 
         private void OnDestroy()
+        {
+            ClearPortion();
+        }
+
+        /// <summary>
+        /// Unhooks the current portion's timer events; nothing is hooked before the first SetPortion.
+        /// </summary>
+        private void ClearPortion()
         {
             if (portion != null)
             {
