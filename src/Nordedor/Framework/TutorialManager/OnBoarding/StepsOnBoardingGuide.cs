@@ -48,15 +48,19 @@ namespace Nordedor.Framework.TutorialManager.OnBoarding
 
         protected override void OnClick()
         {
-            // Incremented immediately so rapid clicks during the delay are counted before Clicked
-            // runs.
-            m_step++;
             this.Execute(Clicked, 0.15f);
         }
 
         private void Clicked()
         {
-            // Equality test: extra clicks that skip past the count never finish the guide.
+            // A second click within the delay of the last step comes after the guide has gone.
+            if (_TutorialView == null)
+            {
+                return;
+            }
+            // Counted here, so each delayed click sees its own step, even when two come within
+            // the delay.
+            m_step++;
             if (m_numberOfSteps == m_step)
             {
                 _OnClick.Invoke(this, m_step);
