@@ -12,14 +12,14 @@ namespace Nordedor.Framework.Utils.TimeManazment
 	{      
         private PoolFast<TimeoutElement> m_PoolTimeElement;
 
-        private List<TimeoutInit> m_WaitForInit; 
+        private List<TimeoutElement> m_WaitForInit; 
 
         private readonly List<TimeoutElement> m_sortedList;  
 
         public TimeoutEngine ()
 		{
             this.m_PoolTimeElement=new PoolFast<TimeoutElement>(80,20);
-            this.m_WaitForInit = new List<TimeoutInit>(); 
+            this.m_WaitForInit = new List<TimeoutElement>(); 
             m_sortedList=new List<TimeoutElement>(); 
 		}
 
@@ -102,16 +102,14 @@ namespace Nordedor.Framework.Utils.TimeManazment
                     break;
                 } 
                 
-                if (currentAction._RepeatTimes > 0)
+                bool repeat = currentAction._RepeatTimes > 0;
+                if (repeat)
                 {
                     currentAction._RepeatTimes--;
                     // Repeats are queued and re-added after the loop, so they do not change the
-                    // list while it is being iterated.
-                    TimeoutInit init=new TimeoutInit();
-                    init._RepeatTimes = currentAction._RepeatTimes;
-                    init._Delay = currentAction._Delay;
-                    init._CallBack = currentAction._CallBack;
-                    this.m_WaitForInit.Add(init);
+                    // list while it is being iterated. They keep their element, so the reference
+                    // that Add returned still removes them.
+                    this.m_WaitForInit.Add(currentAction);
                 }
                 
                 // Taken off the list before its callback runs, so the callback may remove timeouts.
@@ -131,8 +129,11 @@ namespace Nordedor.Framework.Utils.TimeManazment
                     }
 
                 }
-                // Returned to the pool right after its callback runs; Clean resets its fields.
-                this.m_PoolTimeElement.SetToPool(currentAction);
+                // Returned to the pool right after its last run; Clean resets its fields.
+                if (!repeat)
+                {
+                    this.m_PoolTimeElement.SetToPool(currentAction);
+                }
             }
 
             if (m_WaitForInit.Count > 0)
@@ -141,7 +142,8 @@ namespace Nordedor.Framework.Utils.TimeManazment
                 {
                     // The repeat interval is measured from the frame it ran, so any lateness
                     // builds up over repeats.
-                    this.Add(this.m_WaitForInit[i]._Delay,this.m_WaitForInit[i]._CallBack,this.m_WaitForInit[i]._RepeatTimes);
+                    this.m_WaitForInit[i]._ExecuteTime = this.m_WaitForInit[i]._Delay + UnityEngine.Time.time;
+                    this.AddSortedLinked(this.m_WaitForInit[i]);
                 }
                 this.m_WaitForInit.Clear();
             }
