@@ -114,8 +114,6 @@ public class RewardLayout : MonoBehaviour
         yield return null;
         yield return null;
 
-        Sequence sequensce = DOTween.Sequence();
-
         int count = 0;
 
         foreach (RewardAmount r in rewards)
@@ -149,8 +147,10 @@ public class RewardLayout : MonoBehaviour
             }
         }
 
-        // Only the button scale joins the sequence, and it is appended after the loop, so the
-        // button appears once every reward has shown. An empty list shows it at once.
+        // Only the button scale joins the sequence, made after the loop so that it has not
+        // started yet, and the button appears once every reward has shown. An empty list shows it
+        // at once.
+        Sequence sequensce = DOTween.Sequence();
         sequensce.Append (
             _CollectButton.transform.DOScale(Vector3.one, 0.3f));
         sequensce.Play();
