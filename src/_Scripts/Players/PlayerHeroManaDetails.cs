@@ -27,14 +27,14 @@ namespace _Scripts.Players
         }
 
         /// <summary>
-        /// Timer ticks always add to the currently selected hero, not to the hero the timer was
-        /// started for; zero or negative amounts are ignored.
+        /// Timer ticks add to the hero the timer was started for; zero or negative amounts are
+        /// ignored.
         /// </summary>
         private void OnHeroManaUpdate(object sender, ManaTimerUpdateParams manaParams)
         {
             if (manaParams.ManaAmount > 0)
             {
-                player.PlayerHero.CurrentMana += manaParams.ManaAmount;
+                manaParams.Hero.CurrentMana += manaParams.ManaAmount;
             }
         }
 
