@@ -31,7 +31,7 @@ namespace _Scripts.Spells
             yield return CastEffect(grid, player, from);
             // Effects are spawned on all targets first, then the single wait below covers them
             // together.
-            foreach (var spellTarget in this.GetAvaliableTargets(grid, player.PlayerNumber))
+            foreach (var spellTarget in this.GetAvaliableTargets(grid, player.PlayerNumber).Where(x => x.CanBeTragetted))
             {
                 var effect = PrefabPool<UnitEffectPrefab>.Instance.GetEffect(this.SpellEffect, spellTarget.Target.Instance.transform);
                 effects.Add(effect);
@@ -39,7 +39,7 @@ namespace _Scripts.Spells
             yield return new WaitForSeconds(SpellEffect.WaitTime);
 
             // Targets are re-queried after the wait, so units lost in the meantime are skipped.
-            foreach (var spellTarget in this.GetAvaliableTargets(grid, player.PlayerNumber))
+            foreach (var spellTarget in this.GetAvaliableTargets(grid, player.PlayerNumber).Where(x => x.CanBeTragetted))
             {
                 // Each unit gets its own buff instance so that durations tick independently.
                 buff = CreateBuff(player.PlayerHero.Hero.Stats.Magic, spellCardLevel);
