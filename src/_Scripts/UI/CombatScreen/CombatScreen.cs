@@ -116,14 +116,15 @@ namespace _Scripts.UI.CombatScreen
                     // Resets timeScale before switching screens. Otherwise a 2x or 5x speed would
                     // carry over into the menus.
                     Time.timeScale = 1;
+                    // Before Cancel, which clears the units that EndCombat unhooks.
+                    TargettingPanel.EndCombat(CombatStateMachine);
                     CombatStateMachine.Cancel();
                     _screenManager.ShowScreen(backScreen, null);
                     UnitOrderPanel.Clear();
                     CombatStateMachine.Clear();
                     UnitDetailsPanel.Hide();
-                    TargettingPanel.EndCombat(CombatStateMachine);
-                    // The partial result is read after Cancel but before Clear, while the state
-                    // machine still holds this fight.
+                    // The partial result outlives Cancel and Clear: it holds this fight's
+                    // casualties until the next fight's setup.
                     BattleStats.Result = CombatStateMachine.GetPartialResult();
                     BattleStats.Duration = TimeService.Now - fightStarted;
                     OnGameFinished?.Invoke(this, BattleStats);
