@@ -16,7 +16,7 @@ namespace _Scripts.Units.UnitDefenseTypes
         /// </summary>
         public override string GetDescription()
         {
-            return string.Format(base.GetDescription(), Resistance, ImuneSpells.Any()
+            return string.Format(Description.Value, Resistance, ImuneSpells.Any()
                 ? ImuneSpells.Select(s => s.Card.Name).Aggregate((x, y) => $"{x}, {y}")
                 : "All");
         }
