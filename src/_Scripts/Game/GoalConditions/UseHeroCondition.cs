@@ -17,7 +17,7 @@ namespace _Scripts.Game.GoalConditions
         /// </summary>
         public override int GetGoalConditionValue()
         {
-            return SingletonMono<GameContext>.Instance.StatsTracker.Stats.HerosUsed.Count(x => x.Hero == Hero.name);
+            return SingletonMono<GameContext>.Instance.StatsTracker.Stats.HerosUsed.Where(x => x.Hero == Hero.name).Sum(x => x.Count);
         }
     }
 }

@@ -12,12 +12,12 @@ namespace _Scripts.Game.GoalConditions
     {
         public HeroSpell Spell;
         /// <summary>
-        /// Number of entries whose card id matches this spell.
+        /// Times this spell was cast, summed over the entries whose card id matches it.
         /// </summary>
         public override int GetGoalConditionValue()
         {
             return SingletonMono<GameContext>.Instance.StatsTracker.Stats.SpellsUsed
-                .Count(x => x.CardId == Spell.Card.Id);
+                .Where(x => x.CardId == Spell.Card.Id).Sum(x => x.Count);
         }
     }
 }

@@ -21,7 +21,7 @@ namespace _Scripts.Game.GoalConditions
         {
             // Matches by card id, so every use of the same card counts, including repeats.
             return SingletonMono<GameContext>.Instance.StatsTracker.Stats.UnitsUsed
-                .Count(x => x.CardId == Unit.Card.Id);
+                .Where(x => x.CardId == Unit.Card.Id).Sum(x => x.Count);
         }
         
     }
