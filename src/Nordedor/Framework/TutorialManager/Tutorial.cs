@@ -84,8 +84,8 @@ namespace Nordedor.Framework.TutorialManager
 
         public bool IsApplicable(ScreenView triggerScreen)
         {
-            // Matches when the configured type is the opened screen's type or a subclass of it.
-            if (!Completed && !Started && triggerScreen.GetType().IsAssignableFrom(TriggerScreen.Type))
+            // Matches when the opened screen is the configured type or a subclass of it.
+            if (!Completed && !Started && TriggerScreen.Type.IsAssignableFrom(triggerScreen.GetType()))
             {
                 return Conditions.All(x => x.IsConditionMet());
             }
