@@ -3,13 +3,6 @@ using UnityEngine;
 
 namespace Nordedor.Framework.Core.Localization
 {
-    public enum TextReferenceType
-    {
-        None,
-        Value,
-        ResourceKey
-    }
-
     [Serializable]
     public class TextReference
     {
@@ -19,7 +12,7 @@ namespace Nordedor.Framework.Core.Localization
         [SerializeField] private TextResource _resource;
 
         /// <summary>
-        /// For ResourceKey, _value is the key looked up in _resource. For None and Value it is
+        /// For ResourceKey, _value is the key looked up in _resource. For String and LongString it is
         /// returned as is.
         /// </summary>
         public string Value

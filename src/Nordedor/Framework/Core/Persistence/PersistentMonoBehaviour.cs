@@ -55,17 +55,6 @@ namespace Nordedor.Framework.Core.Persistence
         }
     }
 
-    /// <summary>
-    /// Storage seam: components write through this, so storage can be swapped without changing
-    /// them.
-    /// </summary>
-    public interface IPersistentService
-    {
-        string GetString(string key);
-        void SetString(string key, string value);
-        bool HasKey(string uniqueDataKey);
-    }
-
     public class PlayerPrefsPersistenceService : IPersistentService
     {
         public string GetString(string key)
