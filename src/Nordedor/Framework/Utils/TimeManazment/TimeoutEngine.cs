@@ -170,11 +170,4 @@ namespace Nordedor.Framework.Utils.TimeManazment
         }
        
     }
-
-    internal class TimeoutInit
-    {
-        public Action _CallBack;
-        public float _Delay;
-        public int _RepeatTimes;
-    }
 }
