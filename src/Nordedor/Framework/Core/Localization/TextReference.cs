@@ -12,8 +12,8 @@ namespace Nordedor.Framework.Core.Localization
         [SerializeField] private TextResource _resource;
 
         /// <summary>
-        /// For ResourceKey, _value is the key looked up in _resource. For String and LongString it is
-        /// returned as is.
+        /// For ResourceKey, _value is the key looked up in _resource. For String and LongString it
+        /// is returned as is.
         /// </summary>
         public string Value
         {
